@@ -1,0 +1,111 @@
+namespace SWIFT.Styles
+{
+
+    /// <summary>
+    /// Values mirror Word's built-in style identifiers, so every member after stiLev2 depends on
+    /// its position; inserting, removing or reordering any entry shifts all later values.
+    /// </summary>
+    public enum BuiltInStyleIndex
+    {
+        stiNormal = 0,
+        stiLev1 = 1,
+        stiLev2 = 2,
+        /// <summary>
+        /// Implicit values continue from 2, so stiLev9 is 9, stiIndex1 is 10 and stiToc1 is 19.
+        /// </summary>
+        stiLev3,
+        stiLev4,
+        stiLev5,
+        stiLev6,
+        stiLev7,
+        stiLev8,
+        stiLev9,
+        stiIndex1,
+        stiIndex2,
+        stiIndex3,
+        stiIndex4,
+        stiIndex5,
+        stiIndex6,
+        stiIndex7,
+        stiIndex8,
+        stiIndex9,
+        stiToc1,
+        stiToc2,
+        stiToc3,
+        stiToc4,
+        stiToc5,
+        stiToc6,
+        stiToc7,
+        stiToc8,
+        stiToc9,
+        stiNormIndent,
+        stiFtnText,
+        stiAtnText,
+        stiHeader,
+        stiFooter,
+        stiIndexHeading,
+        stiCaption,
+        stiToCaption,
+        stiEnvAddr,
+        stiEnvRet,
+        stiFtnRef,
+        stiAtnRef,
+        stiLnn,
+        stiPgn,
+        stiEdnRef,
+        stiEdnText,
+        stiToa,
+        stiMacro,
+        stiToaHeading,
+        stiList,
+        stiListBullet,
+        stiListNumber,
+        stiList2,
+        stiList3,
+        stiList4,
+        stiList5,
+        stiListBullet2,
+        stiListBullet3,
+        stiListBullet4,
+        stiListBullet5,
+        stiListNumber2,
+        stiListNumber3,
+        stiListNumber4,
+        stiListNumber5,
+        stiTitle,
+        stiClosing,
+        stiSignature,
+        stiNormalChar,
+        stiBodyText,
+        stiBodyTextIndent,
+        stiListCont,
+        stiListCont2,
+        stiListCont3,
+        stiListCont4,
+        stiListCont5,
+        stiMsgHeader,
+        stiSubtitle,
+        stiSalutation,
+        stiDate,
+        stiBodyText1I,
+        stiBodyText1I2,
+        stiNoteHeading,
+        stiBodyText2,
+        stiBodyText3,
+        stiBodyTextInd2,
+        stiBodyTextInd3,
+        stiBlockQuote,
+        stiHyperlink,
+        stiHyperlinkFollowed,
+        stiStrong,
+        stiEmphasis,
+        stiNavPane,
+        /// <summary>
+        /// Last entry; new ones go only after it, so existing values stay put.
+        /// </summary>
+        stiPlainText
+    }
+
+
+
+}
