@@ -49,7 +49,7 @@ namespace SWIFT
             bool bWriteToEventLog = false;
             bool bUseUserIdentity = false;
 
-            DBTDebug.Logger.Client = "Swift";
+            DBTDebug.Logger.MyLogger.Client = "Swift";
             DBTDebug.Logger.MyLogger.WriteDebugVerbose("Logging initialized");
 			
             DBTDebug.UnhandledExceptionManager.AddHandler(

@@ -190,7 +190,7 @@ namespace SWIFT
             {
                 shortName = shortName.Substring(0, dotPos);
             }
-            shortName = Environment.GetEnvironmentVariable("temp", EnvironmentVariableTarget.User).ToString()
+            shortName = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar)
                 + "\\" + shortName + " (Copy)" + ".docx";
             return shortName;
         }
@@ -266,7 +266,7 @@ namespace SWIFT
 
             // This overwrites the ref argument, so the caller's style map path ends up as this
             // fixed file, shared between runs.
-            myStyleFile = Environment.GetEnvironmentVariable("temp", EnvironmentVariableTarget.User).ToString() + "\\" + "temp.mws";
+            myStyleFile = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar) + "\\" + "temp.mws";
 
             // modify this to fit the source document's style map
             StyleMap stylemap = StyleMap.GetForDocument(sourceDoc);

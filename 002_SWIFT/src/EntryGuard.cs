@@ -27,14 +27,25 @@ namespace SWIFT
         public const int FlagSuppressTrace = 0x04;
 
         /// <summary>
+        /// Entry flags by kind of entry. The callbacks (acronym tables, style mapper, attaching a
+        /// template from the menu) and the toolbar button (append acronym) may create their task
+        /// pane and show it.
+        /// </summary>
+        public static class MethodCategory
+        {
+            public const int Callback = FlagAllowTaskPaneDisplay;
+            public const int ToolbarButton = FlagAllowTaskPaneDisplay;
+        }
+
+        /// <summary>
         /// Returns the raw IUnknown address for logging only. The extra reference taken to read it
         /// is released at once.
         /// </summary>
-        private static nint PeekUnk(object o)
+        private static IntPtr PeekUnk(object o)
         {
             MyLogger.WriteDebugTraceEntry();
 
-            nint rawComObject = Marshal.GetIUnknownForObject(o);
+            IntPtr rawComObject = Marshal.GetIUnknownForObject(o);
             Marshal.Release(rawComObject);
 
             MyLogger.WriteDebugTraceExit();
@@ -280,7 +291,7 @@ namespace SWIFT
                         m_ComObjects[oRaw].GetType().Name, PeekUnkFormatted(oRaw)));
                     // Releases the runtime wrapper reference; wrappers still holding this object
                     // must not be used afterwards.
-                    Marshal.ReleaseComObject(oRaw);
+                    if (Marshal.IsComObject(oRaw)) Marshal.ReleaseComObject(oRaw);
                 }
             }
             m_ComObjects.Clear();

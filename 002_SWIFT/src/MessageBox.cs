@@ -67,6 +67,17 @@ namespace SWIFT {
       }
 
       /// <summary>
+      /// Shows a modal dialog with the caller's caption and specified buttons and icon
+      /// </summary>
+      public static DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) {
+         return Show(StringLocalizer.Localize(message), caption, buttons, icon);
+      }
+
+      public static DialogResult Show(DictionaryEntry message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) {
+         return System.Windows.Forms.MessageBox.Show(message.Display, caption, buttons, icon);
+      }
+
+      /// <summary>
       /// The localized counterpart of the overload below; the default button choice is passed
       /// through unchanged.
       /// </summary>

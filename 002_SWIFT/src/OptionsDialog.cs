@@ -11,7 +11,6 @@ using System.Windows;
 using Word = Microsoft.Office.Interop.Word;
 using DBTDebug;
 using DBTServer;
-using SWIFT.Resources;
 using Version = System.Version;
 
 

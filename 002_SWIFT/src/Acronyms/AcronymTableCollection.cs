@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using System.Collections;
 using System.IO;
 using DBTDebug;
-using Leonardo;
 
 // Project-based using clauses
-using SWIFT.Dialog;
 using DBTDebug.Logger;
 
 namespace SWIFT.Acronyms

@@ -4,7 +4,6 @@ using System.Drawing;
 using SWIFT.Localization;
 
 // Project-based using clauses
-using Leonardo;
 
 namespace SWIFT.Acronyms
 {

@@ -254,7 +254,7 @@ namespace SWIFT.Styles
         private void ReleaseComObject(object o)
         {
             if (o != null)
-                Marshal.ReleaseComObject(o);
+                if (Marshal.IsComObject(o)) Marshal.ReleaseComObject(o);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using System.IO;
 using System.Threading;
 
 using DBTDebug;
+using Logger = DBTDebug.Logger;
 using Microsoft.Office.Interop;
 using VeldeZo.SYRERIO;
 using SWIFT.Localization;
@@ -752,7 +753,7 @@ namespace SWIFT.Styles
                         myDoc.CustomDocumentProperties.Add(
                             mapKeyString,
                             false,
-                            Microsoft.Office.Core.DocProperties.offPropertyTypeString,
+                            Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString,
                             mapValueString.ToString(),
                             ""
                             );
@@ -817,7 +818,7 @@ namespace SWIFT.Styles
                         myDoc.CustomDocumentProperties.Add(
                             mapKeyString,
                             false,
-                            Microsoft.Office.Core.DocProperties.offPropertyTypeString,
+                            Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString,
                             mapValueString.ToString(),
                             ""
                             );

@@ -72,7 +72,7 @@ namespace SWIFT.Word
         }
         public WdColor Color
         {
-            get { return m_Raw.Color; }
+            get { return (WdColor)m_Raw.Color; }
         }
 
         #endregion

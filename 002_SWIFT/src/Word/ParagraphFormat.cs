@@ -30,8 +30,8 @@ namespace SWIFT.Word
         #region Member class wrapper methods.
         public WdParagraphAlignment Alignment
         {
-            get { return m_Raw.Alignment; }
-            set { m_Raw.Alignment = value; }
+            get { return (WdParagraphAlignment)m_Raw.Alignment; }
+            set { m_Raw.Alignment = (Microsoft.Office.Interop.Word.WdParagraphAlignment)value; }
         }
         /// <summary>
         /// These are Int32 because Word uses integer flags here rather than bool. A mixed selection
@@ -65,8 +65,8 @@ namespace SWIFT.Word
         /// </summary>
         public WdOutlineLevel OutlineLevel
         {
-            get { return m_Raw.OutlineLevel; }
-            set { m_Raw.OutlineLevel = value; }
+            get { return (WdOutlineLevel)m_Raw.OutlineLevel; }
+            set { m_Raw.OutlineLevel = (Microsoft.Office.Interop.Word.WdOutlineLevel)value; }
         }
         public Single LineSpacing
         {
@@ -82,6 +82,14 @@ namespace SWIFT.Word
         {
             get { return m_Raw.SpaceBefore; }
             set { m_Raw.SpaceBefore = value; }
+        }
+        /// <summary>
+        /// The style is saved in ParamPassed first, so a message about a missing style can name it.
+        /// </summary>
+        public void set_Style(ref Object Style)
+        {
+            ParamPassed.Save(Style);
+            m_Raw.set_Style(ref Style);
         }
         #endregion
     }

@@ -61,6 +61,14 @@ namespace SWIFT.Word
         {
             get { return ListFormat.Wrap(m_Pool, m_Raw.ListFormat); }
         }
+        /// <summary>
+        /// The style is saved in ParamPassed first, so a message about a missing style can name it.
+        /// </summary>
+        public void set_Style(ref Object Style)
+        {
+            ParamPassed.Save(Style);
+            m_Raw.set_Style(ref Style);
+        }
         #endregion
     }
 }

@@ -59,6 +59,21 @@ namespace SWIFT.Word
         /// Style object.
         /// </summary>
         public string get_StyleName() { return Style.Wrap(m_Pool, (Microsoft.Office.Interop.Word.Style)m_Raw.Style).NameLocal; }
+        /// <summary>
+        /// Both forms save the style in ParamPassed first, so a message about a missing style can
+        /// name it. The Style form hands Word the wrapped style object.
+        /// </summary>
+        public void set_Style(ref Object Style)
+        {
+            ParamPassed.Save(Style);
+            m_Raw.set_Style(ref Style);
+        }
+        public void set_Style(Style style)
+        {
+            ParamPassed.Save(style.NameLocal);
+            object raw = style.Raw;
+            m_Raw.set_Style(ref raw);
+        }
         public void TypeParagraph() { m_Raw.TypeParagraph(); }
         /// <summary>
         /// Extends the selection over the whole current story. Later Text or Delete calls then act

@@ -35,7 +35,7 @@ namespace SWIFT.Word
         public String NameLocal { get { return m_Raw.NameLocal; } }
         public Boolean InUse { get { return m_Raw.InUse; } }
         public Boolean BuiltIn { get { return m_Raw.BuiltIn; } }
-        public WdStyleType Type { get { return m_Raw.Type; } }
+        public WdStyleType Type { get { return (WdStyleType)m_Raw.Type; } }
         public Font Font
         {
             get { return Font.Wrap(m_Pool, m_Raw.Font); }

@@ -83,6 +83,13 @@ namespace SWIFT.Word
             return Style.Wrap(m_Pool, m_Raw.Add(Name, ref Type));
         }
         /// <summary>
+        /// Index is a style name or a 1-based position. A name the document lacks makes Word throw.
+        /// </summary>
+        public Style Item(ref Object Index)
+        {
+            return Style.Wrap(m_Pool, m_Raw.Item(ref Index));
+        }
+        /// <summary>
         /// Lets foreach walk the styles as Style wrappers.
         /// </summary>
         public IEnumerator GetEnumerator() { return StylesEnumerator.Wrap(m_Pool, m_Raw.GetEnumerator()); }

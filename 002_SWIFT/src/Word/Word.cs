@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using Fenmeno.Debug;
 
 
 namespace SWIFT.Word
@@ -258,6 +257,7 @@ namespace SWIFT.Word
   public partial class _Application
   {
     private EntryGuard m_Pool;
+    private Microsoft.Office.Interop.Word._Application m_Raw;
     /// <summary>
     /// Unlike the other wrappers, this constructor does not add itself to the pool.
     /// </summary>
@@ -350,10 +350,10 @@ namespace SWIFT.Word
             foundAndExecuted = true;
             // The control is released before leaving the loop, because the break skips the release
             // below.
-            Marshal.ReleaseComObject(control);
+            if (Marshal.IsComObject(control)) Marshal.ReleaseComObject(control);
             break;
           }
-          Marshal.ReleaseComObject(control);
+          if (Marshal.IsComObject(control)) Marshal.ReleaseComObject(control);
 
           //try recursively
           Microsoft.Office.Core.CommandBarPopup popup = null;
@@ -381,11 +381,11 @@ namespace SWIFT.Word
             // on every path.
             if (popupControls != null)
             {
-              Marshal.ReleaseComObject(popupControls);
+              if (Marshal.IsComObject(popupControls)) Marshal.ReleaseComObject(popupControls);
             }
             if (popup != null)
             {
-              Marshal.ReleaseComObject(popup);
+              if (Marshal.IsComObject(popup)) Marshal.ReleaseComObject(popup);
             }
           }
         }
@@ -412,7 +412,7 @@ namespace SWIFT.Word
         {
           if (controls != null)
           {
-            Marshal.ReleaseComObject(controls);
+            if (Marshal.IsComObject(controls)) Marshal.ReleaseComObject(controls);
           }
         }
       }
@@ -444,15 +444,15 @@ namespace SWIFT.Word
       {
         if (bar1 != null)
         {
-          Marshal.ReleaseComObject(bar1);
+          if (Marshal.IsComObject(bar1)) Marshal.ReleaseComObject(bar1);
         }
         if (bar2 != null)
         {
-          Marshal.ReleaseComObject(bar2);
+          if (Marshal.IsComObject(bar2)) Marshal.ReleaseComObject(bar2);
         }
         if (bar3 != null)
         {
-          Marshal.ReleaseComObject(bar3);
+          if (Marshal.IsComObject(bar3)) Marshal.ReleaseComObject(bar3);
         }
       }
 
@@ -475,7 +475,7 @@ namespace SWIFT.Word
       {
         if (bars != null)
         {
-          Marshal.ReleaseComObject(bars);
+          if (Marshal.IsComObject(bars)) Marshal.ReleaseComObject(bars);
         }
       }
       return result;
@@ -502,6 +502,7 @@ namespace SWIFT.Word
       return new Options(pool, raw);
     }
     public object get_DefaultFilePath(Microsoft.Office.Interop.Word.WdDefaultFilePath myPath) { return m_Raw.get_DefaultFilePath(myPath); }
+    public object get_DefaultFilePath(WdDefaultFilePath myPath) { return m_Raw.get_DefaultFilePath((Microsoft.Office.Interop.Word.WdDefaultFilePath)myPath); }
     /// <summary>
     /// These casts between the two enums rely on their members having the same numeric values.
     /// </summary>
@@ -629,6 +630,14 @@ namespace SWIFT.Word
     public string Name { get { return m_Raw.Name; } }
     public Template get_AttachedTemplate() { return Template.Wrap(m_Pool, (Microsoft.Office.Interop.Word.Template)m_Raw.get_AttachedTemplate()); }
     public Window ActiveWindow { get { return Window.Wrap(m_Pool, m_Raw.ActiveWindow); } }
+    /// <summary>
+    /// The document's own window, also when another window is the active one.
+    /// </summary>
+    public Window MainWindow { get { return ActiveWindow; } }
+    /// <summary>
+    /// Attaches the template at this path; null detaches the attached one.
+    /// </summary>
+    public void set_AttachedTemplate(ref object Template) { m_Raw.set_AttachedTemplate(ref Template); }
     public void UpdateStyles() { m_Raw.UpdateStyles(); }
 
 
@@ -651,15 +660,15 @@ namespace SWIFT.Word
         if ( v.Name == name )
         {
           result = v.Value;
-          Marshal.ReleaseComObject( v );
+          if (Marshal.IsComObject( v )) Marshal.ReleaseComObject( v );
 
           break;
         }
 
-        Marshal.ReleaseComObject( v );
+        if (Marshal.IsComObject( v )) Marshal.ReleaseComObject( v );
       }
 
-      Marshal.ReleaseComObject( vars );
+      if (Marshal.IsComObject( vars )) Marshal.ReleaseComObject( vars );
 
       return result;
     }

@@ -1,0 +1,866 @@
+// Stand-in for Word's object model (Microsoft.Office.Interop.Word): Document with its stories,
+// sections (headers and footers), styles, document properties, variables and window. Documents are
+// read and written by DocumentFile (its format is described there).
+//
+// Host surface: Document.Activate, Save, SaveAs, Close; Paragraphs and Paragraph.Runs to draw the
+// text; every change raises Application.Changed (and makes Saved false).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public class Document
+    {
+        internal readonly _Application App;
+        internal readonly Story Main;
+        private readonly Dictionary<WdStoryType, Story> m_HeaderFooter = new Dictionary<WdStoryType, Story>();
+        private readonly Styles m_Styles;
+        private readonly DocumentPropertyCollection m_Custom;
+        private readonly DocumentPropertyCollection m_BuiltIn;
+        private readonly Variables m_Variables;
+        private Template m_Template;
+        private Window m_Window;
+        private string m_FullName;
+        private string m_Name;
+        private int m_SaveFormat = (int)WdSaveFormat.wdFormatDocumentDefault;
+        private bool m_Saved = true;
+        private bool m_Loading;
+
+        internal static readonly WdStoryType[] HeaderFooterStories =
+        {
+            WdStoryType.wdPrimaryHeaderStory, WdStoryType.wdFirstPageHeaderStory, WdStoryType.wdEvenPagesHeaderStory,
+            WdStoryType.wdPrimaryFooterStory, WdStoryType.wdFirstPageFooterStory, WdStoryType.wdEvenPagesFooterStory,
+        };
+
+        internal Document(_Application app, string name)
+        {
+            App = app;
+            m_Name = name;
+            m_Loading = true;
+            m_Styles = new Styles(this);
+            Main = new Story(this, WdStoryType.wdMainTextStory, Styles.NormalName);
+            foreach (WdStoryType t in HeaderFooterStories)
+                m_HeaderFooter[t] = new Story(this, t, IsHeader(t) ? "Header" : "Footer");
+            m_Custom = new DocumentPropertyCollection(this, false);
+            m_BuiltIn = new DocumentPropertyCollection(this, true);
+            m_Variables = new Variables(this);
+            m_Loading = false;
+        }
+
+        internal static bool IsHeader(WdStoryType t)
+        {
+            return t == WdStoryType.wdPrimaryHeaderStory || t == WdStoryType.wdFirstPageHeaderStory || t == WdStoryType.wdEvenPagesHeaderStory;
+        }
+
+        internal Story GetStory(WdStoryType t)
+        {
+            return t == WdStoryType.wdMainTextStory ? Main : m_HeaderFooter[t];
+        }
+
+        internal DocumentPropertyCollection CustomProps { get { return m_Custom; } }
+        internal DocumentPropertyCollection BuiltInProps { get { return m_BuiltIn; } }
+
+        /// <summary>Runs body without marking the document changed (file reading, copying a template).</summary>
+        internal void Quietly(Action body)
+        {
+            bool was = m_Loading;
+            m_Loading = true;
+            try { body(); }
+            finally { m_Loading = was; }
+        }
+
+        internal void OnContentChanged()
+        {
+            if (m_Loading)
+                return;
+            m_Saved = false;
+            if (App != null)
+                App.RaiseChanged(this);
+        }
+
+        internal bool UsesStyle(string name)
+        {
+            foreach (Story story in AllStories())
+            {
+                foreach (Cell c in story.Cells)
+                {
+                    if (string.Equals(c.CharStyle, name, StringComparison.OrdinalIgnoreCase)
+                        || (c.Para != null && string.Equals(c.Para.Style, name, StringComparison.OrdinalIgnoreCase)))
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Text in a deleted style: paragraphs become Normal, characters lose the style.</summary>
+        internal void ForgetStyle(string name)
+        {
+            foreach (Story story in AllStories())
+            {
+                foreach (Cell c in story.Cells)
+                {
+                    if (string.Equals(c.CharStyle, name, StringComparison.OrdinalIgnoreCase))
+                        c.CharStyle = null;
+                    if (c.Para != null && string.Equals(c.Para.Style, name, StringComparison.OrdinalIgnoreCase))
+                        c.Para.Style = Styles.NormalName;
+                }
+            }
+        }
+
+        internal IEnumerable<Story> AllStories()
+        {
+            yield return Main;
+            foreach (WdStoryType t in HeaderFooterStories)
+                yield return m_HeaderFooter[t];
+        }
+
+        /// <summary>Cells of formatted text from elsewhere, with the styles they name brought in from their document (or dropped when it has none).</summary>
+        internal List<Cell> ImportFragment(Fragment f)
+        {
+            Styles from = f.Source == null ? null : f.Source.Styles;
+            foreach (Cell c in f.Cells)
+            {
+                if (c.CharStyle != null)
+                {
+                    m_Styles.Import(from, c.CharStyle);
+                    Style st = m_Styles.Find(c.CharStyle);
+                    c.CharStyle = st == null ? null : st.NameLocal;
+                }
+                if (c.Para != null)
+                {
+                    m_Styles.Import(from, c.Para.Style);
+                    Style st = m_Styles.Find(c.Para.Style);
+                    c.Para.Style = st == null ? Styles.NormalName : st.NameLocal;
+                }
+            }
+            return f.Cells;
+        }
+
+        /// <summary>Takes a template's body, headers, footers, styles, properties and variables (a new document from a template).</summary>
+        internal void CopyFrom(Document source)
+        {
+            Quietly(() =>
+            {
+                foreach (Style st in source.Styles.All)
+                    m_Styles.Put(st);
+                foreach (Story story in source.AllStories())
+                    GetStory(story.Type).Load(story.Copy(0, story.Length));
+                m_Custom.CopyFrom(source.m_Custom);
+                m_Variables.CopyFrom(source.m_Variables);
+            });
+        }
+
+        // ---- Word's members ----
+
+        public _Application Application { get { return App; } }
+
+        public string Name { get { return m_Name; } }
+
+        /// <summary>The file's full path; a document never saved has its name only.</summary>
+        public string FullName { get { return m_FullName ?? m_Name; } }
+
+        public string Path { get { return m_FullName == null ? "" : System.IO.Path.GetDirectoryName(m_FullName); } }
+
+        /// <summary>Word's WdSaveFormat value: from the file's extension, or wdFormatDocumentDefault for a new document.</summary>
+        public int SaveFormat { get { return m_SaveFormat; } }
+
+        public bool Saved { get { return m_Saved; } set { m_Saved = value; } }
+
+        public Range Content { get { return new Range(Main, 0, Main.Length); } }
+        public Characters Characters { get { return Content.Characters; } }
+        public Words Words { get { return Content.Words; } }
+        public Paragraphs Paragraphs { get { return Content.Paragraphs; } }
+        public StoryRanges StoryRanges { get { return new StoryRanges(this); } }
+        public InlineShapes InlineShapes { get { return new InlineShapes(); } }
+        public Shapes Shapes { get { return new Shapes(); } }
+        public Sections Sections { get { return new Sections(this); } }
+        public Styles Styles { get { return m_Styles; } }
+        public Variables Variables { get { return m_Variables; } }
+
+        /// <summary>Microsoft.Office.Core.DocumentProperties, as Word hands it out (typed object).</summary>
+        public object CustomDocumentProperties { get { return m_Custom; } }
+        public object BuiltInDocumentProperties { get { return m_BuiltIn; } }
+
+        public Window ActiveWindow
+        {
+            get
+            {
+                if (m_Window == null)
+                    throw TextSpan.Error(4248, "This command is not available because the document has no window.");
+                return m_Window;
+            }
+        }
+
+        internal Window WindowOrNull { get { return m_Window; } }
+        internal void SetWindow(Window w) { m_Window = w; }
+
+        /// <summary>The attached template (Normal when none other is attached).</summary>
+        public object get_AttachedTemplate() { return m_Template ?? App.NormalTemplate; }
+
+        internal Template AttachedTemplate { get { return m_Template ?? App.NormalTemplate; } }
+
+        /// <summary>
+        /// Attaches a template given as a Template, a full path, or a name found in the template
+        /// folders; null or "" attaches Normal. An unknown template throws COMException.
+        /// </summary>
+        public void set_AttachedTemplate(ref object prop)
+        {
+            Template t = prop as Template;
+            if (t == null)
+            {
+                string spec = prop as string;
+                if (prop != null && spec == null && !(prop is Missing))
+                    throw TextSpan.Error(5843, "Bad parameter");
+                t = string.IsNullOrEmpty(spec) ? App.NormalTemplate : App.FindTemplate(spec);
+                if (t == null)
+                    throw TextSpan.Error(5174, "This file could not be found. (" + spec + ")");
+            }
+            m_Template = t == App.NormalTemplate ? null : t;
+            OnContentChanged();
+        }
+
+        internal void AttachQuietly(Template t) { m_Template = t == App.NormalTemplate ? null : t; }
+
+        /// <summary>
+        /// Copies the attached template's styles into the document, redefining those of the same
+        /// name. A style deleted from the document since the last UpdateStyles is not brought back.
+        /// </summary>
+        public void UpdateStyles()
+        {
+            Template t = AttachedTemplate;
+            foreach (Style st in t.Content.Styles.All)
+            {
+                if (m_Styles.Find(st.NameLocal) != null || !m_Styles.DeletedSinceUpdate.Contains(st.NameLocal))
+                    m_Styles.Put(st);
+            }
+            m_Styles.DeletedSinceUpdate.Clear();
+            OnContentChanged();
+        }
+
+        /// <summary>Makes this the active document (raises DocumentChange when it was not).</summary>
+        public void Activate() { App.Activate(this); }
+
+        /// <summary>
+        /// Saves to the document's file, raising DocumentBeforeSave first. A document never saved,
+        /// or a save a handler cancels, throws COMException 0x800A1066 (as Word's cancelled dialog).
+        /// </summary>
+        public void Save()
+        {
+            if (m_FullName == null)
+                throw TextSpan.Error(4198, "Command failed (the document has no file yet; use SaveAs).");
+            if (!App.BeforeSave(this, false))
+                throw TextSpan.Error(4198, "Command failed (the save was cancelled).");
+            DocumentFile.Write(this, m_FullName, m_SaveFormat);
+            m_Saved = true;
+            App.RaiseChanged(this);
+        }
+
+        /// <summary>
+        /// Saves under a new name (FileName) in a format (FileFormat, else from the extension;
+        /// without an extension ".docx" is added). Raises DocumentBeforeSave first. Only FileName
+        /// and FileFormat are used.
+        /// </summary>
+        public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
+        {
+            string path = FileName as string;
+            if (string.IsNullOrEmpty(path))
+                path = m_FullName ?? System.IO.Path.Combine(App.OptionsInternal.PathOf(WdDefaultFilePath.wdDocumentsPath), m_Name);
+            path = _Application.NormalizePath(path);
+            if (System.IO.Path.GetExtension(path).Length == 0)
+                path += ".docx";
+            int format = TextSpan.Arg(FileFormat, DocumentFile.FormatOf(path));
+            if (!App.BeforeSave(this, false))
+                throw TextSpan.Error(4198, "Command failed (the save was cancelled).");
+            DocumentFile.Write(this, path, format);
+            m_FullName = path;
+            m_Name = System.IO.Path.GetFileName(path);
+            m_SaveFormat = format;
+            m_Saved = true;
+            App.RaiseChanged(this);
+        }
+
+        /// <summary>
+        /// Closes the document. SaveChanges wdSaveChanges saves first; anything else (the model asks
+        /// no questions) closes without saving.
+        /// </summary>
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+        {
+            if (TextSpan.Arg(SaveChanges, (int)WdSaveOptions.wdPromptToSaveChanges) == (int)WdSaveOptions.wdSaveChanges && !m_Saved)
+                Save();
+            App.CloseDocument(this);
+        }
+
+        internal void SetFile(string fullName, int format)
+        {
+            m_FullName = fullName;
+            m_Name = System.IO.Path.GetFileName(fullName);
+            m_SaveFormat = format;
+        }
+    }
+
+    public class Window
+    {
+        private readonly Document m_Document;
+        private readonly Selection m_Selection;
+        private readonly Pane m_Pane;
+        private float m_StyleAreaWidth;
+        private bool m_Visible;
+
+        internal Window(Document document, bool visible)
+        {
+            m_Document = document;
+            m_Visible = visible;
+            m_Selection = new Selection(this, document.Main);
+            m_Pane = new Pane(this);
+        }
+
+        public Document Document { get { return m_Document; } }
+        public Selection Selection { get { return m_Selection; } }
+        public Pane ActivePane { get { return m_Pane; } }
+        public string Caption { get { return m_Document.Name; } }
+
+        /// <summary>Width of the style area beside the text, in points.</summary>
+        public float StyleAreaWidth
+        {
+            get { return m_StyleAreaWidth; }
+            set { m_StyleAreaWidth = Math.Max(0, value); m_Document.App.RaiseChanged(m_Document); }
+        }
+
+        public bool Visible
+        {
+            get { return m_Visible; }
+            set { m_Visible = value; m_Document.App.RaiseChanged(m_Document); }
+        }
+
+        public void Activate() { m_Document.App.Activate(m_Document); }
+
+        internal void Changed() { m_Document.App.RaiseChanged(m_Document); }
+    }
+
+    public class Pane
+    {
+        private readonly View m_View;
+
+        internal Pane(Window window) { m_View = new View(window); }
+
+        public View View { get { return m_View; } }
+    }
+
+    public class View
+    {
+        private readonly Window m_Window;
+        private WdViewType m_Type = WdViewType.wdPrintView;
+        private bool m_Draft;
+
+        internal View(Window window) { m_Window = window; }
+
+        public WdViewType Type { get { return m_Type; } set { m_Type = value; m_Window.Changed(); } }
+        public bool Draft { get { return m_Draft; } set { m_Draft = value; m_Window.Changed(); } }
+    }
+
+    /// <summary>The document's one section.</summary>
+    public class Sections : IEnumerable
+    {
+        private readonly Document m_Document;
+
+        internal Sections(Document document) { m_Document = document; }
+
+        public int Count { get { return 1; } }
+        public Section First { get { return this[1]; } }
+
+        public Section this[int Index]
+        {
+            get
+            {
+                if (Index != 1)
+                    throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+                return new Section(m_Document);
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return new List<Section> { this[1] }.GetEnumerator(); }
+    }
+
+    public class Section
+    {
+        private readonly Document m_Document;
+
+        internal Section(Document document) { m_Document = document; }
+
+        public HeadersFooters Headers { get { return new HeadersFooters(m_Document, true); } }
+        public HeadersFooters Footers { get { return new HeadersFooters(m_Document, false); } }
+        public Range Range { get { return m_Document.Content; } }
+    }
+
+    public class HeadersFooters : IEnumerable
+    {
+        private readonly Document m_Document;
+        private readonly bool m_Headers;
+
+        internal HeadersFooters(Document document, bool headers)
+        {
+            m_Document = document;
+            m_Headers = headers;
+        }
+
+        public int Count { get { return 3; } }
+
+        public HeaderFooter this[WdHeaderFooterIndex Index]
+        {
+            get
+            {
+                WdStoryType t;
+                switch (Index)
+                {
+                    case WdHeaderFooterIndex.wdHeaderFooterPrimary: t = m_Headers ? WdStoryType.wdPrimaryHeaderStory : WdStoryType.wdPrimaryFooterStory; break;
+                    case WdHeaderFooterIndex.wdHeaderFooterFirstPage: t = m_Headers ? WdStoryType.wdFirstPageHeaderStory : WdStoryType.wdFirstPageFooterStory; break;
+                    case WdHeaderFooterIndex.wdHeaderFooterEvenPages: t = m_Headers ? WdStoryType.wdEvenPagesHeaderStory : WdStoryType.wdEvenPagesFooterStory; break;
+                    default: throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+                }
+                return new HeaderFooter(m_Document.GetStory(t), Index);
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<HeaderFooter>
+            {
+                this[WdHeaderFooterIndex.wdHeaderFooterPrimary],
+                this[WdHeaderFooterIndex.wdHeaderFooterFirstPage],
+                this[WdHeaderFooterIndex.wdHeaderFooterEvenPages],
+            }.GetEnumerator();
+        }
+    }
+
+    public class HeaderFooter
+    {
+        private readonly Story m_Story;
+        private readonly WdHeaderFooterIndex m_Index;
+
+        internal HeaderFooter(Story story, WdHeaderFooterIndex index)
+        {
+            m_Story = story;
+            m_Index = index;
+        }
+
+        public WdHeaderFooterIndex Index { get { return m_Index; } }
+        public Range Range { get { return new Range(m_Story, 0, m_Story.Length); } }
+
+        /// <summary>The primary header or footer always exists; the others when they have text.</summary>
+        public bool Exists { get { return m_Index == WdHeaderFooterIndex.wdHeaderFooterPrimary || m_Story.Length > 1; } }
+    }
+
+    /// <summary>The main story and each header or footer story that has text.</summary>
+    public class StoryRanges : IEnumerable
+    {
+        private readonly List<Range> m_Ranges = new List<Range>();
+
+        internal StoryRanges(Document document)
+        {
+            foreach (Story story in document.AllStories())
+            {
+                if (story.Type == WdStoryType.wdMainTextStory || story.Length > 1)
+                    m_Ranges.Add(new Range(story, 0, story.Length));
+            }
+        }
+
+        public int Count { get { return m_Ranges.Count; } }
+
+        public Range this[WdStoryType Index]
+        {
+            get
+            {
+                foreach (Range r in m_Ranges)
+                {
+                    if (r.StoryType == Index)
+                        return r;
+                }
+                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return m_Ranges.GetEnumerator(); }
+    }
+
+    /// <summary>Inline pictures and objects. The model's documents hold text only, so there are none.</summary>
+    public class InlineShapes : IEnumerable
+    {
+        internal InlineShapes() { }
+
+        public int Count { get { return 0; } }
+        public IEnumerator GetEnumerator() { return new List<InlineShape>().GetEnumerator(); }
+    }
+
+    public class InlineShape
+    {
+        private InlineShape() { }
+
+        public OLEFormat OLEFormat { get { return null; } }
+        public int Creator { get { return 0; } }
+    }
+
+    /// <summary>Floating shapes. The model's documents hold text only, so there are none.</summary>
+    public class Shapes : IEnumerable
+    {
+        internal Shapes() { }
+
+        public int Count { get { return 0; } }
+        public IEnumerator GetEnumerator() { return new List<Shape>().GetEnumerator(); }
+    }
+
+    public class Shape
+    {
+        private Shape() { }
+
+        public OLEFormat OLEFormat { get { return null; } }
+    }
+
+    public class OLEFormat
+    {
+        private OLEFormat() { }
+
+        public string ProgID { get { return ""; } }
+    }
+
+    /// <summary>Document variables: named strings kept with the document.</summary>
+    public class Variables : IEnumerable
+    {
+        private readonly Document m_Document;
+        private readonly List<Variable> m_List = new List<Variable>();
+
+        internal Variables(Document document) { m_Document = document; }
+
+        public int Count { get { return m_List.Count; } }
+
+        /// <summary>Adds a variable; one of that name already there takes the new value.</summary>
+        public Variable Add(string Name, ref object Value)
+        {
+            string value = Value == null || Value is Missing ? "" : Convert.ToString(Value, CultureInfo.InvariantCulture);
+            Variable v = Find(Name);
+            if (v == null)
+            {
+                v = new Variable(this, Name);
+                m_List.Add(v);
+            }
+            v.SetValue(value);
+            return v;
+        }
+
+        public Variable this[object Index]
+        {
+            get
+            {
+                Variable v = null;
+                string name = Index as string;
+                if (name != null)
+                    v = Find(name);
+                else
+                {
+                    int i = Convert.ToInt32(Index);
+                    if (i >= 1 && i <= m_List.Count)
+                        v = m_List[i - 1];
+                }
+                if (v == null)
+                    throw TextSpan.Error(5825, "Object has been deleted.");
+                return v;
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return new List<Variable>(m_List).GetEnumerator(); }
+
+        internal Variable Find(string name)
+        {
+            foreach (Variable v in m_List)
+            {
+                if (string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase))
+                    return v;
+            }
+            return null;
+        }
+
+        internal void Remove(Variable v)
+        {
+            m_List.Remove(v);
+            m_Document.OnContentChanged();
+        }
+
+        internal void Changed() { m_Document.OnContentChanged(); }
+
+        internal IList<Variable> All { get { return m_List; } }
+
+        internal void CopyFrom(Variables other)
+        {
+            foreach (Variable v in other.m_List)
+            {
+                object value = v.Value;
+                Add(v.Name, ref value);
+            }
+        }
+    }
+
+    public class Variable
+    {
+        private readonly Variables m_Owner;
+        private string m_Value = "";
+
+        internal Variable(Variables owner, string name)
+        {
+            m_Owner = owner;
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+
+        public string Value
+        {
+            get { return m_Value; }
+            set { SetValue(value ?? ""); }
+        }
+
+        internal void SetValue(string value)
+        {
+            m_Value = value;
+            m_Owner.Changed();
+        }
+
+        public void Delete() { m_Owner.Remove(this); }
+    }
+
+    /// <summary>
+    /// Custom or built-in document properties (the Office core DocumentProperties interface). Custom
+    /// properties are found by name (case-insensitive) or 1-based position, added once per name
+    /// (Add throws for a name already there), and hold strings of at most 255 characters. The
+    /// built-in ones are found by name or by WdBuiltInProperty: Title, Subject, Author, Keywords,
+    /// Comments, Category, Manager and Company are kept; Template, Words, Characters and Paragraphs
+    /// are worked out from the document and cannot be set.
+    /// </summary>
+    internal sealed class DocumentPropertyCollection : Microsoft.Office.Core.DocumentProperties
+    {
+        internal const int MaxStringLength = 255;
+
+        internal static readonly string[] KeptBuiltIns = { "Title", "Subject", "Author", "Keywords", "Comments", "Category", "Manager", "Company" };
+
+        private readonly Document m_Document;
+        private readonly bool m_BuiltIn;
+        private readonly List<DocumentPropertyItem> m_List = new List<DocumentPropertyItem>();
+
+        internal DocumentPropertyCollection(Document document, bool builtIn)
+        {
+            m_Document = document;
+            m_BuiltIn = builtIn;
+            if (builtIn)
+            {
+                foreach (string name in KeptBuiltIns)
+                    m_List.Add(new DocumentPropertyItem(this, name, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "", null));
+                m_List.Add(new DocumentPropertyItem(this, "Template", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, null,
+                    () => document.AttachedTemplate.Name));
+                m_List.Add(new DocumentPropertyItem(this, "Number of Words", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
+                    () => CountWords(document)));
+                m_List.Add(new DocumentPropertyItem(this, "Number of Characters", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
+                    () => CountCharacters(document)));
+                m_List.Add(new DocumentPropertyItem(this, "Number of Paragraphs", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
+                    () => document.Paragraphs.Count));
+            }
+        }
+
+        private static object CountWords(Document document)
+        {
+            int n = 0;
+            foreach (Range w in document.Words)
+            {
+                string t = w.Text.Trim();
+                if (t.Length > 0 && Story.IsWordChar(t[0]))
+                    n++;
+            }
+            return n;
+        }
+
+        private static object CountCharacters(Document document)
+        {
+            int n = 0;
+            foreach (Cell c in document.Main.Cells)
+            {
+                if (!char.IsWhiteSpace(c.Ch) && !char.IsControl(c.Ch))
+                    n++;
+            }
+            return n;
+        }
+
+        private static string BuiltInName(int id)
+        {
+            switch ((WdBuiltInProperty)id)
+            {
+                case WdBuiltInProperty.wdPropertyTitle: return "Title";
+                case WdBuiltInProperty.wdPropertySubject: return "Subject";
+                case WdBuiltInProperty.wdPropertyAuthor: return "Author";
+                case WdBuiltInProperty.wdPropertyKeywords: return "Keywords";
+                case WdBuiltInProperty.wdPropertyComments: return "Comments";
+                case WdBuiltInProperty.wdPropertyTemplate: return "Template";
+                case WdBuiltInProperty.wdPropertyWords: return "Number of Words";
+                case WdBuiltInProperty.wdPropertyCharacters: return "Number of Characters";
+                case WdBuiltInProperty.wdPropertyCategory: return "Category";
+                case WdBuiltInProperty.wdPropertyManager: return "Manager";
+                case WdBuiltInProperty.wdPropertyCompany: return "Company";
+                case WdBuiltInProperty.wdPropertyParas: return "Number of Paragraphs";
+                default: return null;
+            }
+        }
+
+        internal Document Document { get { return m_Document; } }
+        internal bool IsBuiltIn { get { return m_BuiltIn; } }
+        internal IList<DocumentPropertyItem> All { get { return m_List; } }
+
+        public Microsoft.Office.Core.DocumentProperty this[object Index]
+        {
+            get
+            {
+                DocumentPropertyItem item = null;
+                string name = Index as string;
+                if (name == null && Index != null && !(Index is Missing))
+                {
+                    int i = Convert.ToInt32(Index);
+                    if (m_BuiltIn)
+                        name = BuiltInName(i);
+                    else if (i >= 1 && i <= m_List.Count)
+                        item = m_List[i - 1];
+                }
+                if (name != null)
+                    item = Find(name);
+                if (item == null)
+                    throw new ArgumentException("Value does not fall within the expected range.");
+                return item;
+            }
+        }
+
+        public int Count { get { return m_List.Count; } }
+
+        public Microsoft.Office.Core.DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource)
+        {
+            if (m_BuiltIn)
+                throw new COMException("Built-in properties cannot be added.", unchecked((int)0x80004005));
+            if (LinkToContent)
+                throw new COMException("Linked properties are not supported.", unchecked((int)0x80004001));
+            if (string.IsNullOrEmpty(Name) || Name.IndexOf('|') >= 0)
+                throw new ArgumentException("Value does not fall within the expected range.");
+            if (Find(Name) != null)
+                throw new COMException("A property named " + Name + " already exists.", unchecked((int)0x80004005));
+            Microsoft.Office.Core.MsoDocProperties type = Type == null || Type is Missing
+                ? Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString
+                : (Microsoft.Office.Core.MsoDocProperties)Convert.ToInt32(Type);
+            DocumentPropertyItem item = new DocumentPropertyItem(this, Name, type, null, null);
+            item.Value = Value;
+            m_List.Add(item);
+            m_Document.OnContentChanged();
+            return item;
+        }
+
+        public IEnumerator GetEnumerator() { return new List<DocumentPropertyItem>(m_List).GetEnumerator(); }
+
+        internal DocumentPropertyItem Find(string name)
+        {
+            foreach (DocumentPropertyItem item in m_List)
+            {
+                if (string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
+                    return item;
+            }
+            return null;
+        }
+
+        internal void Remove(DocumentPropertyItem item)
+        {
+            if (m_BuiltIn)
+                throw new COMException("Built-in properties cannot be deleted.", unchecked((int)0x80004005));
+            m_List.Remove(item);
+            m_Document.OnContentChanged();
+        }
+
+        internal void Changed() { m_Document.OnContentChanged(); }
+
+        /// <summary>For the file reader: a custom property of a type, or a kept built-in value.</summary>
+        internal void Load(string name, Microsoft.Office.Core.MsoDocProperties type, object value)
+        {
+            DocumentPropertyItem item = Find(name);
+            if (item == null)
+            {
+                if (m_BuiltIn)
+                    throw new FormatException("Not a kept built-in property: " + name);
+                item = new DocumentPropertyItem(this, name, type, null, null);
+                m_List.Add(item);
+            }
+            item.Value = value;
+        }
+
+        internal void CopyFrom(DocumentPropertyCollection other)
+        {
+            foreach (DocumentPropertyItem item in other.m_List)
+                Load(item.Name, item.Type, item.Value);
+        }
+    }
+
+    internal sealed class DocumentPropertyItem : Microsoft.Office.Core.DocumentProperty
+    {
+        private readonly DocumentPropertyCollection m_Owner;
+        private readonly Func<object> m_Computed;
+        private string m_Name;
+        private object m_Value;
+
+        internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, Microsoft.Office.Core.MsoDocProperties type, object value, Func<object> computed)
+        {
+            m_Owner = owner;
+            m_Name = name;
+            Type = type;
+            m_Value = value;
+            m_Computed = computed;
+        }
+
+        internal Microsoft.Office.Core.MsoDocProperties Type { get; private set; }
+
+        public void Delete() { m_Owner.Remove(this); }
+
+        public string Name
+        {
+            get { return m_Name; }
+            set
+            {
+                if (m_Owner.IsBuiltIn)
+                    throw new COMException("Built-in properties cannot be renamed.", unchecked((int)0x80004005));
+                if (string.IsNullOrEmpty(value) || (m_Owner.Find(value) != null && m_Owner.Find(value) != this))
+                    throw new ArgumentException("Value does not fall within the expected range.");
+                m_Name = value;
+                m_Owner.Changed();
+            }
+        }
+
+        /// <summary>The value as the property's type holds it (string, int, double, bool or DateTime).</summary>
+        public object Value
+        {
+            get { return m_Computed != null ? m_Computed() : m_Value; }
+            set
+            {
+                if (m_Computed != null)
+                    throw new COMException("This property cannot be set.", unchecked((int)0x80004005));
+                object v;
+                switch (Type)
+                {
+                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber: v = Convert.ToInt32(value, CultureInfo.InvariantCulture); break;
+                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeFloat: v = Convert.ToDouble(value, CultureInfo.InvariantCulture); break;
+                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean: v = Convert.ToBoolean(value, CultureInfo.InvariantCulture); break;
+                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeDate: v = Convert.ToDateTime(value, CultureInfo.InvariantCulture); break;
+                    default:
+                        string s = value == null ? "" : Convert.ToString(value, CultureInfo.InvariantCulture);
+                        if (s.Length > DocumentPropertyCollection.MaxStringLength)
+                            throw new COMException("The value is longer than 255 characters.", unchecked((int)0x80070057));
+                        v = s;
+                        break;
+                }
+                m_Value = v;
+                m_Owner.Changed();
+            }
+        }
+    }
+}

@@ -1,0 +1,271 @@
+// Stand-in for Word's object model (Microsoft.Office.Interop.Word): templates with their AutoText
+// entries and building blocks, the Templates collection and the global templates (AddIns) loaded
+// from the startup folder. A template is read like a document (DocumentFile); its body, styles,
+// properties and variables go into documents made from it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace Microsoft.Office.Interop.Word
+{
+    public class Template
+    {
+        private readonly List<AutoTextEntry> m_AutoText = new List<AutoTextEntry>();
+        private readonly List<BuildingBlock> m_Blocks = new List<BuildingBlock>();
+
+        internal Template(_Application app, string fullName)
+        {
+            FullName = fullName;
+            Name = System.IO.Path.GetFileName(fullName);
+            Content = new Document(app, Name);
+        }
+
+        public string Name { get; private set; }
+        public string FullName { get; private set; }
+        public string Path { get { return System.IO.Path.GetDirectoryName(FullName); } }
+
+        /// <summary>The template as a document (its body, styles, properties and variables).</summary>
+        internal Document Content { get; private set; }
+
+        public AutoTextEntries AutoTextEntries { get { return new AutoTextEntries(m_AutoText); } }
+        public BuildingBlockEntries BuildingBlockEntries { get { return new BuildingBlockEntries(m_Blocks); } }
+
+        internal void AddEntry(bool buildingBlock, string name, List<Cell> cells)
+        {
+            if (buildingBlock)
+                m_Blocks.Add(new BuildingBlock(this, name, cells));
+            else
+                m_AutoText.Add(new AutoTextEntry(this, name, cells));
+        }
+
+        internal IList<AutoTextEntry> AutoTextList { get { return m_AutoText; } }
+        internal IList<BuildingBlock> BlockList { get { return m_Blocks; } }
+
+        /// <summary>Puts an entry's content in place of a range and gives the range of what was put.</summary>
+        internal Range InsertEntry(List<Cell> content, Range where, object richText)
+        {
+            if (where == null)
+                throw TextSpan.Error(5843, "Bad parameter");
+            bool rich = TextSpan.Arg(richText, 0) != 0;
+            Range result = new Range(where.Story, where.Start, where.End);
+            if (rich)
+            {
+                List<Cell> cells = new List<Cell>();
+                foreach (Cell c in content)
+                    cells.Add(c.Clone());
+                result.PutFragment(new Fragment { Cells = cells, Source = Content });
+            }
+            else
+            {
+                result.Text = EntryText(content);
+            }
+            return result;
+        }
+
+        internal static string EntryText(List<Cell> content)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (Cell c in content)
+                sb.Append(c.Ch);
+            return sb.ToString();
+        }
+    }
+
+    public class AutoTextEntry
+    {
+        private readonly Template m_Template;
+        internal readonly List<Cell> Cells;
+
+        internal AutoTextEntry(Template template, string name, List<Cell> cells)
+        {
+            m_Template = template;
+            Name = name;
+            Cells = cells;
+        }
+
+        public string Name { get; private set; }
+        public string Value { get { return Template.EntryText(Cells); } }
+
+        /// <summary>Puts the entry in place of Where (with its formatting when RichText is true) and gives the range of what was put.</summary>
+        public Range Insert(Range Where, ref object RichText) { return m_Template.InsertEntry(Cells, Where, RichText); }
+    }
+
+    public class AutoTextEntries : IEnumerable
+    {
+        private readonly List<AutoTextEntry> m_List;
+
+        internal AutoTextEntries(List<AutoTextEntry> list) { m_List = list; }
+
+        public int Count { get { return m_List.Count; } }
+
+        public AutoTextEntry Item(ref object Index)
+        {
+            string name = Index as string;
+            if (name != null)
+            {
+                foreach (AutoTextEntry e in m_List)
+                {
+                    if (string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))
+                        return e;
+                }
+            }
+            else if (Index != null && !(Index is Missing))
+            {
+                int i = Convert.ToInt32(Index);
+                if (i >= 1 && i <= m_List.Count)
+                    return m_List[i - 1];
+            }
+            throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+        }
+
+        public IEnumerator GetEnumerator() { return new List<AutoTextEntry>(m_List).GetEnumerator(); }
+    }
+
+    public class BuildingBlock
+    {
+        private readonly Template m_Template;
+        internal readonly List<Cell> Cells;
+
+        internal BuildingBlock(Template template, string name, List<Cell> cells)
+        {
+            m_Template = template;
+            Name = name;
+            Cells = cells;
+        }
+
+        public string Name { get; private set; }
+        public string Value { get { return Template.EntryText(Cells); } }
+
+        /// <summary>Puts the building block in place of Where (with its formatting when RichText is true) and gives the range of what was put.</summary>
+        public Range Insert(Range Where, ref object RichText) { return m_Template.InsertEntry(Cells, Where, RichText); }
+    }
+
+    public class BuildingBlockEntries : IEnumerable
+    {
+        private readonly List<BuildingBlock> m_List;
+
+        internal BuildingBlockEntries(List<BuildingBlock> list) { m_List = list; }
+
+        public int Count { get { return m_List.Count; } }
+
+        /// <summary>A building block by 1-based position or by name.</summary>
+        public BuildingBlock Item(ref object Index)
+        {
+            string name = Index as string;
+            if (name != null)
+            {
+                foreach (BuildingBlock b in m_List)
+                {
+                    if (string.Equals(b.Name, name, StringComparison.OrdinalIgnoreCase))
+                        return b;
+                }
+            }
+            else if (Index != null && !(Index is Missing))
+            {
+                int i = Convert.ToInt32(Index);
+                if (i >= 1 && i <= m_List.Count)
+                    return m_List[i - 1];
+            }
+            throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+        }
+
+        public IEnumerator GetEnumerator() { return new List<BuildingBlock>(m_List).GetEnumerator(); }
+    }
+
+    /// <summary>Templates available now: Normal, the installed global templates and those attached to open documents.</summary>
+    public class Templates : IEnumerable
+    {
+        private readonly List<Template> m_List;
+
+        internal Templates(List<Template> list) { m_List = list; }
+
+        public int Count { get { return m_List.Count; } }
+
+        public Template this[object Index]
+        {
+            get
+            {
+                string name = Index as string;
+                if (name != null)
+                {
+                    foreach (Template t in m_List)
+                    {
+                        if (string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)
+                            || string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase))
+                            return t;
+                    }
+                }
+                else if (Index != null && !(Index is Missing))
+                {
+                    int i = Convert.ToInt32(Index);
+                    if (i >= 1 && i <= m_List.Count)
+                        return m_List[i - 1];
+                }
+                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return m_List.GetEnumerator(); }
+    }
+
+    /// <summary>A global template from the startup folder; installed ones are loaded (in Templates).</summary>
+    public class AddIn
+    {
+        private readonly _Application m_App;
+        private bool m_Installed = true;
+
+        internal AddIn(_Application app, Template template)
+        {
+            m_App = app;
+            Template = template;
+        }
+
+        internal Template Template { get; private set; }
+
+        public string Name { get { return Template.Name; } }
+        public string Path { get { return Template.Path; } }
+        public string FullName { get { return Template.FullName; } }
+
+        public bool Installed
+        {
+            get { return m_Installed; }
+            set { m_Installed = value; m_App.RaiseChanged(m_App); }
+        }
+    }
+
+    public class AddIns : IEnumerable
+    {
+        private readonly List<AddIn> m_List;
+
+        internal AddIns(List<AddIn> list) { m_List = list; }
+
+        public int Count { get { return m_List.Count; } }
+
+        public AddIn this[object Index]
+        {
+            get
+            {
+                string name = Index as string;
+                if (name != null)
+                {
+                    foreach (AddIn a in m_List)
+                    {
+                        if (string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase))
+                            return a;
+                    }
+                }
+                else if (Index != null && !(Index is Missing))
+                {
+                    int i = Convert.ToInt32(Index);
+                    if (i >= 1 && i <= m_List.Count)
+                        return m_List[i - 1];
+                }
+                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return new List<AddIn>(m_List).GetEnumerator(); }
+    }
+}
