@@ -179,7 +179,7 @@ namespace SWIFT
         }
 
         /// <summary>
-        /// Example: "Report.v2.docx" gives "%temp%\Report.v2 (Copy).docx"; only the last extension
+        /// Example: "Report.v2.docx" gives "(temp path)\Report.v2 (Copy).docx"; only the last extension
         /// is dropped and .docx is always used.
         /// </summary>
         private string TempDocName(string sourceDocName)

@@ -10,7 +10,9 @@
 //   Document.Activate / Window.Activate   makes a document active, raises DocumentChange
 //   Document.Save / SaveAs             raise DocumentBeforeSave (a handler may cancel) then write the file
 //   Document.Close(ref SaveChanges, ...)  closes it (raises DocumentChange when the active one changes)
-//   Quit()                             raises Quit, then closes every document without saving
+//   Quit()                             raises Quit, then closes every document without saving (as in
+//                                      Word's interop, call it through _Application: on Application
+//                                      the name is the event)
 //   Changed (event)                    raised after any change to documents, selections, windows,
 //                                      command bars or the document list, unless ScreenUpdating is
 //                                      off (one Changed follows when it is turned back on); sender is
@@ -307,7 +309,7 @@ namespace Microsoft.Office.Interop.Word
                 }
                 foreach (Document d in m_Documents)
                 {
-                    Template t = d.AttachedTemplate;
+                    Template t = d.Attached;
                     if (!list.Contains(t))
                         list.Add(t);
                 }
@@ -378,32 +380,6 @@ namespace Microsoft.Office.Interop.Word
         internal Documents(_Application app) { m_App = app; }
 
         public int Count { get { return m_App.DocumentList.Count; } }
-
-        /// <summary>A document by 1-based position or by name.</summary>
-        public Document this[object Index]
-        {
-            get
-            {
-                IList<Document> list = m_App.DocumentList;
-                string name = Index as string;
-                if (name != null)
-                {
-                    foreach (Document d in list)
-                    {
-                        if (string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)
-                            || string.Equals(d.FullName, name, StringComparison.OrdinalIgnoreCase))
-                            return d;
-                    }
-                }
-                else if (Index != null && !(Index is Missing))
-                {
-                    int i = Convert.ToInt32(Index);
-                    if (i >= 1 && i <= list.Count)
-                        return list[i - 1];
-                }
-                throw TextSpan.Error(4160, "Bad file name.");
-            }
-        }
 
         /// <summary>
         /// A new document from Template (a full path, or a name found in the template folders;

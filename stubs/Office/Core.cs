@@ -97,12 +97,6 @@ namespace Microsoft.Office.Core
             return added;
         }
 
-        internal void Remove(CommandBar bar)
-        {
-            m_Bars.Remove(bar);
-            OnChanged();
-        }
-
         internal void OnChanged()
         {
             if (m_Changed != null)
@@ -135,7 +129,6 @@ namespace Microsoft.Office.Core
         public string Name { get; private set; }
         public CommandBarControls Controls { get; private set; }
         public bool Visible { get { return m_Visible; } set { m_Visible = value; m_Bars.OnChanged(); } }
-        public void Delete() { m_Bars.Remove(this); }
     }
 
     /// <summary>The controls of a bar or a popup; items are 1-based.</summary>
@@ -168,9 +161,9 @@ namespace Microsoft.Office.Core
             int type = Arg(Type, (int)MsoControlType.msoControlButton);
             CommandBarControl control;
             if (type == (int)MsoControlType.msoControlPopup)
-                control = new CommandBarPopup(this, m_Bars);
+                control = new CommandBarPopup(m_Bars);
             else if (type == (int)MsoControlType.msoControlButton)
-                control = new CommandBarButton(this, m_Bars);
+                control = new CommandBarButton(m_Bars);
             else
                 throw new ArgumentException("Value does not fall within the expected range.");
             control.Parameter = Parameter as string ?? "";
@@ -183,12 +176,6 @@ namespace Microsoft.Office.Core
             return control;
         }
 
-        internal void Remove(CommandBarControl control)
-        {
-            m_Controls.Remove(control);
-            m_Bars.OnChanged();
-        }
-
         public IEnumerator GetEnumerator() { return new List<CommandBarControl>(m_Controls).GetEnumerator(); }
 
         private static int Arg(object o, int dflt)
@@ -199,27 +186,22 @@ namespace Microsoft.Office.Core
 
     public abstract class CommandBarControl
     {
-        private readonly CommandBarControls m_Owner;
         private readonly CommandBars m_Bars;
         private string m_Caption = "";
         private bool m_Visible = true;
         private bool m_Enabled = true;
 
-        internal CommandBarControl(CommandBarControls owner, CommandBars bars)
+        internal CommandBarControl(CommandBars bars)
         {
-            m_Owner = owner;
             m_Bars = bars;
             Tag = "";
-            TooltipText = "";
         }
 
         public string Caption { get { return m_Caption; } set { m_Caption = value ?? ""; m_Bars.OnChanged(); } }
         public string Tag { get; set; }
         public string Parameter { get; set; }
-        public string TooltipText { get; set; }
         public bool Visible { get { return m_Visible; } set { m_Visible = value; m_Bars.OnChanged(); } }
         public bool Enabled { get { return m_Enabled; } set { m_Enabled = value; m_Bars.OnChanged(); } }
-        public void Delete() { m_Owner.Remove(this); }
 
         /// <summary>Runs the control's action, as a click does.</summary>
         public abstract void Execute();
@@ -227,7 +209,7 @@ namespace Microsoft.Office.Core
 
     public class CommandBarButton : CommandBarControl
     {
-        internal CommandBarButton(CommandBarControls owner, CommandBars bars) : base(owner, bars) { }
+        internal CommandBarButton(CommandBars bars) : base(bars) { }
 
         public event _CommandBarButtonEvents_ClickEventHandler Click;
 
@@ -244,7 +226,7 @@ namespace Microsoft.Office.Core
 
     public class CommandBarPopup : CommandBarControl
     {
-        internal CommandBarPopup(CommandBarControls owner, CommandBars bars) : base(owner, bars)
+        internal CommandBarPopup(CommandBars bars) : base(bars)
         {
             Controls = new CommandBarControls(bars);
         }

@@ -157,14 +157,10 @@ namespace Microsoft.Office.Interop.Word
 
         // ---- Word's members ----
 
-        public _Application Application { get { return App; } }
-
         public string Name { get { return m_Name; } }
 
         /// <summary>The file's full path; a document never saved has its name only.</summary>
         public string FullName { get { return m_FullName ?? m_Name; } }
-
-        public string Path { get { return m_FullName == null ? "" : System.IO.Path.GetDirectoryName(m_FullName); } }
 
         /// <summary>Word's WdSaveFormat value: from the file's extension, or wdFormatDocumentDefault for a new document.</summary>
         public int SaveFormat { get { return m_SaveFormat; } }
@@ -173,7 +169,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Range Content { get { return new Range(Main, 0, Main.Length); } }
         public Characters Characters { get { return Content.Characters; } }
-        public Words Words { get { return Content.Words; } }
         public Paragraphs Paragraphs { get { return Content.Paragraphs; } }
         public StoryRanges StoryRanges { get { return new StoryRanges(this); } }
         public InlineShapes InlineShapes { get { return new InlineShapes(); } }
@@ -202,7 +197,7 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The attached template (Normal when none other is attached).</summary>
         public object get_AttachedTemplate() { return m_Template ?? App.NormalTemplate; }
 
-        internal Template AttachedTemplate { get { return m_Template ?? App.NormalTemplate; } }
+        internal Template Attached { get { return m_Template ?? App.NormalTemplate; } }
 
         /// <summary>
         /// Attaches a template given as a Template, a full path, or a name found in the template
@@ -232,7 +227,7 @@ namespace Microsoft.Office.Interop.Word
         /// </summary>
         public void UpdateStyles()
         {
-            Template t = AttachedTemplate;
+            Template t = Attached;
             foreach (Style st in t.Content.Styles.All)
             {
                 if (m_Styles.Find(st.NameLocal) != null || !m_Styles.DeletedSinceUpdate.Contains(st.NameLocal))
@@ -315,14 +310,13 @@ namespace Microsoft.Office.Interop.Word
         {
             m_Document = document;
             m_Visible = visible;
-            m_Selection = new Selection(this, document.Main);
+            m_Selection = new Selection(document.Main);
             m_Pane = new Pane(this);
         }
 
         public Document Document { get { return m_Document; } }
         public Selection Selection { get { return m_Selection; } }
         public Pane ActivePane { get { return m_Pane; } }
-        public string Caption { get { return m_Document.Name; } }
 
         /// <summary>Width of the style area beside the text, in points.</summary>
         public float StyleAreaWidth
@@ -370,20 +364,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal Sections(Document document) { m_Document = document; }
 
-        public int Count { get { return 1; } }
-        public Section First { get { return this[1]; } }
-
-        public Section this[int Index]
-        {
-            get
-            {
-                if (Index != 1)
-                    throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
-                return new Section(m_Document);
-            }
-        }
-
-        public IEnumerator GetEnumerator() { return new List<Section> { this[1] }.GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return new List<Section> { new Section(m_Document) }.GetEnumerator(); }
     }
 
     public class Section
@@ -394,7 +375,6 @@ namespace Microsoft.Office.Interop.Word
 
         public HeadersFooters Headers { get { return new HeadersFooters(m_Document, true); } }
         public HeadersFooters Footers { get { return new HeadersFooters(m_Document, false); } }
-        public Range Range { get { return m_Document.Content; } }
     }
 
     public class HeadersFooters : IEnumerable
@@ -407,8 +387,6 @@ namespace Microsoft.Office.Interop.Word
             m_Document = document;
             m_Headers = headers;
         }
-
-        public int Count { get { return 3; } }
 
         public HeaderFooter this[WdHeaderFooterIndex Index]
         {
@@ -466,21 +444,6 @@ namespace Microsoft.Office.Interop.Word
             {
                 if (story.Type == WdStoryType.wdMainTextStory || story.Length > 1)
                     m_Ranges.Add(new Range(story, 0, story.Length));
-            }
-        }
-
-        public int Count { get { return m_Ranges.Count; } }
-
-        public Range this[WdStoryType Index]
-        {
-            get
-            {
-                foreach (Range r in m_Ranges)
-                {
-                    if (r.StoryType == Index)
-                        return r;
-                }
-                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
             }
         }
 
@@ -551,26 +514,6 @@ namespace Microsoft.Office.Interop.Word
             return v;
         }
 
-        public Variable this[object Index]
-        {
-            get
-            {
-                Variable v = null;
-                string name = Index as string;
-                if (name != null)
-                    v = Find(name);
-                else
-                {
-                    int i = Convert.ToInt32(Index);
-                    if (i >= 1 && i <= m_List.Count)
-                        v = m_List[i - 1];
-                }
-                if (v == null)
-                    throw TextSpan.Error(5825, "Object has been deleted.");
-                return v;
-            }
-        }
-
         public IEnumerator GetEnumerator() { return new List<Variable>(m_List).GetEnumerator(); }
 
         internal Variable Find(string name)
@@ -581,12 +524,6 @@ namespace Microsoft.Office.Interop.Word
                     return v;
             }
             return null;
-        }
-
-        internal void Remove(Variable v)
-        {
-            m_List.Remove(v);
-            m_Document.OnContentChanged();
         }
 
         internal void Changed() { m_Document.OnContentChanged(); }
@@ -627,8 +564,6 @@ namespace Microsoft.Office.Interop.Word
             m_Value = value;
             m_Owner.Changed();
         }
-
-        public void Delete() { m_Owner.Remove(this); }
     }
 
     /// <summary>
@@ -658,7 +593,7 @@ namespace Microsoft.Office.Interop.Word
                 foreach (string name in KeptBuiltIns)
                     m_List.Add(new DocumentPropertyItem(this, name, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "", null));
                 m_List.Add(new DocumentPropertyItem(this, "Template", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, null,
-                    () => document.AttachedTemplate.Name));
+                    () => document.Attached.Name));
                 m_List.Add(new DocumentPropertyItem(this, "Number of Words", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
                     () => CountWords(document)));
                 m_List.Add(new DocumentPropertyItem(this, "Number of Characters", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
@@ -671,13 +606,20 @@ namespace Microsoft.Office.Interop.Word
         private static object CountWords(Document document)
         {
             int n = 0;
-            foreach (Range w in document.Words)
+            foreach (Range w in EachWord(document))
             {
                 string t = w.Text.Trim();
                 if (t.Length > 0 && Story.IsWordChar(t[0]))
                     n++;
             }
             return n;
+        }
+
+        private static IEnumerable<Range> EachWord(Document document)
+        {
+            Words words = document.Content.Words;
+            for (int i = 1; i <= words.Count; i++)
+                yield return words[i];
         }
 
         private static object CountCharacters(Document document)

@@ -78,9 +78,6 @@ namespace Microsoft.Office.Interop.Word
 
         // ---- Word's members ----
 
-        public Document Document { get { return Story.Doc; } }
-        public WdStoryType StoryType { get { return Story.Type; } }
-
         public int Start { get { return m_Start; } set { SetSpan(value, Math.Max(value, m_End)); } }
         public int End { get { return m_End; } set { SetSpan(Math.Min(m_Start, value), value); } }
 
@@ -88,7 +85,7 @@ namespace Microsoft.Office.Interop.Word
 
         public string Text
         {
-            get { return Story.GetText(m_Start, m_End); }
+            get { return ReadText(); }
             set
             {
                 int s, e;
@@ -97,16 +94,14 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
+        internal virtual string ReadText() { return Story.GetText(m_Start, m_End); }
+
         public Characters Characters { get { return new Characters(Story, m_Start, m_End); } }
         public Words Words { get { return new Words(Story, m_Start, m_End); } }
         public Paragraphs Paragraphs { get { return new Paragraphs(Story, m_Start, m_End); } }
         public ListFormat ListFormat { get { return new ListFormat(this); } }
 
-        public ParagraphFormat ParagraphFormat
-        {
-            get { return new ParagraphFormat(Story, m_Start, m_End); }
-            set { if (value != null) value.CopyTo(new ParagraphFormat(Story, m_Start, m_End)); }
-        }
+        public ParagraphFormat ParagraphFormat { get { return new ParagraphFormat(Story, m_Start, m_End); } }
 
         /// <summary>The same text with its formatting; setting it puts a copy of another range here.</summary>
         public Range FormattedText
@@ -116,7 +111,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 Fragment f = value.TakeFragment();
                 int s, e;
-                Story.Replace(m_Start, m_End, Story.Doc.ImportFragment(f), out s, out e);
+                Story.Replace(m_Start, m_End, Story.Doc.ImportFragment(f), out s, out e, true);
                 SetSpan(s, e);
             }
         }
@@ -130,7 +125,7 @@ namespace Microsoft.Office.Interop.Word
         internal void PutFragment(Fragment f)
         {
             int s, e;
-            Story.Replace(m_Start, m_End, Story.Doc.ImportFragment(f), out s, out e);
+            Story.Replace(m_Start, m_End, Story.Doc.ImportFragment(f), out s, out e, true);
             SetSpan(s, e);
         }
 
@@ -372,8 +367,6 @@ namespace Microsoft.Office.Interop.Word
     public class Range : TextSpan
     {
         internal Range(Story story, int start, int end) : base(story, start, end) { }
-
-        public object Style { get { return get_Style(); } }
     }
 
     /// <summary>
@@ -383,16 +376,18 @@ namespace Microsoft.Office.Interop.Word
     /// </summary>
     public class Selection : TextSpan
     {
-        private readonly Window m_Window;
         private bool m_HasPending;
         private string m_Pending;
 
-        internal Selection(Window window, Story story) : base(story, 0, 0)
-        {
-            m_Window = window;
-        }
+        internal Selection(Story story) : base(story, 0, 0) { }
 
         internal override bool KeepBeforeFinalMark { get { return true; } }
+
+        /// <summary>As in Word, an insertion point's Text is the character after it.</summary>
+        internal override string ReadText()
+        {
+            return Collapsed ? Story.GetText(Start, Start + 1) : base.ReadText();
+        }
 
         internal override void OnMoved()
         {
@@ -409,8 +404,6 @@ namespace Microsoft.Office.Interop.Word
         public object Style { get { return get_Style(); } }
 
         public Range Range { get { return new Range(Story, Start, End); } }
-
-        public Window Window { get { return m_Window; } }
 
         /// <summary>Moves right by characters or words (Unit), or extends the selection (Extend = wdExtend); gives the units moved.</summary>
         public int MoveRight(ref object Unit, ref object Count, ref object Extend)
@@ -515,7 +508,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>Characters of a range, 1-based; an insertion point has one (the character after it).</summary>
-    public class Characters : IEnumerable
+    public class Characters
     {
         private readonly Story m_Story;
         private readonly int m_Start;
@@ -540,20 +533,10 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public Range First { get { return this[1]; } }
-        public Range Last { get { return this[Count]; } }
-
-        public IEnumerator GetEnumerator()
-        {
-            List<Range> list = new List<Range>();
-            for (int i = 1; i <= Count; i++)
-                list.Add(this[i]);
-            return list.GetEnumerator();
-        }
     }
 
     /// <summary>The whole words a range touches, 1-based; an insertion point has the word it is in.</summary>
-    public class Words : IEnumerable
+    public class Words
     {
         private readonly Story m_Story;
         private readonly List<int[]> m_Words = new List<int[]>();
@@ -585,16 +568,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public Range First { get { return this[1]; } }
-        public Range Last { get { return this[Count]; } }
-
-        public IEnumerator GetEnumerator()
-        {
-            List<Range> list = new List<Range>();
-            for (int i = 1; i <= Count; i++)
-                list.Add(this[i]);
-            return list.GetEnumerator();
-        }
     }
 
     /// <summary>The paragraphs a range touches, 1-based.</summary>
@@ -621,9 +594,6 @@ namespace Microsoft.Office.Interop.Word
                 return new Paragraph(m_Story, m_Story.ParaStart(mark), mark);
             }
         }
-
-        public Paragraph First { get { return this[1]; } }
-        public Paragraph Last { get { return this[Count]; } }
 
         public IEnumerator GetEnumerator()
         {
@@ -669,7 +639,6 @@ namespace Microsoft.Office.Interop.Word
         public Range Range { get { return new Range(m_Story, m_Start, m_Mark + 1); } }
         public ParagraphFormat Format { get { return new ParagraphFormat(m_Story, m_Start, m_Mark + 1); } }
         public object get_Style() { return m_Story.Doc.Styles.Find(m_Story.Cells[m_Mark].Para.Style); }
-        public void set_Style(ref object prop) { Range.set_Style(ref prop); }
 
         /// <summary>The paragraph's text (without its mark) in runs of one character style each (stand-in addition).</summary>
         public IList<TextRun> Runs

@@ -79,6 +79,7 @@ namespace Microsoft.Office.Interop.Word
         public readonly WdStoryType Type;
         internal readonly List<Cell> Cells = new List<Cell>();
         private readonly List<WeakReference> m_Spans = new List<WeakReference>();
+        private List<int> m_WordStarts;   // cached until the text changes
 
         public Story(Document doc, WdStoryType type, string finalStyle)
         {
@@ -106,12 +107,15 @@ namespace Microsoft.Office.Interop.Word
                 throw new ArgumentException("A story ends with a paragraph mark.");
             Cells.Clear();
             Cells.AddRange(cells);
+            m_WordStarts = null;
             foreach (TextSpan span in LiveSpans())
                 span.Clamp();
         }
 
         internal void Register(TextSpan span)
         {
+            if (m_Spans.Count >= 256 && m_Spans.Count % 256 == 0)
+                m_Spans.RemoveAll(w => !w.IsAlive);
             m_Spans.Add(new WeakReference(span));
         }
 
@@ -173,6 +177,8 @@ namespace Microsoft.Office.Interop.Word
 
         public List<int> WordStarts()
         {
+            if (m_WordStarts != null)
+                return m_WordStarts;
             List<int> starts = new List<int>();
             int i = 0;
             while (i < Length)
@@ -195,6 +201,7 @@ namespace Microsoft.Office.Interop.Word
                         while (i < Length && IsSpace(Cells[i].Ch)) i++;
                 }
             }
+            m_WordStarts = starts;
             return starts;
         }
 
@@ -252,17 +259,19 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// Replaces [s, e) by the cells (owned by the story afterwards) and gives the span of what was
-        /// inserted. The final paragraph mark stays. Cells ending with a paragraph mark that go into an
-        /// empty paragraph end there: their last mark's attributes go to that paragraph's mark, so
-        /// whole paragraphs put into an empty document give no extra empty paragraph.
+        /// inserted. The final paragraph mark stays. With mergeIntoEmpty (formatted text being put
+        /// in), cells ending with a paragraph mark that go into an empty paragraph end there: their
+        /// last mark's attributes go to that paragraph's mark, so whole paragraphs put into an empty
+        /// document give no extra empty paragraph.
         /// </summary>
-        public void Replace(int s, int e, List<Cell> cells, out int newStart, out int newEnd)
+        public void Replace(int s, int e, List<Cell> cells, out int newStart, out int newEnd, bool mergeIntoEmpty = false)
         {
             s = Math.Max(0, Math.Min(s, Length));
             e = Math.Max(0, Math.Min(e, Length));
             if (s > e) { int t = s; s = e; e = t; }
             if (e > Length - 1) e = Length - 1;
             if (s > e) s = e;
+            m_WordStarts = null;
             if (e > s)
             {
                 Cells.RemoveRange(s, e - s);
@@ -271,7 +280,7 @@ namespace Microsoft.Office.Interop.Word
             }
             int n = cells.Count;
             bool merged = false;
-            if (n > 0 && cells[n - 1].IsMark && Cells[s].IsMark && ParaStart(s) == s)
+            if (mergeIntoEmpty && n > 0 && cells[n - 1].IsMark && Cells[s].IsMark && ParaStart(s) == s)
             {
                 Cells[s].Para = cells[n - 1].Para;
                 cells.RemoveAt(n - 1);

@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
@@ -431,9 +430,6 @@ namespace Microsoft.Office.Interop.Word
             return st;
         }
 
-        [IndexerName("Entry")]
-        public Style this[object Index] { get { return Item(ref Index); } }
-
         /// <summary>Adds a style the user makes (paragraph unless Type says otherwise); an existing name throws COMException.</summary>
         public Style Add(string Name, ref object Type)
         {
@@ -495,6 +491,26 @@ namespace Microsoft.Office.Interop.Word
             DeletedSinceUpdate.Add(st.NameLocal);
             Doc.ForgetStyle(st.NameLocal);
             Doc.OnContentChanged();
+        }
+
+        /// <summary>For the file reader: adds a style, or redefines the one of that name.</summary>
+        internal Style Define(string name, WdStyleType type, string definition)
+        {
+            if (name.Length == 0)
+                throw new FormatException("A style needs a name");
+            Style st = Find(name);
+            if (st == null)
+            {
+                st = new Style(this, name, type, IsBuiltInName(name));
+                m_List.Add(st);
+            }
+            st.StyleType = type;
+            st.BaseName = null;
+            st.NextName = null;
+            st.FontP = new FontProps();
+            st.ParaP = new ParaProps();
+            st.ApplyDefinition(definition);
+            return st;
         }
 
         /// <summary>Takes another sheet's style: redefines the one of that name, or adds a copy.</summary>
@@ -628,21 +644,6 @@ namespace Microsoft.Office.Interop.Word
         {
             get { return Read(p => p.OutlineLevel) ?? (WdOutlineLevel)Undefined; }
             set { Write(p => p.OutlineLevel = value); }
-        }
-
-        /// <summary>The paragraphs' style (null when they differ).</summary>
-        public object get_Style()
-        {
-            if (m_Style != null)
-                return m_Style;
-            string name = null;
-            foreach (int m in m_Story.MarksIn(m_Start, m_End))
-            {
-                string st = m_Story.Cells[m].Para.Style;
-                if (name == null) name = st;
-                else if (name != st) return null;
-            }
-            return m_Story.Doc.Styles.Find(name);
         }
 
         /// <summary>Sets the paragraphs' style; a style the document lacks throws COMException from here (Word's error 5834).</summary>

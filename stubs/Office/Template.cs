@@ -24,7 +24,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string Name { get; private set; }
         public string FullName { get; private set; }
-        public string Path { get { return System.IO.Path.GetDirectoryName(FullName); } }
 
         /// <summary>The template as a document (its body, styles, properties and variables).</summary>
         internal Document Content { get; private set; }
@@ -98,28 +97,6 @@ namespace Microsoft.Office.Interop.Word
 
         internal AutoTextEntries(List<AutoTextEntry> list) { m_List = list; }
 
-        public int Count { get { return m_List.Count; } }
-
-        public AutoTextEntry Item(ref object Index)
-        {
-            string name = Index as string;
-            if (name != null)
-            {
-                foreach (AutoTextEntry e in m_List)
-                {
-                    if (string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))
-                        return e;
-                }
-            }
-            else if (Index != null && !(Index is Missing))
-            {
-                int i = Convert.ToInt32(Index);
-                if (i >= 1 && i <= m_List.Count)
-                    return m_List[i - 1];
-            }
-            throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
-        }
-
         public IEnumerator GetEnumerator() { return new List<AutoTextEntry>(m_List).GetEnumerator(); }
     }
 
@@ -181,32 +158,6 @@ namespace Microsoft.Office.Interop.Word
 
         internal Templates(List<Template> list) { m_List = list; }
 
-        public int Count { get { return m_List.Count; } }
-
-        public Template this[object Index]
-        {
-            get
-            {
-                string name = Index as string;
-                if (name != null)
-                {
-                    foreach (Template t in m_List)
-                    {
-                        if (string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)
-                            || string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase))
-                            return t;
-                    }
-                }
-                else if (Index != null && !(Index is Missing))
-                {
-                    int i = Convert.ToInt32(Index);
-                    if (i >= 1 && i <= m_List.Count)
-                        return m_List[i - 1];
-                }
-                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
-            }
-        }
-
         public IEnumerator GetEnumerator() { return m_List.GetEnumerator(); }
     }
 
@@ -225,8 +176,7 @@ namespace Microsoft.Office.Interop.Word
         internal Template Template { get; private set; }
 
         public string Name { get { return Template.Name; } }
-        public string Path { get { return Template.Path; } }
-        public string FullName { get { return Template.FullName; } }
+        public string Path { get { return System.IO.Path.GetDirectoryName(Template.FullName); } }
 
         public bool Installed
         {
@@ -240,31 +190,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly List<AddIn> m_List;
 
         internal AddIns(List<AddIn> list) { m_List = list; }
-
-        public int Count { get { return m_List.Count; } }
-
-        public AddIn this[object Index]
-        {
-            get
-            {
-                string name = Index as string;
-                if (name != null)
-                {
-                    foreach (AddIn a in m_List)
-                    {
-                        if (string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase))
-                            return a;
-                    }
-                }
-                else if (Index != null && !(Index is Missing))
-                {
-                    int i = Convert.ToInt32(Index);
-                    if (i >= 1 && i <= m_List.Count)
-                        return m_List[i - 1];
-                }
-                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
-            }
-        }
 
         public IEnumerator GetEnumerator() { return new List<AddIn>(m_List).GetEnumerator(); }
     }

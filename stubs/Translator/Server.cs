@@ -73,8 +73,15 @@ namespace Translator
 				Console.Error.WriteLine("Translator: could not register the frame window");
 				return 1;
 			}
-			Console.WriteLine("Translator stand-in (translates nothing): window {0}, output folder {1}, log {2}", hwnd, OutputFolder, logFile);
-			Log(string.Format("started, pid {0}, window {1}", Process.GetCurrentProcess().Id, hwnd));
+			try
+			{
+				Console.WriteLine("Translator stand-in (translates nothing): window {0}, output folder {1}, log {2}", hwnd, OutputFolder, logFile);
+			}
+			catch (IOException)
+			{
+				// Nobody reads its output: the log has it.
+			}
+			Log(string.Format("started, pid {0}, window {1}, output folder {2}", Process.GetCurrentProcess().Id, hwnd, OutputFolder));
 
 			new Thread(Watch) { IsBackground = true }.Start();
 			quit.WaitOne();

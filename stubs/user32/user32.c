@@ -340,6 +340,20 @@ static void *serve_window(void *arg)
 	return NULL;
 }
 
+static void make_dirs(const char *dir)
+{
+	char buf[4096], *p;
+	snprintf(buf, sizeof buf, "%s", dir);
+	for (p = buf + 1; *p; p++) {
+		if (*p == '/') {
+			*p = 0;
+			mkdir(buf, 0777);
+			*p = '/';
+		}
+	}
+	mkdir(buf, 0777);
+}
+
 /* Forgets the windows of processes that are gone. */
 static void remove_stale_records(void)
 {
@@ -371,7 +385,7 @@ EXPORT intptr_t RegisterWindow(const char *cls, const char *title, WNDPROC_T pro
 
 	if (!proc || !cls || !title)
 		return 0;
-	mkdir(dir, 0777);
+	make_dirs(dir);
 	remove_stale_records();
 	fd = socket(AF_INET, SOCK_STREAM, 0);
 	if (fd < 0)

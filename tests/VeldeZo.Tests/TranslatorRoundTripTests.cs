@@ -23,6 +23,12 @@ public class TranslatorRoundTripTests : IDisposable
 	[DllImport("user32.dll")]
 	private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, UIntPtr wParam, IntPtr lParam);
 
+	[DllImport("user32.dll", CharSet = CharSet.Auto)]
+	private static extern IntPtr FindWindow(string cls, string title);
+
+	[DllImport("user32.dll")]
+	private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint pid);
+
 	public TranslatorRoundTripTests()
 	{
 		m_SavedEnv = Array.ConvertAll(m_Env, Environment.GetEnvironmentVariable);
@@ -35,6 +41,10 @@ public class TranslatorRoundTripTests : IDisposable
 
 	public void Dispose()
 	{
+		uint pid;
+		// The translator this test started, even when Connect failed after starting it.
+		if (m_Translator == null && GetWindowThreadProcessId(FindWindow("DBTFrame", null), out pid) != 0)
+			m_Translator = Process.GetProcessById((int)pid);
 		if (m_Translator != null && !m_Translator.HasExited)
 		{
 			m_Translator.Kill();
@@ -85,7 +95,8 @@ public class TranslatorRoundTripTests : IDisposable
 		frame.Close();
 	}
 
-	private const string DocumentText = "Heading 1\tThe title\nNormal\tBody text.\n";
+	// Two styled paragraphs in the Word stand-in's document format (stubs/Office/DocumentFile.cs).
+	private const string DocumentText = "WordStandIn 1\nStyle: Centered Heading|paragraph|base=Normal\nP: Centered Heading|The title\nP: Normal|Body \nR: Acronym|text\nR: |.\n";
 
 	private string[] Output(string name)
 	{
