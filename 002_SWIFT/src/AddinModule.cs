@@ -1380,7 +1380,7 @@ namespace SWIFT
             }
 
             var optionsDlg = new OptionsDialog(false);
-            if (optionsDlg.ShowDialog() == DialogResult.OK)
+            if (optionsDlg.ShowDialog() == DialogResult.OK && RibbonUI != null)
             {
                 RibbonUI.Invalidate();
             }
@@ -2587,7 +2587,7 @@ namespace SWIFT
 
 
 		/// <summary>
-		/// The template ShortName is saved as a custom property so it can be restored on open. Add
+		/// The template's file name is saved as a custom property so it can be restored on open. Add
 		/// fails if the property already exists, and then the existing value is overwritten. Both
 		/// failures are swallowed so saving is never blocked.
 		/// </summary>
@@ -2599,7 +2599,7 @@ namespace SWIFT
 				SWIFT.Styles.StyleMap styleMap = SWIFT.Styles.StyleMap.GetForDocument(doc);
 				if (styleMap != null)
 				{
-					String s = styleMap.CurrentTemplate.ShortName;
+					String s = Path.GetFileName(styleMap.CurrentTemplate.FullPath);
 					bool added = false;
 					try {
 						docProps.Add(DBTTemplateName, false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, s, null);

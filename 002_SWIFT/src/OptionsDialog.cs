@@ -143,8 +143,8 @@ namespace SWIFT
         // Method created to set the proper radio button
         private void SetUserTypeRadioButton(UserTypeChoice myUserType)
         {
-            // Setting Checked from code does not raise the Click handlers, so this switch does not
-            // change m_UserType or the description text.
+            // Setting Checked from code does not raise the Click handlers; the Click of the button
+            // made active is raised after the switch.
             switch (myUserType)
             {
                 case UserTypeChoice.AllControls:
@@ -180,6 +180,8 @@ namespace SWIFT
                     this.radioButtonAllControls.Select();
                     break;
             }
+            // Windows clicks a radio button when it gets focus as the dialog opens; Mono does not.
+            InvokeOnClick(this.ActiveControl, EventArgs.Empty);
         }
 
         private bool ValidBrailleRibbonKey(string strKeyValue, out string strErrorMessage)
@@ -232,25 +234,24 @@ namespace SWIFT
                     theGuard.Leave();
                 }
             }
-            // Directory.GetFiles treats a three-letter extension pattern as "starts with", so
-            // "BANA*.dot" also matches .dotx and .dotm files. Names found in both folders are
+            // "BANA*.dot*" matches .dot, .dotx and .dotm files. Names found in both folders are
             // added twice.
-            string[] templateFiles = Directory.GetFiles(strTemplatePath, "BANA*.dot");
+            string[] templateFiles = Directory.GetFiles(strTemplatePath, "BANA*.dot*");
 
             foreach (string templateFileName in templateFiles)
             {
-                int iIndex = templateFileName.LastIndexOf("\\");
+                int iIndex = templateFileName.LastIndexOf(Path.DirectorySeparatorChar);
 
                 // Keeps only the file name. For example, "C:\T\BANA.dot" has its last backslash at
                 // index 4, so this is Substring(5, 8), which gives "BANA.dot".
                 this.comboBoxBANATemplate.Items.Add(templateFileName.Substring(iIndex + 1, (templateFileName.Length - (iIndex + 1))));    
             }
 
-            string[] userTemplateFiles = Directory.GetFiles(strUserTemplatePath, "BANA*.dot");
+            string[] userTemplateFiles = Directory.GetFiles(strUserTemplatePath, "BANA*.dot*");
 
             foreach (string templateFileName in userTemplateFiles)
             {
-                int iIndex = templateFileName.LastIndexOf("\\");
+                int iIndex = templateFileName.LastIndexOf(Path.DirectorySeparatorChar);
 
                 this.comboBoxBANATemplate.Items.Add(templateFileName.Substring(iIndex + 1, (templateFileName.Length - (iIndex + 1))));    
             }

@@ -92,9 +92,9 @@ namespace SWIFT {
             // back into the real characters of the folder path.
             Uri uri = new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
             String path = System.Uri.UnescapeDataString(System.IO.Path.GetFullPath(uri.AbsolutePath));
-            // Everything up to and including the last backslash is the add-in's folder, so the
-            // help file is expected in Documentation\EN beside the assembly.
-            return path.Substring(0, path.LastIndexOf('\\') + 1) + @"Documentation\EN\SWIFT.chm";
+            // Everything up to and including the last directory separator is the add-in's folder,
+            // so the help file is expected in Documentation\EN beside the assembly.
+            return path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1) + @"Documentation\EN\SWIFT.chm";
          }
       }
 

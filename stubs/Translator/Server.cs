@@ -243,7 +243,14 @@ namespace Translator
 				return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_ERROR_PARAM_FORMAT;
 			}
 			OBMETRO_DOTNET_ERROR result = Requests.Run(msg, buf);
-			view.WriteArray(0, buf, 0, buf.Length);
+			lock (clients)
+			{
+				// Another frame of the client may have handed the same file over again while the
+				// request ran, which replaced the view: the results go to the current one.
+				Client c;
+				if (clients.TryGetValue(clientPid, out c) && c.View != null)
+					c.View.WriteArray(0, buf, 0, buf.Length);
+			}
 			Log(string.Format("request 0x{0:X} from {1}: {2}", msg, clientPid, result));
 			return result;
 		}

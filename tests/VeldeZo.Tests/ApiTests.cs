@@ -88,11 +88,14 @@ public class ApiTests : IDisposable
 			Assert.Equal((IntPtr)996, result);
 			Assert.False(ObmetroWindow.ExceptionIsSendMessageResultUnexpected(new DBTException("other"), out result));
 
-			// A request answered busy goes to the completion as arErrorBusy.
+			// A request answered busy goes to the completion as arErrorBusy, then throws the
+			// DBTException the add-in shows as busy.
 			window.Answer = msg => msg < ObmetroWindow.WM_APP + 100 ? 0 : 996;
 			ObmetroFrame frame = installation.Connect();
 			Completion completion = new Completion();
-			Assert.False(frame.CreateDocument("a.doc", "b.doc", "BANA (UEB)", "c.mws", completion));
+			e = Assert.Throws<DBTException>(() => frame.CreateDocument("a.doc", "b.doc", "BANA (UEB)", "c.mws", completion));
+			Assert.True(ObmetroWindow.ExceptionIsSendMessageResultUnexpected(e, out result));
+			Assert.Equal((IntPtr)996, result);
 			Assert.Equal((uint)AsyncRequestTags.arErrorBusy, completion.Failure);
 			Assert.True(frame.IsBusy);
 			frame.Close();

@@ -394,7 +394,7 @@ namespace SWIFT.Styles
 					if(!s.BuiltIn)
 					{
 						strDetails = strDetails + 
-							StringLocalizer.Localize("User defined")?.ToString() + vt;
+							StringLocalizer.Localize("User defined").Display + vt;
 					}
 
 					// Based on another style?
@@ -427,12 +427,12 @@ namespace SWIFT.Styles
 					}
 
 					// Italic, bold?
-					if(s.Font.Bold > 0)
+					if(s.Font.Bold != 0)
 					{
 						strDetails += StringLocalizer.Localize("; Bold on").Display;
 					}
 
-					if(s.Font.Italic > 0)
+					if(s.Font.Italic != 0)
 					{
 						strDetails += StringLocalizer.Localize("; Italic on").Display;
 					}
@@ -442,12 +442,12 @@ namespace SWIFT.Styles
 						strDetails += StringLocalizer.Localize("; Underline on").Display;
 					}
 
-					if(s.Font.StrikeThrough > 0)
+					if(s.Font.StrikeThrough != 0)
 					{
 						strDetails += StringLocalizer.Localize("; Strike Through on").Display;
 					}
 
-					if(s.Font.Hidden > 0)
+					if(s.Font.Hidden != 0)
 					{
 						strDetails += StringLocalizer.Localize("; Hidden on").Display;
 					}

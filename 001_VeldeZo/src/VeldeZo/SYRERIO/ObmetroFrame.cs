@@ -85,8 +85,9 @@ namespace VeldeZo.SYRERIO
 		/// Asks the translator to open a document: it reads tmpCopyPath, styles it with the style
 		/// map at styleMapPath under the template templateShortName, and names it after docPath.
 		/// The completion hears OnRequestSuccess with the ObmetroDocument, or OnRequestFailure with
-		/// the result (AsyncRequestTags.arErrorBusy while the translator is busy). Returns whether
-		/// the document was opened.
+		/// the result. Returns whether the document was opened. While the translator (or another
+		/// request of this process) is busy, the completion hears arErrorBusy and then a
+		/// DBTException is thrown, in which ExceptionIsSendMessageResultUnexpected finds 996.
 		/// </summary>
 		public bool CreateDocument(string docPath, string tmpCopyPath, string templateShortName, string styleMapPath, IAsyncRequestCompletion completion)
 		{
@@ -112,6 +113,8 @@ namespace VeldeZo.SYRERIO
 			if (result == (uint)OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_OK)
 				result = (uint)AsyncRequestTags.arErrorUnknown;
 			Complete(completion, c => c.OnRequestFailure(result, null));
+			if (result == (uint)AsyncRequestTags.arErrorBusy)
+				throw new DBTException("The translator is busy; try again in a moment.", new ObmetroSendMessageException((uint)OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_FRAME_CREATE_DOC, (IntPtr)result));
 			return false;
 		}
 
