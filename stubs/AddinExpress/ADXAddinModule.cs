@@ -33,6 +33,8 @@
 //     wide, and show it; asked again for a shown control, bring it forward. The control is a
 //     UserControl (custom task panes) or a Form with TopLevel false (Word 2003 task panes); the
 //     close button hides a UserControl's pane and calls Close() on a Form.
+//   HideTaskPane(hostWindow, control): hide that control's pane (as its close button does for a
+//     UserControl); a pane hidden or never shown is left as it is.
 //   InvalidateRibbon(): re-read every getVisible, getLabel, getImage and getEnabled of the ribbon.
 //   DialogOwner: the window that owns the dialogs the stand-in shows (the error dialog); when it
 //     is a Control, dialogs asked for from other threads are shown on its thread.
@@ -56,6 +58,7 @@ namespace AddinExpress.MSO
 	public interface IADXHostUI
 	{
 		void ShowTaskPane(object hostWindow, Control control, string title, int width);
+		void HideTaskPane(object hostWindow, Control control);
 		void InvalidateRibbon();
 		IWin32Window DialogOwner { get; }
 	}

@@ -35,8 +35,8 @@ namespace AddinExpress.MSO
 
 		/// <summary>
 		/// Setting true on a connected pane raises OnTaskPaneBeforeShow and, unless cancelled, shows
-		/// the instance of the host's active window. Setting false only records it (the add-in sets it
-		/// false only in its designer code, before it is connected).
+		/// the instance of the host's active window; setting false on a connected pane hides that
+		/// instance. Before it is connected a pane only records the value.
 		/// </summary>
 		public bool Visible
 		{
@@ -45,6 +45,8 @@ namespace AddinExpress.MSO
 			{
 				if (!value || !IsConnected)
 				{
+					if (!value && IsConnected && Module.ActiveHostWindow != null)
+						this[Module.ActiveHostWindow].Hide();
 					m_Visible = value;
 					return;
 				}
@@ -108,6 +110,13 @@ namespace AddinExpress.MSO
 					m_Control = m_Pane.CreateControl();
 				return m_Control;
 			}
+		}
+
+		internal void Hide()
+		{
+			IADXHostUI ui = ADXAddinModule.HostUI;
+			if (ui != null && m_Control != null)
+				ui.HideTaskPane(m_Window, m_Control);
 		}
 
 		internal void Show()

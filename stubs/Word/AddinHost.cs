@@ -14,6 +14,7 @@
 //                      when a window handles that event (to refresh later, on its own thread)
 //   host.CommandBars   Word 2003: the add-in's menus (ADXMainMenu) and toolbars (ADXCommandBar)
 //   host.TaskPanes     the task panes the add-in asked to show; TaskPaneShown tells a window
+//                      (TaskPaneHidden: the add-in hid one)
 //   host.DialogOwner   the window that owns the add-in's error dialog (null: none)
 //   host.Quit()        quits the Application (its Quit event reaches the add-in)
 using System;
@@ -102,6 +103,7 @@ namespace Word
         public event EventHandler RibbonChanged;
         public event EventHandler Invalidated;
         public event EventHandler<TaskPaneEventArgs> TaskPaneShown;
+        public event EventHandler<TaskPaneEventArgs> TaskPaneHidden;
 
         public int MajorVersion
         {
@@ -296,6 +298,13 @@ namespace Word
             pane.Width = width;
             if (TaskPaneShown != null)
                 TaskPaneShown(this, new TaskPaneEventArgs(pane));
+        }
+
+        void IADXHostUI.HideTaskPane(object hostWindow, Control control)
+        {
+            TaskPaneInfo pane = m_TaskPanes.Find(p => p.Control == control);
+            if (pane != null && TaskPaneHidden != null)
+                TaskPaneHidden(this, new TaskPaneEventArgs(pane));
         }
 
         void IADXHostUI.InvalidateRibbon()

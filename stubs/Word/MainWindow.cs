@@ -73,6 +73,7 @@ namespace Word
             m_App.Changed += delegate { Schedule(ref m_RedrawPending, Redraw); };
             m_Host.Invalidated += delegate { Schedule(ref m_RefreshPending, Refresh); };
             m_Host.TaskPaneShown += (s, e) => ShowPane(e.Pane);
+            m_Host.TaskPaneHidden += (s, e) => HidePane(e.Pane.Control);
         }
 
         private readonly Dictionary<Keys, Action> m_Keys = new Dictionary<Keys, Action>();
@@ -261,10 +262,7 @@ namespace Word
                     if (control is Form)
                         ((Form)control).Close();
                     else
-                    {
-                        frame.Visible = false;
-                        frame.Tag = null;
-                    }
+                        HidePane(control);
                 };
                 header.Controls.Add(title);
                 header.Controls.Add(close);
@@ -285,6 +283,17 @@ namespace Word
             frame.Tag = pane;
             frame.Visible = true;
             ShowPanesOf(ActiveWindowOrNull);
+        }
+
+        /// <summary>Hides a pane until it is shown again (a hidden pane has no TaskPaneInfo tag).</summary>
+        private void HidePane(Control control)
+        {
+            Panel frame;
+            if (m_Panes.TryGetValue(control, out frame))
+            {
+                frame.Visible = false;
+                frame.Tag = null;
+            }
         }
 
         private Microsoft.Office.Interop.Word.Window ActiveWindowOrNull

@@ -50,6 +50,7 @@ public class StyleMapperTests : IDisposable
 		m_Word.Open(path);
 		Assert.Empty(m_Word.Click("StyleMapper"));
 		UICore ui = (UICore)m_Word.Module.StyleMapPane[m_Word.App.ActiveWindow].Control;
+		Assert.Equal(Path.GetDirectoryName(UserMap), SWIFT.AddinModule.DBT_Installation.UserTemplateDir);
 		Until(() => Listed(ui, "gridParagraph").Any(r => r.Contains("|True|")));
 		return ui;
 	}
@@ -170,7 +171,7 @@ public class StyleMapperTests : IDisposable
 		Map(ui, "gridCharacter", "Strong", "title");
 		string file = Path.Combine(m_Dir, "map.xml");
 		Assert.True(ui.StyleMap.WriteXml(file));
-		string xml = File.ReadAllText(file); File.WriteAllText("/tmp/s5/map.xml", xml);
+		string xml = File.ReadAllText(file);
 		Assert.Contains("<map class=\"Heading 1\" style=\"h1.\" level=\"2\" aggregate=\"yes\" center=\"false\" />", xml);
 		Assert.Contains("<map class=\"Strong\" style=\"title\" />", xml);
 

@@ -1,6 +1,7 @@
-// Jobs 2-4: Open in DBT, Emboss Direct and Print Braille clicked on the ribbon of the stand-in Word
-// with SWIFT loaded; the document (or the selection) goes through the translator API to the
-// translator stand-in, which writes it, each paragraph with its mapped style, to its output folder.
+// Jobs 2-4: Open in DBT, Emboss Direct and Print Braille clicked on the ribbon (or the Word 2003
+// menu) of the stand-in Word with SWIFT loaded; the document (or the selection) goes through the
+// translator API to the translator stand-in, which writes it, each paragraph with its mapped
+// style, to its output folder.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -90,7 +91,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 	}
 
 	[Fact]
-	public void OpenInDBTSendsTheDocumentWithItsStylesMappedOrOnlyTheSelection_FromRibbonAndMenu()
+	public void OpenInDBTFromRibbonOrMenuSendsTheDocumentWithItsStylesMappedOrOnlyTheSelection()
 	{
 		using (Harness h = Harness.Load(Ini))
 		{
@@ -156,23 +157,25 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 		using (Harness h = Harness.Load(Ini))
 		{
 			h.Open(Write("Report.docx", Report));
-			// Another request holds the translator: its copy is a pipe nobody writes yet.
+			// Another request to the translator is under way: it waits in its messenger (the
+			// add-in's, which encodes it) until released.
 			ObmetroInstallation installation = new ObmetroInstallations().Best(false);
 			ObmetroFrame frame = installation.Connect();
-			frame.CreateMessengerDelegate = (ObmetroMessengerFactory)Delegate.CreateDelegate(typeof(ObmetroMessengerFactory), h.Module,
+			ObmetroMessengerFactory encode = (ObmetroMessengerFactory)Delegate.CreateDelegate(typeof(ObmetroMessengerFactory), h.Module,
 				typeof(SWIFT.AddinModule).GetMethod("DBT_CreateMessenger", BindingFlags.NonPublic | BindingFlags.Instance));
-			string pipe = Path.Combine(m_Translator.Dir, "pipe");
-			Process.Start("mkfifo", "\"" + pipe + "\"").WaitForExit();
+			ManualResetEvent sending = new ManualResetEvent(false), release = new ManualResetEvent(false);
+			frame.CreateMessengerDelegate = (w, msg, wParam, lParam) => { sending.Set(); release.WaitOne(); return encode(w, msg, wParam, lParam); };
 			bool created = false;
-			Thread pending = new Thread(() => created = frame.CreateDocument(Path.Combine(m_Translator.Dir, "Slow.docx"), pipe, "Standard Literary", Path.Combine(installation.TemplateDir, "standard.mws"), null));
+			Thread pending = new Thread(() => created = frame.CreateDocument(Path.Combine(m_Translator.Dir, "Slow.docx"), Write("Slow.tmp", Report), "Standard Literary", Path.Combine(installation.TemplateDir, "standard.mws"), null));
+			pending.IsBackground = true;
 			pending.Start();
-			for (int i = 0; i < 100 && !frame.IsBusy; i++)
-				Thread.Sleep(50);
+			Assert.True(sending.WaitOne(10000));
 
 			Assert.Equal(new[] { "SWIFT: DBT is busy. Please try again in a moment." }, h.Click("PrintBraille"));
 			Assert.Null(Output("Report", ".prn"));
-			File.WriteAllText(pipe, Report);
+			release.Set();
 			Assert.True(pending.Join(10000) && created);
+			Assert.Equal(Mapped, Output("Slow", ".txt"));
 			frame.Close();
 			Assert.Empty(h.Click("PrintBraille"));
 			Assert.Equal(Mapped, Output("Report", ".prn"));

@@ -74,6 +74,16 @@ namespace SWIFT.Styles
 		}
 
 		/// <summary>
+		/// A disposed pane (a closed Word 2003 pane) no longer hears from its map.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				StyleMap = null;
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
 		/// Before the map reverts to the new template's map: unsaved changes to the current
 		/// template's map may still be saved.
 		/// </summary>
