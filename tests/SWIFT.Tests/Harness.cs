@@ -17,7 +17,8 @@
 //   Harness.Answering(action, "Yes", "OK")    runs action, pressing these buttons in turn on the
 //                                             modal dialogs it shows; gives the dialogs' texts
 //   Harness.Answering(action, form => "OK")   ... or lets a function fill in each dialog and name
-//                                             its button
+//                                             its button; the function may call Answering for the
+//                                             dialogs it opens (the dialog it answers is left alone)
 //   Harness.IniPath                           SWIFT.ini beside SWIFT.dll
 // A dialog's text is "<title>: <message>" (message boxes) or "<title>: <its labels>". Captions
 // match without '&' and a trailing "..." or line break. A dialog with no answer left, or without
@@ -142,6 +143,8 @@ public sealed class Harness : IDisposable
         return Answering(action, form => queue.Count > 0 ? queue.Dequeue() : null);
     }
 
+    private static readonly HashSet<Form> s_Answering = new HashSet<Form>();
+
     public static List<string> Answering(Action action, Func<Form, string> answer)
     {
         List<string> seen = new List<string>();
@@ -152,10 +155,18 @@ public sealed class Harness : IDisposable
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.Modal || !form.Visible || !done.Add(form))
+                    if (!form.Modal || !form.Visible || s_Answering.Contains(form) || !done.Add(form))
                         continue;
-                    seen.Add(TextOf(form));
-                    Press(form, answer(form));
+                    s_Answering.Add(form);
+                    try
+                    {
+                        seen.Add(TextOf(form));
+                        Press(form, answer(form));
+                    }
+                    finally
+                    {
+                        s_Answering.Remove(form);
+                    }
                 }
             };
             timer.Start();
