@@ -60,6 +60,7 @@ namespace SWIFT.Styles
 			get { return m_StyleMap; }
 			set
 			{
+				EndEdit();
 				if (m_StyleMap != null)
 					m_StyleMap.RemoveDisplayInstance(this);
 				m_StyleMap = value;
@@ -278,9 +279,9 @@ namespace SWIFT.Styles
 				dialog.InitialDirectory = AddinModule.DBT_Installation.UserTemplateDir;
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
-					// Entries the map has already are kept; the file adds the others.
-					if (!m_StyleMap.ReadAny(dialog.FileName, true))
-						MessageBox.Show(StringLocalizer.Format("Not all of the style map {0} could be imported.", dialog.FileName));
+					// Entries the map has already are kept and the file adds the others, so a false
+					// result is no failure here (ReadClassic reports the lines it can't read).
+					m_StyleMap.ReadAny(dialog.FileName, true);
 					m_StyleMap.DataDescription = StyleMap.Imported;
 					FillLists();
 				}
@@ -301,10 +302,10 @@ namespace SWIFT.Styles
 				{
 					try
 					{
-						bool written = Path.GetExtension(dialog.FileName).ToLowerInvariant() == ".xml" ?
-							m_StyleMap.WriteXml(dialog.FileName) : m_StyleMap.WriteClassic(dialog.FileName);
-						if (!written)
-							MessageBox.Show(StringLocalizer.Format("The style map could not be exported to {0}.", dialog.FileName));
+						if (Path.GetExtension(dialog.FileName).ToLowerInvariant() == ".xml")
+							m_StyleMap.WriteXml(dialog.FileName);
+						else
+							m_StyleMap.WriteClassic(dialog.FileName);
 					}
 					catch (Exception ex)
 					{
