@@ -2229,9 +2229,7 @@ namespace SWIFT
 			{
 				// this error can be ignored
 			}
-			// Unlike the style-map variant, this activates without checking for a null instance
-			// first.
-			if (doActivate)
+			if (doActivate && this.m_Word2003TaskPanes.AcronymTables.CurrentTaskPaneInstance != null)
 			{
 				this.m_Word2003TaskPanes.AcronymTables.CurrentTaskPaneInstance.Activate();
 			}
