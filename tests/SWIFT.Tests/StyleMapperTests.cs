@@ -105,9 +105,9 @@ public class StyleMapperTests : IDisposable
 		// Only the recommended translator styles to choose from: pg is not one.
 		var choices = ((DataGridViewComboBoxColumn)Find<DataGridView>(ui, "gridParagraph").Columns[2]).Items;
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = false;
-		Assert.Contains("pg", choices.Cast<string>());
+		Assert.Contains("pg.", choices.Cast<string>());
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = true;
-		Assert.Equal(new[] { "", "para", "h1.", "h2.", "h3.", "title", "list" }, choices.Cast<string>());
+		Assert.Equal(new[] { "", "para.", "h1.", "h2.", "h3.", "title.", "list." }, choices.Cast<string>());
 	}
 
 	[Fact]
@@ -135,14 +135,14 @@ public class StyleMapperTests : IDisposable
 	public void ChangingTheTargetTemplateLoadsItsMap()
 	{
 		UICore ui = Show("P: Heading 1|The title\n");
-		Map(ui, "gridParagraph", "Heading 1", "title");
+		Map(ui, "gridParagraph", "Heading 1", "title.");
 		ComboBox box = Find<ComboBox>(ui, "comboBoxTemplate");
 		var seen = Harness.Answering(() => box.SelectedItem = box.Items.Cast<ObmetroTemplateFile>().Single(t => t.ShortName == "BANA (UEB) Literary"), "Yes", "OK");
 		Assert.Contains(seen, d => d.Contains("unsaved changes"));
 		Assert.Contains("  MappedName = \"title\"", File.ReadAllText(UserMap));
 		Assert.Equal("BANA (UEB) Literary", ui.StyleMap.CurrentTemplate.ShortName);
 		Assert.Equal("Default", Find<Label>(ui, "labelStatus").Text);
-		Assert.Equal("poetry", ui.StyleMap.FindDataRow("Poetry")["DBTStyle"]);
+		Assert.Equal("poetry.", ui.StyleMap.FindDataRow("Poetry")["DBTStyle"]);
 		Until(() => Listed(ui, "gridParagraph").Contains("Heading 1|True|h1."));
 	}
 
@@ -159,8 +159,8 @@ public class StyleMapperTests : IDisposable
 		Assert.Equal(new[] { "SWIFT: Unable to parse .mws file." }, seen);
 		Assert.Equal("h1.", map.FindDataRow("Heading 1")["DBTStyle"]);
 		Assert.Null(map.FindDataRow("Quote"));
-		Assert.Equal("para", map.FindDataRow("Normal")["DBTStyle"]);
-		Assert.Equal("list", map.FindDataRow("Poetry")["DBTStyle"]);
+		Assert.Equal("para.", map.FindDataRow("Normal")["DBTStyle"]);
+		Assert.Equal("list.", map.FindDataRow("Poetry")["DBTStyle"]);
 	}
 
 	[Fact]
@@ -168,17 +168,17 @@ public class StyleMapperTests : IDisposable
 	{
 		File.WriteAllText(Path.Combine(m_Dir, "data", "CommonTemplates", "standard.mws"), CommonMap);
 		UICore ui = Show("P: Normal|Body \nR: Strong|text\n");
-		Map(ui, "gridCharacter", "Strong", "title");
+		Map(ui, "gridCharacter", "Strong", "title.");
 		string file = Path.Combine(m_Dir, "map.xml");
 		Assert.True(ui.StyleMap.WriteXml(file));
 		string xml = File.ReadAllText(file);
 		Assert.Contains("<map class=\"Heading 1\" style=\"h1.\" level=\"2\" aggregate=\"yes\" center=\"false\" />", xml);
-		Assert.Contains("<map class=\"Strong\" style=\"title\" />", xml);
+		Assert.Contains("<map class=\"Strong\" style=\"title.\" />", xml);
 
 		StyleMap map = ui.StyleMap;
 		Assert.True(map.ReadAny(file, false));
 		Assert.Equal(new object[] { "h1.", "2", true }, new[] { "DBTStyle", "Level", "IsAggregate" }.Select(c => map.FindDataRow("Heading 1")[c]));
-		Assert.Equal(new object[] { "title", (int)StyleMapStyleType.STYLE_TYPE_CHAR }, new[] { "DBTStyle", "Type" }.Select(c => map.FindDataRow("Strong")[c]));
+		Assert.Equal(new object[] { "title.", (int)StyleMapStyleType.STYLE_TYPE_CHAR }, new[] { "DBTStyle", "Type" }.Select(c => map.FindDataRow("Strong")[c]));
 		Assert.Null(map.FindDataRow("Emphasis"));
 	}
 }

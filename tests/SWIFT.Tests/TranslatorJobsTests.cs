@@ -62,7 +62,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 	private const string Ini = "[User]\nUserType=2\nShowSetupAtStartup=False\n[Diagnostics]\nStyleScannerThreading=No\n";
 	// Two styled paragraphs in the Word stand-in's format; the standard template maps Heading 1 to h1.
 	private const string Report = "WordStandIn 1\nP: Heading 1|The title\nP: Normal|Body text.\n";
-	private static readonly string[] Mapped = { "[h1.] The title", "[para] Body text." };
+	private static readonly string[] Mapped = { "[h1.] The title", "[para.] Body text." };
 	private const string Selected = "SWIFT: You have selected content in this document.\nWhat would you like to ";
 
 	private readonly Translator m_Translator;
@@ -101,9 +101,9 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 
 			h.Select("Body text");
 			Assert.Equal(new[] { Selected + "appear in DBT?" }, h.Click("OpenInDBT", "Selection"));
-			Assert.Equal(new[] { "[para] Body text" }, Output("Report", ".txt"));
+			Assert.Equal(new[] { "[para.] Body text" }, Output("Report", ".txt"));
 			h.Click("OpenInDBT", "Cancel");
-			Assert.Equal(new[] { "[para] Body text" }, Output("Report", ".txt"));
+			Assert.Equal(new[] { "[para.] Body text" }, Output("Report", ".txt"));
 		}
 		using (Harness h = Harness.Load(Ini, word2003: true))
 		{
@@ -126,7 +126,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 
 			h.Select("Body");
 			Assert.Equal(new[] { Selected + question }, h.Click(id, "Selection"));
-			Assert.Equal(new[] { "[para] Body" }, Output("Report", ext));
+			Assert.Equal(new[] { "[para.] Body" }, Output("Report", ext));
 			h.Click(id, "Document");
 			Assert.Equal(Mapped, Output("Report", ext));
 		}
@@ -147,7 +147,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 			Assert.Equal(new[] { "SWIFT: Do you really want to open an empty document in DBT?" }, h.Click("OpenInDBT", "No"));
 			Assert.Empty(Directory.Exists(m_Translator.Out) ? Directory.GetFiles(m_Translator.Out, "*.*").Where(f => !f.EndsWith(".log")) : new string[0]);
 			h.Click("OpenInDBT", "Yes");
-			Assert.Equal(new[] { "[para] " }, Output("Empty", ".txt"));
+			Assert.Equal(new[] { "[para.] " }, Output("Empty", ".txt"));
 		}
 	}
 

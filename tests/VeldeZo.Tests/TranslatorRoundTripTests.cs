@@ -72,7 +72,7 @@ public class TranslatorRoundTripTests : IDisposable
 
 		Completion completion = new Completion();
 		Assert.True(frame.CreateDocument(Path.Combine(m_Dir, "Report.docx"), copy, "BANA (UEB) Literary", styleMap, completion));
-		string[] expected = { "[h1.] The title", "[para] Body text." };
+		string[] expected = { "[h1.] The title", "[para.] Body text." };
 		Assert.Equal(expected, Output("Report.txt"));
 		ObmetroDocument doc = completion.Document;
 		Assert.True(doc.Emboss(null));
