@@ -753,7 +753,7 @@ namespace SWIFT.Styles
                         myDoc.CustomDocumentProperties.Add(
                             mapKeyString,
                             false,
-                            Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString,
+                            Microsoft.Office.Core.DocProperties.offPropertyTypeString,
                             mapValueString.ToString(),
                             ""
                             );
@@ -818,7 +818,7 @@ namespace SWIFT.Styles
                         myDoc.CustomDocumentProperties.Add(
                             mapKeyString,
                             false,
-                            Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString,
+                            Microsoft.Office.Core.DocProperties.offPropertyTypeString,
                             mapValueString.ToString(),
                             ""
                             );
