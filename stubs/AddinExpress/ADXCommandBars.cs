@@ -50,7 +50,6 @@ namespace AddinExpress.MSO
 	/// <summary>Controls added to the host's main menu bar (CommandBarName).</summary>
 	public class ADXMainMenu : ADXCommandBar
 	{
-		public ADXMainMenu() { }
 		public ADXMainMenu(IContainer container) : base(container) { }
 
 		/// <summary>The host whose menu bar this menu extends.</summary>
@@ -77,7 +76,6 @@ namespace AddinExpress.MSO
 	{
 		private readonly ADXCommandBarControls m_Controls = new ADXCommandBarControls();
 
-		public ADXCommandBarPopup() { }
 		public ADXCommandBarPopup(IContainer container) : base(container) { }
 
 		public ADXCommandBarControls Controls { get { return m_Controls; } }
@@ -85,7 +83,6 @@ namespace AddinExpress.MSO
 
 	public class ADXCommandBarButton : ADXCommandBarControl
 	{
-		public ADXCommandBarButton() { Image = -1; }
 		public ADXCommandBarButton(IContainer container) : base(container) { Image = -1; }
 
 		public string DescriptionText { get; set; }

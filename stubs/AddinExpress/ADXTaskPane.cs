@@ -13,7 +13,6 @@ namespace AddinExpress.MSO
 		private readonly Dictionary<object, ADXTaskPaneInstance> m_Instances = new Dictionary<object, ADXTaskPaneInstance>();
 		private bool m_Visible;
 
-		public ADXTaskPane() { }
 		public ADXTaskPane(IContainer container) { container.Add(this); }
 
 		internal ADXAddinModule Module { get; set; }

@@ -27,7 +27,6 @@ namespace AddinExpress.MSO
 	{
 		private ADXAddinModule m_Module;
 
-		public ADXWordAppEvents() { }
 		public ADXWordAppEvents(IContainer container) { container.Add(this); }
 
 		public event ADXHostBeforeSave_EventHandler DocumentBeforeSave;

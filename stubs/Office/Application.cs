@@ -1,5 +1,5 @@
 // Stand-in for Word's object model (Microsoft.Office.Interop.Word): the application with its documents,
-// options, templates, global templates (AddIns), command bars and events. Everything is in memory;
+// options, templates, global templates (AddIns), command bars (none) and events. Everything is in memory;
 // documents and templates are files in DocumentFile's format.
 //
 // Host surface (what a window uses; everything else is Word's own members):
@@ -14,11 +14,11 @@
 //                                      Word's interop, call it through _Application: on Application
 //                                      the name is the event)
 //   Changed (event)                    raised after any change to documents, selections, windows,
-//                                      command bars or the document list, unless ScreenUpdating is
+//                                      or the document list, unless ScreenUpdating is
 //                                      off (one Changed follows when it is turned back on); sender is
 //                                      the Document changed, or the Application
 // Data folder: Templates (user templates, Normal.dotm), Startup (global templates), Samples
-// (documents folder); Options.set_DefaultFilePath moves them.
+// (documents folder).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,7 +43,6 @@ namespace Microsoft.Office.Interop.Word
         private Template m_Normal;
         private bool m_ScreenUpdating = true;
         private bool m_ChangedWhileOff;
-        private bool m_Visible = true;
         private int m_NewCount;
         private string m_Version = "16.0";
         internal Fragment Clipboard;
@@ -52,8 +51,8 @@ namespace Microsoft.Office.Interop.Word
         {
             if (dataFolder == null)
                 dataFolder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(_Application).Assembly.Location), "data");
-            m_Options = new Options(this, System.IO.Path.GetFullPath(dataFolder));
-            m_CommandBars = new Microsoft.Office.Core.CommandBars(this, () => RaiseChanged(this));
+            m_Options = new Options(System.IO.Path.GetFullPath(dataFolder));
+            m_CommandBars = new Microsoft.Office.Core.CommandBars();
             LoadNormalAndGlobals();
         }
 
@@ -94,7 +93,6 @@ namespace Microsoft.Office.Interop.Word
 
         internal Options OptionsInternal { get { return m_Options; } }
 
-        internal void ReloadTemplates() { LoadNormalAndGlobals(); }
         internal Template NormalTemplate { get { return m_Normal; } }
 
         private Template LoadTemplate(string fullName)
@@ -279,8 +277,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public bool Visible { get { return m_Visible; } set { m_Visible = value; RaiseChanged(this); } }
-
         /// <summary>The active document; throws COMException when no document is open.</summary>
         public Document ActiveDocument
         {
@@ -399,12 +395,10 @@ namespace Microsoft.Office.Interop.Word
 
     public class Options
     {
-        private readonly _Application m_App;
         private readonly Dictionary<WdDefaultFilePath, string> m_Paths = new Dictionary<WdDefaultFilePath, string>();
 
-        internal Options(_Application app, string dataFolder)
+        internal Options(string dataFolder)
         {
-            m_App = app;
             m_Paths[WdDefaultFilePath.wdUserTemplatesPath] = Path.Combine(dataFolder, "Templates");
             m_Paths[WdDefaultFilePath.wdStartupPath] = Path.Combine(dataFolder, "Startup");
             m_Paths[WdDefaultFilePath.wdDocumentsPath] = Path.Combine(dataFolder, "Samples");
@@ -426,14 +420,6 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>A folder Word uses ("" for those the model has none of).</summary>
         public string get_DefaultFilePath(WdDefaultFilePath Path) { return PathOf(Path); }
-
-        /// <summary>Sets a folder; setting the user templates or startup folder reloads Normal and the global templates.</summary>
-        public void set_DefaultFilePath(WdDefaultFilePath Path, string prop)
-        {
-            m_Paths[Path] = _Application.NormalizePath(prop);
-            if (Path == WdDefaultFilePath.wdUserTemplatesPath || Path == WdDefaultFilePath.wdStartupPath)
-                m_App.ReloadTemplates();
-        }
 
         public WdMeasurementUnits MeasurementUnit { get; set; }
         public bool AutoWordSelection { get; set; }

@@ -498,8 +498,6 @@ namespace Microsoft.Office.Interop.Word
 
         internal Variables(Document document) { m_Document = document; }
 
-        public int Count { get { return m_List.Count; } }
-
         /// <summary>Adds a variable; one of that name already there takes the new value.</summary>
         public Variable Add(string Name, ref object Value)
         {
@@ -653,7 +651,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        internal Document Document { get { return m_Document; } }
         internal bool IsBuiltIn { get { return m_BuiltIn; } }
         internal IList<DocumentPropertyItem> All { get { return m_List; } }
 

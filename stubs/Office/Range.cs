@@ -107,13 +107,7 @@ namespace Microsoft.Office.Interop.Word
         public Range FormattedText
         {
             get { return new Range(Story, m_Start, m_End); }
-            set
-            {
-                Fragment f = value.TakeFragment();
-                int s, e;
-                Story.Replace(m_Start, m_End, Story.Doc.ImportFragment(f), out s, out e, true);
-                SetSpan(s, e);
-            }
+            set { PutFragment(value.TakeFragment()); }
         }
 
         internal Fragment TakeFragment()
@@ -637,7 +631,6 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>The paragraph with its mark.</summary>
         public Range Range { get { return new Range(m_Story, m_Start, m_Mark + 1); } }
-        public ParagraphFormat Format { get { return new ParagraphFormat(m_Story, m_Start, m_Mark + 1); } }
         public object get_Style() { return m_Story.Doc.Styles.Find(m_Story.Cells[m_Mark].Para.Style); }
 
         /// <summary>The paragraph's text (without its mark) in runs of one character style each (stand-in addition).</summary>

@@ -38,57 +38,58 @@ namespace Microsoft.Office.Interop.Word
             else
                 m_AutoText.Add(new AutoTextEntry(this, name, cells));
         }
-
-        internal IList<AutoTextEntry> AutoTextList { get { return m_AutoText; } }
-        internal IList<BuildingBlock> BlockList { get { return m_Blocks; } }
-
-        /// <summary>Puts an entry's content in place of a range and gives the range of what was put.</summary>
-        internal Range InsertEntry(List<Cell> content, Range where, object richText)
-        {
-            if (where == null)
-                throw TextSpan.Error(5843, "Bad parameter");
-            bool rich = TextSpan.Arg(richText, 0) != 0;
-            Range result = new Range(where.Story, where.Start, where.End);
-            if (rich)
-            {
-                List<Cell> cells = new List<Cell>();
-                foreach (Cell c in content)
-                    cells.Add(c.Clone());
-                result.PutFragment(new Fragment { Cells = cells, Source = Content });
-            }
-            else
-            {
-                result.Text = EntryText(content);
-            }
-            return result;
-        }
-
-        internal static string EntryText(List<Cell> content)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (Cell c in content)
-                sb.Append(c.Ch);
-            return sb.ToString();
-        }
     }
 
-    public class AutoTextEntry
+    /// <summary>What an AutoText entry and a building block share: a named piece of a template's content.</summary>
+    public abstract class TemplateEntry
     {
         private readonly Template m_Template;
-        internal readonly List<Cell> Cells;
+        private readonly List<Cell> m_Cells;
 
-        internal AutoTextEntry(Template template, string name, List<Cell> cells)
+        internal TemplateEntry(Template template, string name, List<Cell> cells)
         {
             m_Template = template;
             Name = name;
-            Cells = cells;
+            m_Cells = cells;
         }
 
         public string Name { get; private set; }
-        public string Value { get { return Template.EntryText(Cells); } }
+
+        public string Value
+        {
+            get
+            {
+                StringBuilder sb = new StringBuilder();
+                foreach (Cell c in m_Cells)
+                    sb.Append(c.Ch);
+                return sb.ToString();
+            }
+        }
 
         /// <summary>Puts the entry in place of Where (with its formatting when RichText is true) and gives the range of what was put.</summary>
-        public Range Insert(Range Where, ref object RichText) { return m_Template.InsertEntry(Cells, Where, RichText); }
+        public Range Insert(Range Where, ref object RichText)
+        {
+            if (Where == null)
+                throw TextSpan.Error(5843, "Bad parameter");
+            Range result = new Range(Where.Story, Where.Start, Where.End);
+            if (TextSpan.Arg(RichText, 0) != 0)
+            {
+                List<Cell> cells = new List<Cell>();
+                foreach (Cell c in m_Cells)
+                    cells.Add(c.Clone());
+                result.PutFragment(new Fragment { Cells = cells, Source = m_Template.Content });
+            }
+            else
+            {
+                result.Text = Value;
+            }
+            return result;
+        }
+    }
+
+    public class AutoTextEntry : TemplateEntry
+    {
+        internal AutoTextEntry(Template template, string name, List<Cell> cells) : base(template, name, cells) { }
     }
 
     public class AutoTextEntries : IEnumerable
@@ -100,23 +101,9 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { return new List<AutoTextEntry>(m_List).GetEnumerator(); }
     }
 
-    public class BuildingBlock
+    public class BuildingBlock : TemplateEntry
     {
-        private readonly Template m_Template;
-        internal readonly List<Cell> Cells;
-
-        internal BuildingBlock(Template template, string name, List<Cell> cells)
-        {
-            m_Template = template;
-            Name = name;
-            Cells = cells;
-        }
-
-        public string Name { get; private set; }
-        public string Value { get { return Template.EntryText(Cells); } }
-
-        /// <summary>Puts the building block in place of Where (with its formatting when RichText is true) and gives the range of what was put.</summary>
-        public Range Insert(Range Where, ref object RichText) { return m_Template.InsertEntry(Cells, Where, RichText); }
+        internal BuildingBlock(Template template, string name, List<Cell> cells) : base(template, name, cells) { }
     }
 
     public class BuildingBlockEntries : IEnumerable
