@@ -69,6 +69,8 @@ namespace Word
             Controls.Add(m_Toolbars);
             Controls.Add(status);
             m_View.SelectionChanged += delegate { ViewSelectionChanged(); };
+            // Mono raises no SelectionChanged for a double-click's word selection.
+            m_View.MouseUp += delegate { ViewSelectionChanged(); };
 
             m_App.Changed += delegate { Schedule(ref m_RedrawPending, Redraw); };
             m_Host.Invalidated += delegate { Schedule(ref m_RefreshPending, Refresh); };
