@@ -17,21 +17,18 @@ public class AcronymTests : IDisposable
 {
 	private const string Ini = "[User]\nUserType=2\nShowSetupAtStartup=False\n[Diagnostics]\nStyleScannerThreading=No\n";
 	private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "acronym-tests-" + Guid.NewGuid().ToString("N"));
-	private readonly string m_Name = "acronyms-" + Guid.NewGuid().ToString("N");
+	private readonly TranslatorInstallation m_Installation;
 
 	public AcronymTests()
 	{
-		string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AcronymTests).Assembly.Location), "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
-		Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, m_Dir)) { UseShellExecute = false });
-		p.WaitForExit();
-		Assert.Equal(0, p.ExitCode);
+		m_Installation = new TranslatorInstallation(m_Dir);
 		ForgetTables();
 	}
 
 	public void Dispose()
 	{
 		ForgetTables();
-		Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+		m_Installation.Dispose();
 		Directory.Delete(m_Dir, true);
 	}
 

@@ -16,20 +16,16 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 	public sealed class Translator : IDisposable
 	{
 		private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "bana-tests-" + Guid.NewGuid().ToString("N"));
-		private readonly string m_Name = "bana-" + Guid.NewGuid().ToString("N");
+		private readonly TranslatorInstallation m_Installation;
 
 		public Translator()
 		{
-			string bin = Path.GetDirectoryName(typeof(BanaTests).Assembly.Location);
-			string exe = Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
-			Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, m_Dir)) { UseShellExecute = false });
-			p.WaitForExit();
-			Assert.Equal(0, p.ExitCode);
+			m_Installation = new TranslatorInstallation(m_Dir);
 		}
 
 		public void Dispose()
 		{
-			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+			m_Installation.Dispose();
 			Directory.Delete(m_Dir, true);
 		}
 	}

@@ -20,18 +20,23 @@
 //                                             its button; the function may call Answering for the
 //                                             dialogs it opens (the dialog it answers is left alone)
 //   Harness.IniPath                           SWIFT.ini beside SWIFT.dll
+//   new TranslatorInstallation(data)          the translator stand-in registered as the newest
+//                                             installation, its writable folders in data; Dispose
+//                                             removes the registration
 // A dialog's text is "<title>: <message>" (message boxes) or "<title>: <its labels>". Captions
 // match without '&' and a trailing "..." or line break. A dialog with no answer left, or without
 // the named button, is cancelled. Each harness works on its own copy of the stand-in Word data (Templates,
 // Startup, Samples); Dispose quits Word (Quit reaches SWIFT), puts SWIFT.ini back, deletes the copy.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AddinExpress.MSO;
 using Microsoft.Office.Interop.Word;
+using Microsoft.Win32;
 using Word;
 using Xunit;
 using WordApp = Microsoft.Office.Interop.Word.Application;
@@ -223,4 +228,22 @@ public sealed class Harness : IDisposable
             }
         }
     }
+}
+
+public sealed class TranslatorInstallation : IDisposable
+{
+	private readonly string m_Name = "swift-" + Guid.NewGuid().ToString("N");
+
+	public TranslatorInstallation(string data)
+	{
+		string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Harness).Assembly.Location), "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
+		System.Diagnostics.Process p = System.Diagnostics.Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, data)) { UseShellExecute = false });
+		p.WaitForExit();
+		Assert.Equal(0, p.ExitCode);
+	}
+
+	public void Dispose()
+	{
+		Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+	}
 }

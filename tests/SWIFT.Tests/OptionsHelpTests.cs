@@ -17,17 +17,14 @@ using Xunit;
 public class OptionsHelpTests : IDisposable
 {
 	private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "options-tests-" + Guid.NewGuid().ToString("N"));
-	private readonly string m_Name = "options-" + Guid.NewGuid().ToString("N");
+	private readonly TranslatorInstallation m_Installation;
 	private readonly byte[] m_Ini = File.Exists(Harness.IniPath) ? File.ReadAllBytes(Harness.IniPath) : null;
 	private readonly string m_HelpLog;
 	private static readonly string Chm = Path.GetDirectoryName(typeof(SWIFT.AddinModule).Assembly.Location) + "/Documentation\\EN\\SWIFT.chm::/";
 
 	public OptionsHelpTests()
 	{
-		string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OptionsHelpTests).Assembly.Location), "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
-		Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, m_Dir)) { UseShellExecute = false });
-		p.WaitForExit();
-		Assert.Equal(0, p.ExitCode);
+		m_Installation = new TranslatorInstallation(m_Dir);
 		m_HelpLog = Path.Combine(m_Dir, "help.log");
 		Environment.SetEnvironmentVariable("SWIFT_HELP_LOG", m_HelpLog);
 	}
@@ -37,7 +34,7 @@ public class OptionsHelpTests : IDisposable
 		Environment.SetEnvironmentVariable("SWIFT_HELP_LOG", null);
 		if (m_Ini != null)
 			File.WriteAllBytes(Harness.IniPath, m_Ini);
-		Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+		m_Installation.Dispose();
 		Directory.Delete(m_Dir, true);
 	}
 

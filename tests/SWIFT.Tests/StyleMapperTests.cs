@@ -21,22 +21,19 @@ public class StyleMapperTests : IDisposable
 		+ "BuiltIn \"Normal\"\n{\n  MappedName = \"para\"\n  IgnoreCentering = true\n}\nUser \"Poetry\"\n{\n  MappedName = \"para\"\n  IgnoreContents = true\n}\n";
 
 	private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "style-mapper-" + Guid.NewGuid().ToString("N"));
-	private readonly string m_Name = "styles-" + Guid.NewGuid().ToString("N");
+	private readonly TranslatorInstallation m_Installation;
 	private readonly Harness m_Word;
 
 	public StyleMapperTests()
 	{
-		string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(StyleMapperTests).Assembly.Location), "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
-		Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, Path.Combine(m_Dir, "data"))) { UseShellExecute = false });
-		p.WaitForExit();
-		Assert.Equal(0, p.ExitCode);
+		m_Installation = new TranslatorInstallation(Path.Combine(m_Dir, "data"));
 		m_Word = Harness.Load(Ini);
 	}
 
 	public void Dispose()
 	{
 		m_Word.Dispose();
-		Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+		m_Installation.Dispose();
 		Directory.Delete(m_Dir, true);
 	}
 

@@ -20,7 +20,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 	public sealed class Translator : IDisposable
 	{
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "translator-jobs-" + Guid.NewGuid().ToString("N"));
-		private readonly string m_Name = "jobs-" + Guid.NewGuid().ToString("N");
+		private readonly TranslatorInstallation m_Installation;
 		private static readonly string[] Env = { "SWIFT_USER32_DIR", "SWIFT_TRANSLATOR_OUT" };
 		private readonly string[] m_SavedEnv = Array.ConvertAll(Env, Environment.GetEnvironmentVariable);
 
@@ -34,11 +34,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 		{
 			Environment.SetEnvironmentVariable("SWIFT_USER32_DIR", Path.Combine(Dir, "windows"));
 			Environment.SetEnvironmentVariable("SWIFT_TRANSLATOR_OUT", Out);
-			string bin = Path.GetDirectoryName(typeof(TranslatorJobsTests).Assembly.Location);
-			string exe = Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/Translator/bin/Debug/net48/Translator.exe"));
-			Process p = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --install --name {1} --data \"{2}\" --package-date \"2099-12-31 23:59:59\"", exe, m_Name, Path.Combine(Dir, "data"))) { UseShellExecute = false });
-			p.WaitForExit();
-			Assert.Equal(0, p.ExitCode);
+			m_Installation = new TranslatorInstallation(Path.Combine(Dir, "data"));
 		}
 
 		public string Out { get { return Path.Combine(Dir, "out"); } }
@@ -52,7 +48,7 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 				translator.Kill();
 				translator.WaitForExit(5000);
 			}
-			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fenmeno\DBT\Installations\" + m_Name, false);
+			m_Installation.Dispose();
 			for (int i = 0; i < Env.Length; i++)
 				Environment.SetEnvironmentVariable(Env[i], m_SavedEnv[i]);
 			Directory.Delete(Dir, true);
