@@ -1,6 +1,8 @@
 // Stands in for the braille translator's documents: a document made from a Word document and a
-// Word style map, kept open until closed. A plain stand-in: it translates nothing. Each paragraph
-// keeps its text and gets the translator style its Word paragraph style is mapped to; the document
+// Word style map, kept open until closed. A plain stand-in: it translates nothing. The Word document
+// is read with the Word stand-in (stubs/Office). Each paragraph of its main story keeps its text and
+// gets the translator style its Word paragraph style is mapped to; a run in a Word character style
+// that is mapped shows inline as {<translator style>|<text>} (unmapped runs stay plain). The document
 // is written as lines "[translator style] text" to <output folder>/<name>.txt when created, to
 // <name>.prn when printed and to <name>.brf when embossed (<name>: the document's file name without
 // its extension).
@@ -9,6 +11,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Microsoft.Office.Interop.Word;
+using VeldeZo.SYRERIO;
 
 namespace Translator
 {
@@ -32,30 +36,66 @@ namespace Translator
 
 		/// <summary>
 		/// Makes the document pathName from the Word document saved at copyPath, mapping its
-		/// paragraph styles with the style map file styleMapPath for the template named shortName.
+		/// paragraph and character styles with the style map file styleMapPath for the template
+		/// named shortName.
 		/// </summary>
 		public static TranslatorDocument Create(string pathName, string copyPath, string shortName, string styleMapPath)
 		{
-			Template template = Template.Find(shortName);
+			ObmetroTemplateFile template = FindTemplate(shortName);
 			if (template == null)
 				throw new ArgumentException("no translator template is named " + shortName);
 			Dictionary<string, string> map = ReadStyleMap(styleMapPath);
 			var doc = new TranslatorDocument { PathName = pathName, TemplateShortName = template.ShortName };
-			foreach (KeyValuePair<string, string> p in WordDocument.ReadParagraphs(copyPath))
+			_Application word = new Application();
+			try
 			{
-				string style;
-				if (!map.TryGetValue(p.Key, out style))
-					style = "para";
-				// As the add-in does: a name written without its level dot gets it back when only the
-				// dotted name is defined.
-				if (!template.Styles.Contains(style) && template.Styles.Contains(style + "."))
-					style += ".";
-				doc.Paragraphs.Add(new KeyValuePair<string, string>(style, p.Value));
+				foreach (Paragraph p in word.Documents.Open(copyPath).Paragraphs)
+				{
+					var text = new StringBuilder();
+					foreach (TextRun run in p.Runs)
+					{
+						string style = run.CharacterStyle == null ? null : Mapped(map, template, run.CharacterStyle, null);
+						text.Append(style == null ? run.Text : "{" + style + "|" + run.Text + "}");
+					}
+					doc.Paragraphs.Add(new KeyValuePair<string, string>(Mapped(map, template, ((Style)p.get_Style()).NameLocal, "para"), text.ToString()));
+				}
+			}
+			finally
+			{
+				word.Quit();
 			}
 			lock (open)
 				open[pathName] = doc;
 			doc.Write(".txt", null);
 			return doc;
+		}
+
+		/// <summary>The translator style wordStyle is mapped to, or otherwise.</summary>
+		static string Mapped(Dictionary<string, string> map, ObmetroTemplateFile template, string wordStyle, string otherwise)
+		{
+			string style;
+			if (!map.TryGetValue(wordStyle, out style))
+				style = otherwise;
+			// As the add-in does: a name written without its level dot gets it back when only the
+			// dotted name is defined.
+			if (style != null && template.StyleNames.Def(style) == null && template.StyleNames.Def(style + ".") != null)
+				style += ".";
+			return style;
+		}
+
+		/// <summary>The template with this short name in the installation's template folders, or null.</summary>
+		static ObmetroTemplateFile FindTemplate(string shortName)
+		{
+			foreach (string dir in Installer.TemplateFolders().Where(Directory.Exists))
+			{
+				foreach (string file in Directory.GetFiles(dir, "*.dxtp"))
+				{
+					ObmetroTemplateFile t = new ObmetroTemplateFile(null, file, (int)ObmetroTemplateFile.eLocation.MY_DBT_TEMPLATES);
+					if (t.ShortName == shortName)
+						return t;
+				}
+			}
+			return null;
 		}
 
 		public static TranslatorDocument Find(string pathName)
@@ -112,43 +152,6 @@ namespace Translator
 					word = null;
 			}
 			return map;
-		}
-	}
-
-	/// <summary>A translator template (*.dxtp): ShortName= and Style=name|start codes|R lines.</summary>
-	class Template
-	{
-		public string ShortName;
-		public HashSet<string> Styles = new HashSet<string>(StringComparer.Ordinal);
-
-		public static Template Read(string path)
-		{
-			var t = new Template();
-			foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
-			{
-				if (line.StartsWith("#"))
-					continue;
-				if (line.StartsWith("ShortName="))
-					t.ShortName = line.Substring(10).Trim();
-				else if (line.StartsWith("Style="))
-					t.Styles.Add(line.Substring(6).Split('|')[0]);
-			}
-			return t;
-		}
-
-		/// <summary>The template with this short name in the installation's template folders, or null.</summary>
-		public static Template Find(string shortName)
-		{
-			foreach (string dir in Installer.TemplateFolders().Where(Directory.Exists))
-			{
-				foreach (string file in Directory.GetFiles(dir, "*.dxtp"))
-				{
-					Template t = Read(file);
-					if (t.ShortName == shortName)
-						return t;
-				}
-			}
-			return null;
 		}
 	}
 }

@@ -12,12 +12,12 @@ using System;
 using System.Globalization;
 using System.IO;
 using Microsoft.Win32;
+using VeldeZo.SYRERIO;
 
 namespace Translator
 {
 	static class Installer
 	{
-		public const string InstallationsKey = @"SOFTWARE\Fenmeno\DBT\Installations";
 		public const string DefaultName = "Stand-in";
 		public const string DefaultTemplateFile = "standard.dxtp";
 
@@ -42,7 +42,7 @@ namespace Translator
 			foreach (string dir in new[] { userTemplates, commonTemplates, acronyms })
 				Directory.CreateDirectory(dir);
 
-			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(InstallationsKey + "\\" + name))
+			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ObmetroInstallations.InstallationsKey + "\\" + name))
 			{
 				key.SetValue("ExeFile", ExeFile);
 				key.SetValue("PackageDate", date);
@@ -61,7 +61,7 @@ namespace Translator
 		public static string[] TemplateFolders()
 		{
 			var dirs = new System.Collections.Generic.List<string> { TemplateDir };
-			using (RegistryKey all = Registry.LocalMachine.OpenSubKey(InstallationsKey))
+			using (RegistryKey all = Registry.LocalMachine.OpenSubKey(ObmetroInstallations.InstallationsKey))
 			{
 				if (all == null)
 					return dirs.ToArray();

@@ -1,7 +1,7 @@
 // Stands in for the braille translator's handling of the .NET API's requests (FRAME_IDENTIFY,
-// FRAME_CREATE_DOC, DOC_PRINT, DOC_CLOSE). A plain stand-in: it translates nothing. The structs
-// below mirror the API's request structs in VeldeZo.SYRERIO.wm field for field (same marshalling,
-// so the same layout), with every field readable here.
+// FRAME_CREATE_DOC, DOC_PRINT, DOC_CLOSE). A plain stand-in: it translates nothing. FRAME_IDENTIFY
+// is the API's own struct; the structs below mirror the API's request structs in VeldeZo.SYRERIO.wm
+// whose input fields the API keeps private, field for field (same marshalling, so the same layout).
 using System;
 using System.Runtime.InteropServices;
 using VeldeZo.SYRERIO;
@@ -11,15 +11,6 @@ namespace Translator
 {
 	static class Requests
 	{
-		public const int SharedMemorySize = 8388608;
-
-		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-		struct FrameIdentify
-		{
-			public uint msg, sizeMemBuff;
-			public int processId;
-		}
-
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 		struct FrameCreateDoc
 		{
@@ -63,7 +54,7 @@ namespace Translator
 			switch ((OBMETRO_WM_DOTNET)msg)
 			{
 				case OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_FRAME_IDENTIFY:
-					return Handle<FrameIdentify>(buf, Identify);
+					return Handle<OBMETRO_WM_DOTNET_FRAME_IDENTIFY>(buf, Identify);
 				case OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_FRAME_CREATE_DOC:
 					return Handle<FrameCreateDoc>(buf, CreateDoc);
 				case OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_DOC_PRINT:
@@ -77,7 +68,7 @@ namespace Translator
 
 		static OBMETRO_DOTNET_ERROR Handle<T>(byte[] buf, Handler<T> handler) where T : struct
 		{
-			if (buf.Length != Marshal.SizeOf(typeof(T)) || BitConverter.ToUInt32(buf, 4) != SharedMemorySize)
+			if (buf.Length != Marshal.SizeOf(typeof(T)) || BitConverter.ToUInt32(buf, 4) != ObmetroSharedMemory.Size)
 				return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_ERROR_PARAM_SIZE;
 			GCHandle pin = GCHandle.Alloc(buf, GCHandleType.Pinned);
 			try
@@ -94,7 +85,7 @@ namespace Translator
 			}
 		}
 
-		static OBMETRO_DOTNET_ERROR Identify(ref FrameIdentify request)
+		static OBMETRO_DOTNET_ERROR Identify(ref OBMETRO_WM_DOTNET_FRAME_IDENTIFY request)
 		{
 			request.processId = System.Diagnostics.Process.GetCurrentProcess().Id;
 			return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_OK;

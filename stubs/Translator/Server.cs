@@ -153,7 +153,7 @@ namespace Translator
 		static OBMETRO_DOTNET_ERROR OpenMapping(int hwnd, int clientPid, long size)
 		{
 			string path = MapPath(hwnd, clientPid);
-			if (!File.Exists(path) || new FileInfo(path).Length < size || size < Requests.SharedMemorySize)
+			if (!File.Exists(path) || new FileInfo(path).Length < size || size < ObmetroSharedMemory.Size)
 			{
 				Log(string.Format("client {0}: no shared memory {1} of {2} bytes", clientPid, path, size));
 				return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_ERROR_PARAM;
@@ -180,7 +180,7 @@ namespace Translator
 				if (c.View == null)
 				{
 					c.Map = MemoryMappedFile.CreateFromFile(c.MapPath, FileMode.Open, null, 0, MemoryMappedFileAccess.ReadWrite);
-					c.View = c.Map.CreateViewAccessor(0, Requests.SharedMemorySize, MemoryMappedFileAccess.ReadWrite);
+					c.View = c.Map.CreateViewAccessor(0, ObmetroSharedMemory.Size, MemoryMappedFileAccess.ReadWrite);
 				}
 			}
 			return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_OK;
@@ -228,7 +228,7 @@ namespace Translator
 				Log(string.Format("request 0x{0:X} from {1}: no shared memory mapped", msg, clientPid));
 				return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_ERROR_PARAM;
 			}
-			if (size < 8 || size > Requests.SharedMemorySize)
+			if (size < 8 || size > ObmetroSharedMemory.Size)
 				return OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_ERROR_PARAM_SIZE;
 			byte[] buf = new byte[size];
 			view.ReadArray(0, buf, 0, buf.Length);

@@ -45,32 +45,39 @@ public class StyleMapperTests : IDisposable
 		string path = Path.Combine(m_Dir, "Report.docx");
 		File.WriteAllText(path, "WordStandIn 1\nStyle: Centered Heading|paragraph|base=Normal\n" + paragraphs);
 		m_Word.Open(path);
-		Assert.Empty(m_Word.Click("StyleMapper"));
-		UICore ui = (UICore)m_Word.Module.StyleMapPane[m_Word.App.ActiveWindow].Control;
+		UICore ui = Pane(m_Word);
 		Assert.Equal(Path.GetDirectoryName(UserMap), SWIFT.AddinModule.DBT_Installation.UserTemplateDir);
+		return ui;
+	}
+
+	// Clicks Style Mapper; returns the pane of the active window once scanned.
+	internal static UICore Pane(Harness h)
+	{
+		Assert.Empty(h.Click("StyleMapper"));
+		UICore ui = (UICore)h.Module.StyleMapPane[h.App.ActiveWindow].Control;
 		Until(() => Listed(ui, "gridParagraph").Any(r => r.Contains("|True|")));
 		return ui;
 	}
 
-	private static void Until(Func<bool> condition)
+	internal static void Until(Func<bool> condition)
 	{
 		Stopwatch watch = Stopwatch.StartNew();
 		for (; !condition(); Thread.Sleep(20), Application.DoEvents())
 			Assert.True(watch.ElapsedMilliseconds < 15000, "timed out");
 	}
 
-	private static T Find<T>(UICore ui, string name) where T : Control
+	internal static T Find<T>(Control ui, string name) where T : Control
 	{
 		return (T)ui.Controls.Find(name, true).Single();
 	}
 
 	// The rows a list shows, as "Word style|in use|translator style".
-	private static string[] Listed(UICore ui, string grid)
+	internal static string[] Listed(UICore ui, string grid)
 	{
 		return Find<DataGridView>(ui, grid).Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells[0].Value, r.Cells[1].Value, r.Cells[2].Value)).ToArray();
 	}
 
-	private static void Map(UICore ui, string grid, string style, string translatorStyle)
+	internal static void Map(UICore ui, string grid, string style, string translatorStyle)
 	{
 		Find<DataGridView>(ui, grid).Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == style).Cells[2].Value = translatorStyle;
 	}
@@ -104,7 +111,7 @@ public class StyleMapperTests : IDisposable
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = false;
 		Assert.Contains("pg.", choices.Cast<string>());
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = true;
-		Assert.Equal(new[] { "", "para.", "h1.", "h2.", "h3.", "title.", "list." }, choices.Cast<string>());
+		Assert.Equal(new[] { "", "para.", "h1.", "h2.", "h3.", "title.", "list.", "emph", "acronym" }, choices.Cast<string>());
 	}
 
 	[Fact]
@@ -141,6 +148,23 @@ public class StyleMapperTests : IDisposable
 		Assert.Equal("Default", Find<Label>(ui, "labelStatus").Text);
 		Assert.Equal("poetry.", ui.StyleMap.FindDataRow("Poetry")["DBTStyle"]);
 		Until(() => Listed(ui, "gridParagraph").Contains("Heading 1|True|h1."));
+	}
+
+	[Fact]
+	public void ImportedMapMapsTheDocumentsOwnStyles()
+	{
+		UICore ui = Show("P: Heading 1|The title\nP: Centered Heading|Sub\n");
+		string file = Path.Combine(m_Dir, "exported.mws");
+		File.WriteAllText(file, "BuiltIn \"Heading 1\"\n{\n  MappedName = \"title\"\n}\nUser \"Centered Heading\"\n{\n  MappedName = \"h2\"\n}\n");
+		Harness.Answering(Find<Button>(ui, "buttonImport").PerformClick, form =>
+		{
+			// Mono's file dialog: the file name is its editable combo box.
+			form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+			return "Open";
+		});
+		Assert.Equal("Imported", Find<Label>(ui, "labelStatus").Text);
+		Assert.Equal(new object[] { "title.", "h2." }, new[] { "Heading 1", "Centered Heading" }.Select(s => ui.StyleMap.FindDataRow(s)["DBTStyle"]));
+		Until(() => Listed(ui, "gridParagraph").Contains("Heading 2|False|"));
 	}
 
 	[Fact]

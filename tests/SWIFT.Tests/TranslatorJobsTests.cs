@@ -9,7 +9,9 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
+using SWIFT.Styles;
 using VeldeZo.SYRERIO;
 using Xunit;
 
@@ -144,6 +146,49 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 			Assert.Empty(Directory.Exists(m_Translator.Out) ? Directory.GetFiles(m_Translator.Out, "*.*").Where(f => !f.EndsWith(".log")) : new string[0]);
 			h.Click("OpenInDBT", "Yes");
 			Assert.Equal(new[] { "[para.] " }, Output("Empty", ".txt"));
+		}
+	}
+
+	[Fact]
+	public void UnsavedMappingIsSentAndKeptWithoutAQuestion()
+	{
+		using (Harness h = Harness.Load(Ini))
+		{
+			h.Open(Write("Report.docx", Report));
+			UICore ui = StyleMapperTests.Pane(h);
+			StyleMapperTests.Map(ui, "gridParagraph", "Heading 1", "title.");
+			Assert.Empty(h.Click("OpenInDBT"));
+			Assert.Equal(new[] { "[title.] The title", "[para.] Body text." }, Output("Report", ".txt"));
+			Assert.Equal("title.", ui.StyleMap.FindDataRow("Heading 1")["DBTStyle"]);
+		}
+	}
+
+	[Fact]
+	public void MappedCharacterStyleShowsWithItsTranslatorStyle()
+	{
+		using (Harness h = Harness.Load(Ini))
+		{
+			h.Open(Write("Report.docx", Report + "R: Strong|bold\nR: Emphasis| words\n"));
+			StyleMapperTests.Map(StyleMapperTests.Pane(h), "gridCharacter", "Strong", "emph");
+			Assert.Empty(h.Click("OpenInDBT"));
+			Assert.Equal(new[] { "[h1.] The title", "[para.] Body text.{emph|bold} words" }, Output("Report", ".txt"));
+		}
+	}
+
+	[Fact]
+	public void RefusedCreateGivesItsMessage()
+	{
+		using (Harness h = Harness.Load(Ini))
+		{
+			// The template SWIFT chose is renamed under it, so the translator knows no template by its name.
+			string template = Path.Combine(SWIFT.AddinModule.DBT_Installation.UserTemplateDir, "renamed.dxtp");
+			File.WriteAllText(template, "ShortName=Before\nStyle=para.|[pa]|R\n");
+			h.Open(Write("Report.docx", Report));
+			ComboBox box = StyleMapperTests.Find<ComboBox>(StyleMapperTests.Pane(h), "comboBoxTemplate");
+			box.SelectedItem = box.Items.Cast<ObmetroTemplateFile>().Single(t => t.ShortName == "Before");
+			File.WriteAllText(template, "ShortName=After\nStyle=para.|[pa]|R\n");
+			Assert.StartsWith("SWIFT: Unable to create a DBT document.", Assert.Single(h.Click("OpenInDBT")));
+			Assert.Null(Output("Report", ".txt"));
 		}
 	}
 

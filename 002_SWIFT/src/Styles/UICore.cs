@@ -279,9 +279,9 @@ namespace SWIFT.Styles
 				dialog.InitialDirectory = AddinModule.DBT_Installation.UserTemplateDir;
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
-					// Entries the map has already are kept and the file adds the others, so a false
-					// result is no failure here (ReadClassic reports the lines it can't read).
-					m_StyleMap.ReadAny(dialog.FileName, true);
+					// The file's mappings take the place of the map's, as Revert reads; the scanner
+					// adds the document's other styles back (ReadClassic reports the lines it can't read).
+					m_StyleMap.ReadAny(dialog.FileName, false);
 					m_StyleMap.DataDescription = StyleMap.Imported;
 					FillLists();
 				}

@@ -20,7 +20,7 @@ namespace VeldeZo.SYRERIO
 		internal const string WindowClass = "DBTFrame";
 		internal const string WindowTitle = "Fenmeno Braille Translator";
 
-		private static string s_CmdLineExtras = "";
+		private static string m_CmdLineExtras = "";
 
 		private Process m_dbtProcess;
 		private bool m_Closed;
@@ -61,8 +61,8 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		public static string CmdLineExtras
 		{
-			get { return s_CmdLineExtras; }
-			set { s_CmdLineExtras = value ?? ""; }
+			get { return m_CmdLineExtras; }
+			set { m_CmdLineExtras = value ?? ""; }
 		}
 
 		/// <summary>
@@ -84,18 +84,14 @@ namespace VeldeZo.SYRERIO
 		/// <summary>
 		/// Asks the translator to open a document: it reads tmpCopyPath, styles it with the style
 		/// map at styleMapPath under the template templateShortName, and names it after docPath.
-		/// The completion hears OnRequestSuccess with the ObmetroDocument, or OnRequestFailure with
-		/// the result. Returns whether the document was opened. While the translator (or another
-		/// request of this process) is busy, the completion hears arErrorBusy and then a
-		/// DBTException is thrown, in which ExceptionIsSendMessageResultUnexpected finds 996.
+		/// The completion hears OnRequestSuccess with the ObmetroDocument. Returns whether the
+		/// document was opened; on any other refusal the completion hears nothing and the caller
+		/// keeps the request. While the translator (or another request of this process) is busy,
+		/// the completion hears arErrorBusy and then a DBTException is thrown, in which
+		/// ExceptionIsSendMessageResultUnexpected finds 996.
 		/// </summary>
 		public bool CreateDocument(string docPath, string tmpCopyPath, string templateShortName, string styleMapPath, IAsyncRequestCompletion completion)
 		{
-			CheckOpen();
-			CheckLength(docPath, "docPath");
-			CheckLength(tmpCopyPath, "tmpCopyPath");
-			CheckLength(templateShortName, "templateShortName");
-			CheckLength(styleMapPath, "styleMapPath");
 			OBMETRO_WM_DOTNET_FRAME_CREATE_DOC request = new OBMETRO_WM_DOTNET_FRAME_CREATE_DOC(docPath, tmpCopyPath, templateShortName, styleMapPath);
 			string pathName = null;
 			uint result = Request(request, delegate(IntPtr at)
@@ -110,11 +106,11 @@ namespace VeldeZo.SYRERIO
 				Complete(completion, c => c.OnRequestSuccess(doc));
 				return true;
 			}
-			if (result == (uint)OBMETRO_DOTNET_ERROR.OBMETRO_DOTNET_OK)
-				result = (uint)AsyncRequestTags.arErrorUnknown;
-			Complete(completion, c => c.OnRequestFailure(result, null));
 			if (result == (uint)AsyncRequestTags.arErrorBusy)
+			{
+				Complete(completion, c => c.OnRequestFailure(result, null));
 				throw new DBTException("The translator is busy; try again in a moment.", new ObmetroSendMessageException((uint)OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_FRAME_CREATE_DOC, (IntPtr)result));
+			}
 			return false;
 		}
 
@@ -180,15 +176,6 @@ namespace VeldeZo.SYRERIO
 		{
 			if (m_Closed)
 				throw new DBTException("The connection to the translator has been closed.");
-		}
-
-		/// <summary>
-		/// Path buffers hold 260 characters and a terminating zero; longer text would be cut.
-		/// </summary>
-		internal static void CheckLength(string text, string paramName)
-		{
-			if (text != null && text.Length > 260)
-				throw new DBTException("Longer than 260 characters: " + text, paramName);
 		}
 
 		private uint Identify(out int processId)

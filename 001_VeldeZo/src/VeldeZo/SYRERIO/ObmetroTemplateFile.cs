@@ -46,10 +46,6 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		public ObmetroTemplateFile(ObmetroInstallation installation, string path, int location)
 		{
-			if (!Enum.IsDefined(typeof(eLocation), location))
-				throw new DBTException("Not a template location: " + location, "location");
-			if (string.IsNullOrEmpty(path))
-				throw new DBTException("No template file given.", "path");
 			if (Path.GetFileName(path) == path && installation != null)
 				path = Path.Combine(installation.TemplateFolder((eLocation)location), path);
 			m_FullPath = path;
@@ -76,6 +72,30 @@ namespace VeldeZo.SYRERIO
 		public override string ToString()
 		{
 			return m_ShortName;
+		}
+
+		/// <summary>
+		/// Two template files are the same template when their full paths are.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			ObmetroTemplateFile other = obj as ObmetroTemplateFile;
+			return (object)other != null && other.m_FullPath == m_FullPath;
+		}
+
+		public override int GetHashCode()
+		{
+			return m_FullPath.GetHashCode();
+		}
+
+		public static bool operator ==(ObmetroTemplateFile a, ObmetroTemplateFile b)
+		{
+			return object.Equals(a, b);
+		}
+
+		public static bool operator !=(ObmetroTemplateFile a, ObmetroTemplateFile b)
+		{
+			return !object.Equals(a, b);
 		}
 
 		private void Read()
