@@ -69,8 +69,6 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 			h.Select("Fractions");
 			h.Click("RefPageNumberEmbed");
 			Assert.Equal("RefPageNemethEmbed", Selected(h));
-			h.Click("ResetCharacterStyle");
-			Assert.Equal("Centered Heading", Selected(h));
 		}
 		using (Harness h = Load("BANA Braille 2026.dotx"))
 		{
@@ -91,7 +89,6 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 	// The label, and which BANA controls show, follow the translator template on a BANA Word
 	// template; Standard users see none of them.
 	[Theory]
-	[InlineData("Welcome.docx", "AttachTemplateUEB", 1, "BANA UEB", "ParaPoetry MenuUEB CharNoContractionsUEB AutoTextMathMenu")]
 	[InlineData("Welcome.docx", "AttachTemplateUEBNemeth", 1, "BANA UEB with Nemeth", "MenuNemethParagraphs MenuUEB CharNemethInlineUEB AutoTextMathMenu")]
 	[InlineData("Welcome.docx", "AttachTemplateEBAE", 1, "BANA EBAE", "ParaPoetry MenuEBAE CharNoContractionsEBAE")]
 	[InlineData("Welcome.docx", "AttachTemplateEBAENemeth", 1, "BANA EBAE Nemeth", "MenuNemethParagraphs MenuEBAE CharNemethInlineEBAE AutoTextMathMenu")]

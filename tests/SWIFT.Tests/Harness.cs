@@ -8,7 +8,6 @@
 //   h.App, h.Host, h.Module                   the Word Application, the AddinHost, SWIFT's AddinModule
 //   h.Dialogs                                 every dialog this harness saw (load, open, clicks)
 //   h.Open("BANA Literary.doc")               opens a sample by name (or any path): the active document
-//   h.New(template)                           a new document (template name or path; null: Normal)
 //   h.Select(start, end), h.Select("word")    sets the active window's selection (1st occurrence)
 //   h.Click("Options", "Cancel")              clicks a ribbon control, pressing these buttons on the
 //                                             dialogs it shows; gives their texts
@@ -86,14 +85,6 @@ public sealed class Harness : IDisposable
     {
         Document doc = null;
         Dialogs.AddRange(Answering(() => doc = App.Documents.Open(Path.Combine(m_Data, "Samples", name))));
-        return doc;
-    }
-
-    public Document New(string template = null)
-    {
-        object t = template ?? (object)System.Reflection.Missing.Value, m = System.Reflection.Missing.Value;
-        Document doc = null;
-        Dialogs.AddRange(Answering(() => doc = App.Documents.Add(ref t, ref m, ref m, ref m)));
         return doc;
     }
 

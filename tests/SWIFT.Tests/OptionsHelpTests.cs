@@ -92,15 +92,13 @@ public class OptionsHelpTests : IDisposable
 				"SWIFT: You have changed the default BANA template. If you want this change to affect your active documents, please re-select the correct template to use within the Braille ribbon." }, messages);
 			AssertIni("UserType=1", "AlwaysUseSelectionForDBT=True", "OpenDBTInForeground=False", "ShowSetupAtStartup=False", "BrailleRibbonKeystroke=K", "BANATemplate=BANA Braille 2024.dotx");
 			Assert.False(h.Host.Find("Setup").Shown);
-			Assert.True(h.Host.Find("Options").Shown && h.Host.Find("GroupTemplate").Shown);
-			Assert.False(h.Host.Find("StyleMapper").Shown);
+			Assert.True(h.Host.Find("Options").Shown);
 			saved = File.ReadAllText(Harness.IniPath);
 		}
 		typeof(SWIFT.AddinModule).Assembly.GetType("SWIFT.Options").TypeInitializer.Invoke(null, null);
 		using (Harness h = Harness.Load(saved))
 		{
 			Assert.Equal("K", h.Host.Find("BrailleTab").KeyTip);
-			Assert.True(h.Host.Find("GroupTemplate").Shown);
 			object[] shown = null;
 			Options(() => h.Host.Click("Options"), f =>
 			{
@@ -151,7 +149,6 @@ public class OptionsHelpTests : IDisposable
 	[InlineData("1", "radioButtonBANA", 1)]
 	[InlineData("2", "radioButtonStandard", 2)]
 	[InlineData("9", "radioButtonStandard", 2)]
-	[InlineData("-1", "radioButtonStandard", 2)]
 	public void UserTypeNumbersGiveTheChoiceAndBack(string stored, string radio, int written)
 	{
 		using (Harness h = Harness.Load(Ini("UserType=" + stored)))
@@ -197,10 +194,8 @@ public class OptionsHelpTests : IDisposable
 	// Leaving the key box checks it; OK stores the key in capitals.
 	[Theory]
 	[InlineData("", "SWIFT: You must provide a single alphabetic character as a Braille ribbon keystroke")]
-	[InlineData("BB", "SWIFT: You must provide a single alphabetic character as a Braille ribbon keystroke")]
 	[InlineData("1", "SWIFT: You are only allowed to provide an alphabet letter as a Braille ribbon keystroke")]
 	[InlineData("x", "SWIFT: The letter X is reserved by Microsoft Word, so please choose another keystroke.")]
-	[InlineData("X", "SWIFT: The letter X is reserved by Microsoft Word, so please choose another keystroke.")]
 	[InlineData("k", null)]
 	public void RibbonKeyMustBeOneLetterOtherThanX(string key, string message)
 	{

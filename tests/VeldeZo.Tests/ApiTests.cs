@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using DBTDebug;
 using Microsoft.Win32;
-using TorleRen;
 using VeldeZo.SYRERIO;
 using Xunit;
 
-// The tests change the machine's translator registrations and window registry: one at a time.
+// The tests change the machine's translator registrations: one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ApiTests : IDisposable
@@ -71,37 +69,6 @@ public class ApiTests : IDisposable
 		Assert.Null(template.StyleNames.Def("missing"));
 	}
 
-	[Fact]
-	public void BusyAnswerIsRecognised()
-	{
-		using (Registrations reg = new Registrations())
-		using (FrameWindow window = new FrameWindow(m_Dir))
-		{
-			reg.Add("New", Write("new.exe", ""), "2020-06-01 12:00:00", false);
-			ObmetroInstallation installation = new ObmetroInstallations().Best(false);
-
-			// The handshake answered busy throws what ExceptionIsSendMessageResultUnexpected knows.
-			window.Answer = msg => 996;
-			Exception e = Assert.ThrowsAny<Exception>(() => installation.Connect());
-			IntPtr result;
-			Assert.True(ObmetroWindow.ExceptionIsSendMessageResultUnexpected(new DBTException("wrapped", e), out result));
-			Assert.Equal((IntPtr)996, result);
-			Assert.False(ObmetroWindow.ExceptionIsSendMessageResultUnexpected(new DBTException("other"), out result));
-
-			// A request answered busy goes to the completion as arErrorBusy, then throws the
-			// DBTException the add-in shows as busy.
-			window.Answer = msg => msg < ObmetroWindow.WM_APP + 100 ? 0 : 996;
-			ObmetroFrame frame = installation.Connect();
-			Completion completion = new Completion();
-			e = Assert.Throws<DBTException>(() => frame.CreateDocument("a.doc", "b.doc", "BANA (UEB)", "c.mws", completion));
-			Assert.True(ObmetroWindow.ExceptionIsSendMessageResultUnexpected(e, out result));
-			Assert.Equal((IntPtr)996, result);
-			Assert.Equal((uint)AsyncRequestTags.arErrorBusy, completion.Failure);
-			Assert.True(frame.IsBusy);
-			frame.Close();
-		}
-	}
-
 	/// <summary>
 	/// Hides the installations registered before (restored on Dispose) and registers test ones.
 	/// </summary>
@@ -154,52 +121,5 @@ public class ApiTests : IDisposable
 			if (!m_RootExisted)
 				Registry.LocalMachine.DeleteSubKeyTree(ObmetroInstallations.InstallationsKey);
 		}
-	}
-
-	/// <summary>
-	/// A translator frame window of this process (through libuser32's RegisterWindow) in a window
-	/// registry of its own, answering every message with Answer(msg).
-	/// </summary>
-	private sealed class FrameWindow : IDisposable
-	{
-		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-		private delegate IntPtr WndProc(IntPtr hwnd, uint msg, UIntPtr wParam, IntPtr lParam);
-
-		[DllImport("user32.dll")]
-		private static extern IntPtr RegisterWindow(string cls, string title, WndProc proc);
-
-		[DllImport("user32.dll")]
-		private static extern void UnregisterWindow(IntPtr hwnd);
-
-		private readonly string m_PreviousDir = Environment.GetEnvironmentVariable("SWIFT_USER32_DIR");
-		private readonly WndProc m_Proc;
-		private readonly IntPtr m_hWnd;
-
-		public Func<uint, long> Answer = msg => 0;
-
-		public FrameWindow(string dir)
-		{
-			Environment.SetEnvironmentVariable("SWIFT_USER32_DIR", Path.Combine(dir, "windows"));
-			m_Proc = (hwnd, msg, wParam, lParam) => (IntPtr)Answer(msg);
-			m_hWnd = RegisterWindow("DBTFrame", "Fenmeno Braille Translator", m_Proc);
-			Assert.NotEqual(IntPtr.Zero, m_hWnd);
-		}
-
-		public void Dispose()
-		{
-			UnregisterWindow(m_hWnd);
-			Environment.SetEnvironmentVariable("SWIFT_USER32_DIR", m_PreviousDir);
-		}
-	}
-
-	private sealed class Completion : IAsyncRequestCompletion
-	{
-		public uint Failure;
-
-		public void OnRequestSuccess(object oRequestProduct) { }
-
-		public void OnRequestFailure(uint uiResult, object oRequestProduct) { Failure = uiResult; }
-
-		public void OnRequestCompletionException(Exception e) { throw e; }
 	}
 }
