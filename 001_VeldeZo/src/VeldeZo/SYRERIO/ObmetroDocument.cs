@@ -90,7 +90,6 @@ namespace VeldeZo.SYRERIO
 
 		private bool Output(bool bEmboss, bool bPrompt, bool bAsInkBraille, bool bIncludeInterline, IAsyncRequestCompletion completion)
 		{
-			CheckOpen();
 			bool done = false;
 			uint result = m_Frame.Request(new OBMETRO_WM_DOTNET_DOC_PRINT(bEmboss, bPrompt, bAsInkBraille, bIncludeInterline, m_PathName), delegate(IntPtr at)
 			{
@@ -105,13 +104,6 @@ namespace VeldeZo.SYRERIO
 				result = (uint)AsyncRequestTags.arErrorUnknown;
 			ObmetroWindow.Complete(completion, c => c.OnRequestFailure(result, this));
 			return false;
-		}
-
-		private void CheckOpen()
-		{
-			if (m_Disposed)
-				throw new ObjectDisposedException("ObmetroDocument", "The document " + m_PathName + " has been closed.");
-			m_Frame.CheckOpen();
 		}
 	}
 }

@@ -158,12 +158,7 @@ namespace VeldeZo.SYRERIO
 		{
 			if (!IsValid)
 				throw new DBTException("The translator program \"" + m_ExeFile + "\" does not exist.");
-			ProcessStartInfo start;
-			// Under Mono a .exe is a managed program, which the mono command runs.
-			if (Type.GetType("Mono.Runtime") != null && m_ExeFile.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
-				start = new ProcessStartInfo("mono", "\"" + m_ExeFile + "\" " + ObmetroFrame.CmdLineExtras);
-			else
-				start = new ProcessStartInfo(m_ExeFile, ObmetroFrame.CmdLineExtras);
+			ProcessStartInfo start = new ProcessStartInfo(m_ExeFile, ObmetroFrame.CmdLineExtras);
 			start.UseShellExecute = false;
 			start.WorkingDirectory = Path.GetDirectoryName(m_ExeFile);
 			Process translator = Process.Start(start);

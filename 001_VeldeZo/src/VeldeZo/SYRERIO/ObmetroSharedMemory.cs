@@ -71,7 +71,6 @@ namespace VeldeZo.SYRERIO
 				{
 					m_View.Dispose();
 					m_File.Dispose();
-					m_Base = IntPtr.Zero;
 					File.Delete(m_FilePath);
 				}
 			}
@@ -82,10 +81,6 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		public IntPtr InternalAtOffset(int offset)
 		{
-			if (offset < 0 || offset >= Size)
-				throw new ArgumentOutOfRangeException("offset", offset, "The shared memory holds " + Size + " bytes.");
-			if (m_Base == IntPtr.Zero)
-				throw new ObjectDisposedException("ObmetroSharedMemory");
 			return new IntPtr(m_Base.ToInt64() + offset);
 		}
 

@@ -36,11 +36,6 @@ namespace VeldeZo.SYRERIO
 			return null;
 		}
 
-		public int Count
-		{
-			get { return m_Defs.Count; }
-		}
-
 		public IEnumerator<ObmetroStyleDef> GetEnumerator()
 		{
 			return m_Defs.GetEnumerator();

@@ -23,11 +23,6 @@ namespace VeldeZo.SYRERIO
 			Add(installation, ObmetroTemplateFile.eLocation.USER_TEMPLATES);
 		}
 
-		public int Count
-		{
-			get { return m_Files.Count; }
-		}
-
 		public IEnumerator<ObmetroTemplateFile> GetEnumerator()
 		{
 			return m_Files.GetEnumerator();
