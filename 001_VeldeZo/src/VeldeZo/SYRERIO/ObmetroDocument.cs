@@ -12,7 +12,7 @@ namespace VeldeZo.SYRERIO
 	/// </summary>
 	public class ObmetroDocument : IDisposable
 	{
-		private static readonly List<ObmetroDocument> s_Open = new List<ObmetroDocument>();
+		private static readonly List<ObmetroDocument> m_Open = new List<ObmetroDocument>();
 
 		private ObmetroFrame m_Frame;
 		private string m_PathName;
@@ -22,9 +22,9 @@ namespace VeldeZo.SYRERIO
 		{
 			m_Frame = frame;
 			m_PathName = pathName;
-			lock (s_Open)
+			lock (m_Open)
 			{
-				s_Open.Add(this);
+				m_Open.Add(this);
 			}
 		}
 
@@ -34,12 +34,12 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		internal static ObmetroDocument FindOpen(long hWindow)
 		{
-			lock (s_Open)
+			lock (m_Open)
 			{
-				for (int i = s_Open.Count - 1; i >= 0; i--)
+				for (int i = m_Open.Count - 1; i >= 0; i--)
 				{
-					if (s_Open[i].m_Frame.hWnd.ToInt64() == hWindow && !s_Open[i].m_Frame.IsClosed)
-						return s_Open[i];
+					if (m_Open[i].m_Frame.hWnd.ToInt64() == hWindow && !m_Open[i].m_Frame.IsClosed)
+						return m_Open[i];
 				}
 			}
 			return null;
@@ -73,9 +73,9 @@ namespace VeldeZo.SYRERIO
 			if (m_Disposed)
 				return;
 			m_Disposed = true;
-			lock (s_Open)
+			lock (m_Open)
 			{
-				s_Open.Remove(this);
+				m_Open.Remove(this);
 			}
 			if (m_Frame.IsClosed)
 				return;

@@ -16,7 +16,7 @@ namespace VeldeZo.SYRERIO
 	{
 		public const int Size = 8388608;
 
-		private static readonly Dictionary<string, ObmetroSharedMemory> s_Open = new Dictionary<string, ObmetroSharedMemory>();
+		private static readonly Dictionary<string, ObmetroSharedMemory> m_Open = new Dictionary<string, ObmetroSharedMemory>();
 
 		private readonly string m_FilePath;
 		private MemoryMappedFile m_File;
@@ -39,13 +39,13 @@ namespace VeldeZo.SYRERIO
 		internal static ObmetroSharedMemory Attach(IntPtr hWnd, int clientProcessId)
 		{
 			string filePath = Path.Combine(Path.GetTempPath(), string.Format("obmetro_{0}_{1}.map", hWnd.ToInt64(), clientProcessId));
-			lock (s_Open)
+			lock (m_Open)
 			{
 				ObmetroSharedMemory memory;
-				if (!s_Open.TryGetValue(filePath, out memory))
+				if (!m_Open.TryGetValue(filePath, out memory))
 				{
 					memory = new ObmetroSharedMemory(filePath);
-					s_Open.Add(filePath, memory);
+					m_Open.Add(filePath, memory);
 				}
 				memory.m_Users++;
 				return memory;
@@ -58,11 +58,11 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		internal void Detach(Action beforeRemoval)
 		{
-			lock (s_Open)
+			lock (m_Open)
 			{
 				if (--m_Users > 0)
 					return;
-				s_Open.Remove(m_FilePath);
+				m_Open.Remove(m_FilePath);
 				try
 				{
 					beforeRemoval();

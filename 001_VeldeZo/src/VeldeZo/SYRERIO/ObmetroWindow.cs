@@ -20,7 +20,7 @@ namespace VeldeZo.SYRERIO
 		/// </summary>
 		public const uint WM_APP = (uint)OBMETRO_WM_DOTNET.WM_APP;
 
-		private static readonly int s_ClientProcessId = Process.GetCurrentProcess().Id;
+		private static readonly int m_ClientProcessId = Process.GetCurrentProcess().Id;
 
 		private IntPtr m_hWnd;
 		private ObmetroSharedMemory m_SharedMemory;
@@ -29,7 +29,7 @@ namespace VeldeZo.SYRERIO
 		protected ObmetroWindow(IntPtr hWnd)
 		{
 			m_hWnd = hWnd;
-			m_SharedMemory = ObmetroSharedMemory.Attach(hWnd, s_ClientProcessId);
+			m_SharedMemory = ObmetroSharedMemory.Attach(hWnd, m_ClientProcessId);
 		}
 
 		public IntPtr hWnd
@@ -54,7 +54,7 @@ namespace VeldeZo.SYRERIO
 
 		internal static int ClientProcessId
 		{
-			get { return s_ClientProcessId; }
+			get { return m_ClientProcessId; }
 		}
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace VeldeZo.SYRERIO
 				IntPtr at = m_SharedMemory.InternalAtOffset(0);
 				Marshal.StructureToPtr(request, at, false);
 				uint msg = (uint)Marshal.ReadInt32(at);
-				IntPtr result = Send(msg, (UIntPtr)(uint)Marshal.SizeOf(typeof(T)), (IntPtr)s_ClientProcessId);
+				IntPtr result = Send(msg, (UIntPtr)(uint)Marshal.SizeOf(typeof(T)), (IntPtr)m_ClientProcessId);
 				if (result == IntPtr.Zero && readResults != null)
 					readResults(at);
 				return (uint)result.ToInt64();
@@ -170,7 +170,7 @@ namespace VeldeZo.SYRERIO
 		{
 			m_SharedMemory.Detach(delegate
 			{
-				Send((uint)OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_APP_DISCONNECT, (UIntPtr)(uint)s_ClientProcessId, IntPtr.Zero);
+				Send((uint)OBMETRO_WM_DOTNET.OBMETRO_WM_DOTNET_APP_DISCONNECT, (UIntPtr)(uint)m_ClientProcessId, IntPtr.Zero);
 			});
 		}
 	}
