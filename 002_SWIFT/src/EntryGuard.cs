@@ -41,11 +41,11 @@ namespace SWIFT
         /// Returns the raw IUnknown address for logging only. The extra reference taken to read it
         /// is released at once.
         /// </summary>
-        private static IntPtr PeekUnk(object o)
+        private static nint PeekUnk(object o)
         {
             MyLogger.WriteDebugTraceEntry();
 
-            IntPtr rawComObject = Marshal.GetIUnknownForObject(o);
+            nint rawComObject = Marshal.GetIUnknownForObject(o);
             Marshal.Release(rawComObject);
 
             MyLogger.WriteDebugTraceExit();

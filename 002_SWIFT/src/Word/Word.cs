@@ -350,10 +350,10 @@ namespace SWIFT.Word
             foundAndExecuted = true;
             // The control is released before leaving the loop, because the break skips the release
             // below.
-            if (Marshal.IsComObject(control)) Marshal.ReleaseComObject(control);
+            Marshal.ReleaseComObject(control);
             break;
           }
-          if (Marshal.IsComObject(control)) Marshal.ReleaseComObject(control);
+          Marshal.ReleaseComObject(control);
 
           //try recursively
           Microsoft.Office.Core.CommandBarPopup popup = null;
@@ -381,11 +381,11 @@ namespace SWIFT.Word
             // on every path.
             if (popupControls != null)
             {
-              if (Marshal.IsComObject(popupControls)) Marshal.ReleaseComObject(popupControls);
+              Marshal.ReleaseComObject(popupControls);
             }
             if (popup != null)
             {
-              if (Marshal.IsComObject(popup)) Marshal.ReleaseComObject(popup);
+              Marshal.ReleaseComObject(popup);
             }
           }
         }
@@ -412,7 +412,7 @@ namespace SWIFT.Word
         {
           if (controls != null)
           {
-            if (Marshal.IsComObject(controls)) Marshal.ReleaseComObject(controls);
+            Marshal.ReleaseComObject(controls);
           }
         }
       }
@@ -444,15 +444,15 @@ namespace SWIFT.Word
       {
         if (bar1 != null)
         {
-          if (Marshal.IsComObject(bar1)) Marshal.ReleaseComObject(bar1);
+          Marshal.ReleaseComObject(bar1);
         }
         if (bar2 != null)
         {
-          if (Marshal.IsComObject(bar2)) Marshal.ReleaseComObject(bar2);
+          Marshal.ReleaseComObject(bar2);
         }
         if (bar3 != null)
         {
-          if (Marshal.IsComObject(bar3)) Marshal.ReleaseComObject(bar3);
+          Marshal.ReleaseComObject(bar3);
         }
       }
 
