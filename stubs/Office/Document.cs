@@ -21,7 +21,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Dictionary<WdStoryType, Story> m_HeaderFooter = new Dictionary<WdStoryType, Story>();
         private readonly Styles m_Styles;
         private readonly DocumentPropertyCollection m_Custom;
-        private readonly DocumentPropertyCollection m_BuiltIn;
         private readonly Variables m_Variables;
         private Template m_Template;
         private Window m_Window;
@@ -46,8 +45,7 @@ namespace Microsoft.Office.Interop.Word
             Main = new Story(this, WdStoryType.wdMainTextStory, Styles.NormalName);
             foreach (WdStoryType t in HeaderFooterStories)
                 m_HeaderFooter[t] = new Story(this, t, IsHeader(t) ? "Header" : "Footer");
-            m_Custom = new DocumentPropertyCollection(this, false);
-            m_BuiltIn = new DocumentPropertyCollection(this, true);
+            m_Custom = new DocumentPropertyCollection(this);
             m_Variables = new Variables(this);
             m_Loading = false;
         }
@@ -63,7 +61,6 @@ namespace Microsoft.Office.Interop.Word
         }
 
         internal DocumentPropertyCollection CustomProps { get { return m_Custom; } }
-        internal DocumentPropertyCollection BuiltInProps { get { return m_BuiltIn; } }
 
         /// <summary>Runs body without marking the document changed (file reading, copying a template).</summary>
         internal void Quietly(Action body)
@@ -179,7 +176,8 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>Microsoft.Office.Core.DocumentProperties, as Word hands it out (typed object).</summary>
         public object CustomDocumentProperties { get { return m_Custom; } }
-        public object BuiltInDocumentProperties { get { return m_BuiltIn; } }
+        /// <summary>Nothing reads the built-in properties here: none.</summary>
+        public object BuiltInDocumentProperties { get { return null; } }
 
         public Window ActiveWindow
         {
@@ -565,93 +563,22 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>
-    /// Custom or built-in document properties (the Office core DocumentProperties interface). Custom
-    /// properties are found by name (case-insensitive) or 1-based position, added once per name
-    /// (Add throws for a name already there), and hold strings of at most 255 characters. The
-    /// built-in ones are found by name or by WdBuiltInProperty: Title, Subject, Author, Keywords,
-    /// Comments, Category, Manager and Company are kept; Template, Words, Characters and Paragraphs
-    /// are worked out from the document and cannot be set.
+    /// Custom document properties (the Office core DocumentProperties interface): found by name
+    /// (case-insensitive) or 1-based position, added once per name (Add throws for a name already
+    /// there), and hold strings of at most 255 characters.
     /// </summary>
     internal sealed class DocumentPropertyCollection : Microsoft.Office.Core.DocumentProperties
     {
         internal const int MaxStringLength = 255;
 
-        internal static readonly string[] KeptBuiltIns = { "Title", "Subject", "Author", "Keywords", "Comments", "Category", "Manager", "Company" };
-
         private readonly Document m_Document;
-        private readonly bool m_BuiltIn;
         private readonly List<DocumentPropertyItem> m_List = new List<DocumentPropertyItem>();
 
-        internal DocumentPropertyCollection(Document document, bool builtIn)
+        internal DocumentPropertyCollection(Document document)
         {
             m_Document = document;
-            m_BuiltIn = builtIn;
-            if (builtIn)
-            {
-                foreach (string name in KeptBuiltIns)
-                    m_List.Add(new DocumentPropertyItem(this, name, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "", null));
-                m_List.Add(new DocumentPropertyItem(this, "Template", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, null,
-                    () => document.Attached.Name));
-                m_List.Add(new DocumentPropertyItem(this, "Number of Words", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
-                    () => CountWords(document)));
-                m_List.Add(new DocumentPropertyItem(this, "Number of Characters", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
-                    () => CountCharacters(document)));
-                m_List.Add(new DocumentPropertyItem(this, "Number of Paragraphs", Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber, null,
-                    () => document.Paragraphs.Count));
-            }
         }
 
-        private static object CountWords(Document document)
-        {
-            int n = 0;
-            foreach (Range w in EachWord(document))
-            {
-                string t = w.Text.Trim();
-                if (t.Length > 0 && Story.IsWordChar(t[0]))
-                    n++;
-            }
-            return n;
-        }
-
-        private static IEnumerable<Range> EachWord(Document document)
-        {
-            Words words = document.Content.Words;
-            for (int i = 1; i <= words.Count; i++)
-                yield return words[i];
-        }
-
-        private static object CountCharacters(Document document)
-        {
-            int n = 0;
-            foreach (Cell c in document.Main.Cells)
-            {
-                if (!char.IsWhiteSpace(c.Ch) && !char.IsControl(c.Ch))
-                    n++;
-            }
-            return n;
-        }
-
-        private static string BuiltInName(int id)
-        {
-            switch ((WdBuiltInProperty)id)
-            {
-                case WdBuiltInProperty.wdPropertyTitle: return "Title";
-                case WdBuiltInProperty.wdPropertySubject: return "Subject";
-                case WdBuiltInProperty.wdPropertyAuthor: return "Author";
-                case WdBuiltInProperty.wdPropertyKeywords: return "Keywords";
-                case WdBuiltInProperty.wdPropertyComments: return "Comments";
-                case WdBuiltInProperty.wdPropertyTemplate: return "Template";
-                case WdBuiltInProperty.wdPropertyWords: return "Number of Words";
-                case WdBuiltInProperty.wdPropertyCharacters: return "Number of Characters";
-                case WdBuiltInProperty.wdPropertyCategory: return "Category";
-                case WdBuiltInProperty.wdPropertyManager: return "Manager";
-                case WdBuiltInProperty.wdPropertyCompany: return "Company";
-                case WdBuiltInProperty.wdPropertyParas: return "Number of Paragraphs";
-                default: return null;
-            }
-        }
-
-        internal bool IsBuiltIn { get { return m_BuiltIn; } }
         internal IList<DocumentPropertyItem> All { get { return m_List; } }
 
         public Microsoft.Office.Core.DocumentProperty this[object Index]
@@ -663,9 +590,7 @@ namespace Microsoft.Office.Interop.Word
                 if (name == null && Index != null && !(Index is Missing))
                 {
                     int i = Convert.ToInt32(Index);
-                    if (m_BuiltIn)
-                        name = BuiltInName(i);
-                    else if (i >= 1 && i <= m_List.Count)
+                    if (i >= 1 && i <= m_List.Count)
                         item = m_List[i - 1];
                 }
                 if (name != null)
@@ -680,8 +605,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Microsoft.Office.Core.DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource)
         {
-            if (m_BuiltIn)
-                throw new COMException("Built-in properties cannot be added.", unchecked((int)0x80004005));
             if (LinkToContent)
                 throw new COMException("Linked properties are not supported.", unchecked((int)0x80004001));
             if (string.IsNullOrEmpty(Name) || Name.IndexOf('|') >= 0)
@@ -691,7 +614,7 @@ namespace Microsoft.Office.Interop.Word
             Microsoft.Office.Core.MsoDocProperties type = Type == null || Type is Missing
                 ? Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString
                 : (Microsoft.Office.Core.MsoDocProperties)Convert.ToInt32(Type);
-            DocumentPropertyItem item = new DocumentPropertyItem(this, Name, type, null, null);
+            DocumentPropertyItem item = new DocumentPropertyItem(this, Name, type);
             item.Value = Value;
             m_List.Add(item);
             m_Document.OnContentChanged();
@@ -712,23 +635,19 @@ namespace Microsoft.Office.Interop.Word
 
         internal void Remove(DocumentPropertyItem item)
         {
-            if (m_BuiltIn)
-                throw new COMException("Built-in properties cannot be deleted.", unchecked((int)0x80004005));
             m_List.Remove(item);
             m_Document.OnContentChanged();
         }
 
         internal void Changed() { m_Document.OnContentChanged(); }
 
-        /// <summary>For the file reader: a custom property of a type, or a kept built-in value.</summary>
+        /// <summary>For the file reader: a custom property of a type.</summary>
         internal void Load(string name, Microsoft.Office.Core.MsoDocProperties type, object value)
         {
             DocumentPropertyItem item = Find(name);
             if (item == null)
             {
-                if (m_BuiltIn)
-                    throw new FormatException("Not a kept built-in property: " + name);
-                item = new DocumentPropertyItem(this, name, type, null, null);
+                item = new DocumentPropertyItem(this, name, type);
                 m_List.Add(item);
             }
             item.Value = value;
@@ -744,17 +663,14 @@ namespace Microsoft.Office.Interop.Word
     internal sealed class DocumentPropertyItem : Microsoft.Office.Core.DocumentProperty
     {
         private readonly DocumentPropertyCollection m_Owner;
-        private readonly Func<object> m_Computed;
         private string m_Name;
         private object m_Value;
 
-        internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, Microsoft.Office.Core.MsoDocProperties type, object value, Func<object> computed)
+        internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, Microsoft.Office.Core.MsoDocProperties type)
         {
             m_Owner = owner;
             m_Name = name;
             Type = type;
-            m_Value = value;
-            m_Computed = computed;
         }
 
         internal Microsoft.Office.Core.MsoDocProperties Type { get; private set; }
@@ -766,8 +682,6 @@ namespace Microsoft.Office.Interop.Word
             get { return m_Name; }
             set
             {
-                if (m_Owner.IsBuiltIn)
-                    throw new COMException("Built-in properties cannot be renamed.", unchecked((int)0x80004005));
                 if (string.IsNullOrEmpty(value) || (m_Owner.Find(value) != null && m_Owner.Find(value) != this))
                     throw new ArgumentException("Value does not fall within the expected range.");
                 m_Name = value;
@@ -778,11 +692,9 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The value as the property's type holds it (string, int, double, bool or DateTime).</summary>
         public object Value
         {
-            get { return m_Computed != null ? m_Computed() : m_Value; }
+            get { return m_Value; }
             set
             {
-                if (m_Computed != null)
-                    throw new COMException("This property cannot be set.", unchecked((int)0x80004005));
                 object v;
                 switch (Type)
                 {

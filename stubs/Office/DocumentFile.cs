@@ -8,8 +8,6 @@
 //   Template: <name or full path>        the attached template (documents); a name is looked up in
 //                                        the user templates folder, then the startup folder;
 //                                        none or not found: Normal
-//   BuiltIn: <name>|<value>              a kept built-in property: Title, Subject, Author, Keywords,
-//                                        Comments, Category, Manager or Company
 //   Property: <name>|<type>|<value>      a custom property; type String, Number, Float, Boolean or
 //                                        Date (value yyyy-MM-ddTHH:mm:ss)
 //   Variable: <name>|<value>             a document variable
@@ -69,27 +67,17 @@ namespace Microsoft.Office.Interop.Word
             {
                 case ".dot": return (int)WdSaveFormat.wdFormatTemplate;
                 case ".txt": return (int)WdSaveFormat.wdFormatText;
-                case ".rtf": return (int)WdSaveFormat.wdFormatRTF;
-                case ".htm":
-                case ".html": return (int)WdSaveFormat.wdFormatHTML;
-                case ".mht":
-                case ".mhtml": return (int)WdSaveFormat.wdFormatWebArchive;
-                case ".xml": return (int)WdSaveFormat.wdFormatXML;
                 case ".docx": return (int)WdSaveFormat.wdFormatXMLDocument;
                 case ".docm": return (int)WdSaveFormat.wdFormatXMLDocumentMacroEnabled;
                 case ".dotx": return (int)WdSaveFormat.wdFormatXMLTemplate;
                 case ".dotm": return (int)WdSaveFormat.wdFormatXMLTemplateMacroEnabled;
-                case ".pdf": return (int)WdSaveFormat.wdFormatPDF;
-                case ".xps": return (int)WdSaveFormat.wdFormatXPS;
-                case ".odt": return (int)WdSaveFormat.wdFormatOpenDocumentText;
                 default: return (int)WdSaveFormat.wdFormatDocument;
             }
         }
 
         private static bool IsPlainText(int format)
         {
-            return format >= (int)WdSaveFormat.wdFormatText && format <= (int)WdSaveFormat.wdFormatDOSTextLineBreaks
-                || format == (int)WdSaveFormat.wdFormatUnicodeText;
+            return format == (int)WdSaveFormat.wdFormatText;
         }
 
         // ---- reading ----
@@ -199,12 +187,6 @@ namespace Microsoft.Office.Interop.Word
                                 string[] f = Split(rest, 3);
                                 Microsoft.Office.Core.MsoDocProperties type = ParsePropertyType(f[1]);
                                 doc.CustomProps.Load(f[0], type, ParsePropertyValue(type, Unescape(f[2])));
-                                break;
-                            }
-                        case "BuiltIn":
-                            {
-                                string[] f = Split(rest, 2);
-                                doc.BuiltInProps.Load(f[0], Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, Unescape(f[1]));
                                 break;
                             }
                         case "Variable":
@@ -439,11 +421,6 @@ namespace Microsoft.Office.Interop.Word
             Template t = doc.Attached;
             if (t != doc.App.NormalTemplate)
                 lines.Add("Template: " + TemplateReference(doc.App, t));
-            foreach (DocumentPropertyItem p in doc.BuiltInProps.All)
-            {
-                if (Array.IndexOf(DocumentPropertyCollection.KeptBuiltIns, p.Name) >= 0 && Convert.ToString(p.Value) != "")
-                    lines.Add("BuiltIn: " + p.Name + "|" + Escape(Convert.ToString(p.Value)));
-            }
             foreach (DocumentPropertyItem p in doc.CustomProps.All)
                 lines.Add("Property: " + p.Name + "|" + PropertyTypeName(p.Type) + "|" + Escape(PropertyValueText(p.Value)));
             foreach (Variable v in doc.Variables.All)

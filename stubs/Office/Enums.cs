@@ -9,29 +9,11 @@ namespace Microsoft.Office.Interop.Word
         wdFormatTemplate = 1,
         wdFormatTemplate97 = 1,
         wdFormatText = 2,
-        wdFormatTextLineBreaks = 3,
-        wdFormatDOSText = 4,
-        wdFormatDOSTextLineBreaks = 5,
-        wdFormatRTF = 6,
-        wdFormatUnicodeText = 7,
-        wdFormatEncodedText = 7,
-        wdFormatHTML = 8,
-        wdFormatWebArchive = 9,
-        wdFormatFilteredHTML = 10,
-        wdFormatXML = 11,
         wdFormatXMLDocument = 12,
         wdFormatXMLDocumentMacroEnabled = 13,
         wdFormatXMLTemplate = 14,
         wdFormatXMLTemplateMacroEnabled = 15,
         wdFormatDocumentDefault = 16,
-        wdFormatPDF = 17,
-        wdFormatXPS = 18,
-        wdFormatFlatXML = 19,
-        wdFormatFlatXMLMacroEnabled = 20,
-        wdFormatFlatXMLTemplate = 21,
-        wdFormatFlatXMLTemplateMacroEnabled = 22,
-        wdFormatOpenDocumentText = 23,
-        wdFormatStrictOpenXMLDocument = 24,
     }
 
     public enum WdStyleType
@@ -52,16 +34,6 @@ namespace Microsoft.Office.Interop.Word
         wdParagraph = 4,
         wdLine = 5,
         wdStory = 6,
-        wdScreen = 7,
-        wdSection = 8,
-        wdColumn = 9,
-        wdRow = 10,
-        wdWindow = 11,
-        wdCell = 12,
-        wdCharacterFormatting = 13,
-        wdParagraphFormatting = 14,
-        wdTable = 15,
-        wdItem = 16,
     }
 
     public enum WdMovementType
@@ -73,43 +45,22 @@ namespace Microsoft.Office.Interop.Word
     public enum WdViewType
     {
         wdNormalView = 1,
-        wdOutlineView = 2,
         wdPrintView = 3,
-        wdPrintPreview = 4,
-        wdMasterView = 5,
-        wdWebView = 6,
-        wdReadingView = 7,
-        wdConflictView = 8,
     }
 
     public enum WdDefaultFilePath
     {
         wdDocumentsPath = 0,
-        wdPicturesPath = 1,
         wdUserTemplatesPath = 2,
-        wdWorkgroupTemplatesPath = 3,
-        wdUserOptionsPath = 4,
-        wdAutoRecoverPath = 5,
-        wdToolsPath = 6,
-        wdTutorialPath = 7,
         wdStartupPath = 8,
         wdProgramPath = 9,
-        wdGraphicsFiltersPath = 10,
-        wdTextConvertersPath = 11,
-        wdProofingToolsPath = 12,
         wdTempFilePath = 13,
         wdCurrentFolderPath = 14,
-        wdStyleGalleryPath = 15,
-        wdBorderArtPath = 19,
     }
 
     public enum WdMeasurementUnits
     {
         wdInches = 0,
-        wdCentimeters = 1,
-        wdMillimeters = 2,
-        wdPoints = 3,
-        wdPicas = 4,
     }
 
     public enum WdParagraphAlignment
@@ -122,35 +73,16 @@ namespace Microsoft.Office.Interop.Word
         wdAlignParagraphJustifyMed = 5,
         wdAlignParagraphJustifyHi = 7,
         wdAlignParagraphJustifyLow = 8,
-        wdAlignParagraphThaiJustify = 9,
     }
 
     public enum WdOutlineLevel
     {
-        wdOutlineLevel1 = 1,
-        wdOutlineLevel2 = 2,
-        wdOutlineLevel3 = 3,
-        wdOutlineLevel4 = 4,
-        wdOutlineLevel5 = 5,
-        wdOutlineLevel6 = 6,
-        wdOutlineLevel7 = 7,
-        wdOutlineLevel8 = 8,
-        wdOutlineLevel9 = 9,
         wdOutlineLevelBodyText = 10,
     }
 
     public enum WdUnderline
     {
         wdUnderlineNone = 0,
-        wdUnderlineSingle = 1,
-        wdUnderlineWords = 2,
-        wdUnderlineDouble = 3,
-        wdUnderlineDotted = 4,
-        wdUnderlineThick = 6,
-        wdUnderlineDash = 7,
-        wdUnderlineDotDash = 9,
-        wdUnderlineDotDotDash = 10,
-        wdUnderlineWavy = 11,
     }
 
     public enum WdColor
@@ -227,10 +159,6 @@ namespace Microsoft.Office.Interop.Word
     public enum WdStoryType
     {
         wdMainTextStory = 1,
-        wdFootnotesStory = 2,
-        wdEndnotesStory = 3,
-        wdCommentsStory = 4,
-        wdTextFrameStory = 5,
         wdEvenPagesHeaderStory = 6,
         wdPrimaryHeaderStory = 7,
         wdEvenPagesFooterStory = 8,
@@ -242,8 +170,6 @@ namespace Microsoft.Office.Interop.Word
     public enum WdNumberType
     {
         wdNumberParagraph = 1,
-        wdNumberListNum = 2,
-        wdNumberAllNumbers = 3,
     }
 
     public enum WdSaveOptions
@@ -253,37 +179,8 @@ namespace Microsoft.Office.Interop.Word
         wdPromptToSaveChanges = -2,
     }
 
+    /// <summary>The type SWIFT's DocumentProperties.Item names; no code names a value.</summary>
     public enum WdBuiltInProperty
     {
-        wdPropertyTitle = 1,
-        wdPropertySubject = 2,
-        wdPropertyAuthor = 3,
-        wdPropertyKeywords = 4,
-        wdPropertyComments = 5,
-        wdPropertyTemplate = 6,
-        wdPropertyLastAuthor = 7,
-        wdPropertyRevision = 8,
-        wdPropertyAppName = 9,
-        wdPropertyTimeLastPrinted = 10,
-        wdPropertyTimeCreated = 11,
-        wdPropertyTimeLastSaved = 12,
-        wdPropertyVBATotalEdit = 13,
-        wdPropertyPages = 14,
-        wdPropertyWords = 15,
-        wdPropertyCharacters = 16,
-        wdPropertySecurity = 17,
-        wdPropertyCategory = 18,
-        wdPropertyFormat = 19,
-        wdPropertyManager = 20,
-        wdPropertyCompany = 21,
-        wdPropertyBytes = 22,
-        wdPropertyLines = 23,
-        wdPropertyParas = 24,
-        wdPropertySlides = 25,
-        wdPropertyNotes = 26,
-        wdPropertyHiddenSlides = 27,
-        wdPropertyMMClips = 28,
-        wdPropertyHyperlinkBase = 29,
-        wdPropertyCharsWSpaces = 30,
     }
 }
