@@ -79,24 +79,12 @@ namespace Microsoft.Office.Interop.Word
         public object BaseStyle
         {
             get { return (object)Owner.Find(BaseName) ?? Owner.NoStyle; }
-            set
-            {
-                Style st = Owner.Resolve(value);
-                BaseName = st == null || st == this ? null : st.NameLocal;
-                Owner.Doc.OnContentChanged();
-            }
         }
 
         /// <summary>The style of the paragraph after one in this style; the style itself when none is set (and for character styles).</summary>
         public object NextParagraphStyle
         {
             get { return NextStyle; }
-            set
-            {
-                Style st = Owner.Resolve(value);
-                NextName = st == null ? null : st.NameLocal;
-                Owner.Doc.OnContentChanged();
-            }
         }
 
         internal Style NextStyle
