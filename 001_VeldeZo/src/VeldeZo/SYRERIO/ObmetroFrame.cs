@@ -172,12 +172,6 @@ namespace VeldeZo.SYRERIO
 			get { return m_Closed; }
 		}
 
-		internal void CheckOpen()
-		{
-			if (m_Closed)
-				throw new DBTException("The connection to the translator has been closed.");
-		}
-
 		private uint Identify(out int processId)
 		{
 			int answered = 0;
