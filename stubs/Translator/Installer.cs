@@ -33,8 +33,8 @@ namespace Translator
 				data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "swift-translator");
 			data = Path.GetFullPath(data);
 			string date = Program.Option(args, "--package-date")
-				?? File.GetLastWriteTime(ExeFile).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-			DateTime.ParseExact(date, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); // refuses a malformed date
+				?? File.GetLastWriteTime(ExeFile).ToString(ObmetroInstallation.PackageDateFormat, CultureInfo.InvariantCulture);
+			DateTime.ParseExact(date, ObmetroInstallation.PackageDateFormat, CultureInfo.InvariantCulture); // refuses a malformed date
 
 			string userTemplates = Path.Combine(data, "UserTemplates");
 			string commonTemplates = Path.Combine(data, "CommonTemplates");

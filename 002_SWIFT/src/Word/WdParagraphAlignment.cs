@@ -14,7 +14,6 @@ namespace SWIFT.Word
         wdAlignParagraphJustifyMed = 5,
         wdAlignParagraphJustifyHi = 7,
         wdAlignParagraphJustifyLow = 8,
-        wdAlignParagraphThaiJustify = 9,
     }
     
 }
