@@ -402,23 +402,13 @@ namespace Microsoft.Office.Interop.Word
             m_Paths[WdDefaultFilePath.wdUserTemplatesPath] = Path.Combine(dataFolder, "Templates");
             m_Paths[WdDefaultFilePath.wdStartupPath] = Path.Combine(dataFolder, "Startup");
             m_Paths[WdDefaultFilePath.wdDocumentsPath] = Path.Combine(dataFolder, "Samples");
-            m_Paths[WdDefaultFilePath.wdTempFilePath] = Path.GetTempPath();
-            m_Paths[WdDefaultFilePath.wdProgramPath] = Path.GetDirectoryName(typeof(Options).Assembly.Location);
             MeasurementUnit = WdMeasurementUnits.wdInches;
             AutoWordSelection = true;
-            SavePropertiesPrompt = false;
-            SaveNormalPrompt = false;
         }
 
-        internal string PathOf(WdDefaultFilePath which)
-        {
-            if (which == WdDefaultFilePath.wdCurrentFolderPath)
-                return Directory.GetCurrentDirectory();
-            string path;
-            return m_Paths.TryGetValue(which, out path) ? path : "";
-        }
+        internal string PathOf(WdDefaultFilePath which) { return m_Paths[which]; }
 
-        /// <summary>A folder Word uses ("" for those the model has none of).</summary>
+        /// <summary>A folder Word uses: the user templates, startup or documents folder.</summary>
         public string get_DefaultFilePath(WdDefaultFilePath Path) { return PathOf(Path); }
 
         public WdMeasurementUnits MeasurementUnit { get; set; }

@@ -18,11 +18,7 @@ namespace Microsoft.Office.Core
 
     public enum DocProperties
     {
-        offPropertyTypeNumber = 1,
-        offPropertyTypeBoolean = 2,
-        offPropertyTypeDate = 3,
         offPropertyTypeString = 4,
-        offPropertyTypeFloat = 5,
     }
 
     /// <summary>

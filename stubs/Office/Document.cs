@@ -277,16 +277,8 @@ namespace Microsoft.Office.Interop.Word
             App.RaiseChanged(this);
         }
 
-        /// <summary>
-        /// Closes the document. SaveChanges wdSaveChanges saves first; anything else (the model asks
-        /// no questions) closes without saving.
-        /// </summary>
-        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
-        {
-            if (TextSpan.Arg(SaveChanges, (int)WdSaveOptions.wdPromptToSaveChanges) == (int)WdSaveOptions.wdSaveChanges && !m_Saved)
-                Save();
-            App.CloseDocument(this);
-        }
+        /// <summary>Closes the document without saving (the model asks no questions; nothing here closes with wdSaveChanges).</summary>
+        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) { App.CloseDocument(this); }
 
         internal void SetFile(string fullName, int format)
         {

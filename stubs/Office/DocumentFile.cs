@@ -68,9 +68,7 @@ namespace Microsoft.Office.Interop.Word
                 case ".dot": return (int)WdSaveFormat.wdFormatTemplate;
                 case ".txt": return (int)WdSaveFormat.wdFormatText;
                 case ".docx": return (int)WdSaveFormat.wdFormatXMLDocument;
-                case ".docm": return (int)WdSaveFormat.wdFormatXMLDocumentMacroEnabled;
                 case ".dotx": return (int)WdSaveFormat.wdFormatXMLTemplate;
-                case ".dotm": return (int)WdSaveFormat.wdFormatXMLTemplateMacroEnabled;
                 default: return (int)WdSaveFormat.wdFormatDocument;
             }
         }

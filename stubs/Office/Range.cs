@@ -190,8 +190,7 @@ namespace Microsoft.Office.Interop.Word
                         Story.Cells[i].CharStyle = style.NameLocal;
                 }
             }
-            else if (style.Type == WdStyleType.wdStyleTypeParagraph || style.Type == WdStyleType.wdStyleTypeLinked
-                || style.Type == WdStyleType.wdStyleTypeParagraphOnly)
+            else if (style.Type == WdStyleType.wdStyleTypeParagraph)
             {
                 foreach (int m in Story.MarksIn(m_Start, m_End))
                 {
@@ -242,37 +241,15 @@ namespace Microsoft.Office.Interop.Word
             Story.Touch();
         }
 
-        /// <summary>Widens the span to whole characters, words, sentences (here: paragraphs), paragraphs or the story; gives the number of characters added.</summary>
+        /// <summary>Widens the span to whole words (wdWord, the unit SWIFT expands by); gives the number of characters added.</summary>
         public int Expand(ref object Unit)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdWord);
-            int s = m_Start, e = m_End;
-            switch ((WdUnits)unit)
-            {
-                case WdUnits.wdCharacter:
-                    if (s == e) e = Math.Min(s + 1, Story.Length);
-                    break;
-                case WdUnits.wdWord:
-                    {
-                        int ws, we;
-                        Story.WordAt(s, out ws, out we);
-                        s = ws;
-                        Story.WordAt(Math.Max(m_Start, m_End - 1), out ws, out we);
-                        e = Math.Max(e, we);
-                        break;
-                    }
-                case WdUnits.wdSentence:
-                case WdUnits.wdParagraph:
-                    s = Story.ParaStart(s);
-                    e = Story.ParaMark(Math.Max(m_Start, m_End - 1)) + 1;
-                    break;
-                case WdUnits.wdStory:
-                    s = 0;
-                    e = Story.Length;
-                    break;
-                default:
-                    throw Error(5843, "Bad parameter");
-            }
+            if (Arg(Unit, (int)WdUnits.wdWord) != (int)WdUnits.wdWord)
+                throw Error(5843, "Bad parameter");
+            int s, e, ws, we;
+            Story.WordAt(m_Start, out s, out we);
+            Story.WordAt(Math.Max(m_Start, m_End - 1), out ws, out e);
+            e = Math.Max(m_End, e);
             int added = (m_Start - s) + (e - m_End);
             SetSpan(s, e);
             return added;
@@ -289,43 +266,17 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Deletes the span, or Count units (characters or words) after an insertion point; gives the
-        /// number of units deleted. The final paragraph mark is never deleted.
+        /// Deletes the span (SWIFT deletes what WholeStory selected) and gives 1; the final paragraph
+        /// mark is never deleted. Unit and Count are not used: an insertion point deletes nothing here.
         /// </summary>
         public int Delete(ref object Unit, ref object Count)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdCharacter);
-            int count = Arg(Count, 1);
+            if (Collapsed)
+                return 0;
             int s, e;
-            if (!Collapsed)
-            {
-                Story.Replace(m_Start, m_End, new List<Cell>(), out s, out e);
-                SetSpan(s, s);
-                return 1;
-            }
-            int done = 0;
-            int end = m_Start;
-            for (int i = 0; i < count && end < Story.Length - 1; i++)
-            {
-                if (unit == (int)WdUnits.wdWord)
-                {
-                    int ws, we;
-                    Story.WordAt(end, out ws, out we);
-                    end = Math.Min(we, Story.Length - 1);
-                }
-                else if (unit == (int)WdUnits.wdCharacter)
-                {
-                    end++;
-                }
-                else
-                {
-                    throw Error(5843, "Bad parameter");
-                }
-                done++;
-            }
-            if (end > m_Start)
-                Story.Replace(m_Start, end, new List<Cell>(), out s, out e);
-            return done;
+            Story.Replace(m_Start, m_End, new List<Cell>(), out s, out e);
+            SetSpan(s, s);
+            return 1;
         }
 
         public void WholeStory() { SetSpan(0, Story.Length); }
@@ -410,12 +361,6 @@ namespace Microsoft.Office.Interop.Word
             int limit = extend ? Story.Length : Story.Length - 1;
             int pos = End;
             int moved = 0;
-            if (!extend && !Collapsed && unit == (int)WdUnits.wdCharacter)
-            {
-                // A right move first collapses the selection to its end; that counts as one.
-                moved = 1;
-                count--;
-            }
             List<int> starts = unit == (int)WdUnits.wdWord ? Story.WordStarts() : null;
             for (int i = 0; i < count; i++)
             {
@@ -442,23 +387,14 @@ namespace Microsoft.Office.Interop.Word
             return moved;
         }
 
-        /// <summary>Moves to (or extends to) the start of the story (wdStory) or of the paragraph (wdLine: the model has no layout); gives the characters moved.</summary>
+        /// <summary>Moves to (or extends to) the start of the story (wdStory, the unit SWIFT uses); gives the characters moved.</summary>
         public int HomeKey(ref object Unit, ref object Extend)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdLine);
-            bool extend = Arg(Extend, (int)WdMovementType.wdMove) == (int)WdMovementType.wdExtend;
-            int target;
-            if (unit == (int)WdUnits.wdStory)
-                target = 0;
-            else if (unit == (int)WdUnits.wdLine || unit == (int)WdUnits.wdParagraph)
-                target = Story.ParaStart(Start);
-            else
+            if (Arg(Unit, 0) != (int)WdUnits.wdStory)
                 throw Error(5843, "Bad parameter");
-            int moved = Start - target;
-            if (extend)
-                SetSpan(target, End);
-            else
-                SetSpan(target, target);
+            bool extend = Arg(Extend, (int)WdMovementType.wdMove) == (int)WdMovementType.wdExtend;
+            int moved = Start;
+            SetSpan(0, extend ? End : 0);
             return moved;
         }
 

@@ -426,8 +426,6 @@ namespace Microsoft.Office.Interop.Word
             if (Find(Name) != null)
                 throw new COMException("This style name already exists or is reserved for a built-in style.", unchecked((int)0x800A1435));
             WdStyleType type = (WdStyleType)TextSpan.Arg(Type, (int)WdStyleType.wdStyleTypeParagraph);
-            if (type == WdStyleType.wdStyleTypeLinked || type == WdStyleType.wdStyleTypeParagraphOnly)
-                type = WdStyleType.wdStyleTypeParagraph;
             Style st = new Style(this, Name, type, false);
             if (type == WdStyleType.wdStyleTypeParagraph)
                 st.BaseName = NormalName;
