@@ -78,8 +78,8 @@ namespace Microsoft.Office.Interop.Word
 
         // ---- Word's members ----
 
-        public int Start { get { return m_Start; } set { SetSpan(value, Math.Max(value, m_End)); } }
-        public int End { get { return m_End; } set { SetSpan(Math.Min(m_Start, value), value); } }
+        public int Start { get { return m_Start; } }
+        public int End { get { return m_End; } }
 
         public void SetRange(int Start, int End) { SetSpan(Start, End); }
 
@@ -99,7 +99,7 @@ namespace Microsoft.Office.Interop.Word
         public Characters Characters { get { return new Characters(Story, m_Start, m_End); } }
         public Words Words { get { return new Words(Story, m_Start, m_End); } }
         public Paragraphs Paragraphs { get { return new Paragraphs(Story, m_Start, m_End); } }
-        public ListFormat ListFormat { get { return new ListFormat(this); } }
+        public ListFormat ListFormat { get { return new ListFormat(); } }
 
         public ParagraphFormat ParagraphFormat { get { return new ParagraphFormat(Story, m_Start, m_End); } }
 
@@ -174,16 +174,17 @@ namespace Microsoft.Office.Interop.Word
             ApplyStyle(style);
         }
 
+        /// <summary>
+        /// A character style at an insertion point goes to the word around it; outside a word it
+        /// changes nothing (Word keeps it for the text typed next; nothing here types after it).
+        /// </summary>
         internal void ApplyStyle(Style style)
         {
             if (style.Type == WdStyleType.wdStyleTypeCharacter)
             {
                 int s = m_Start, e = m_End;
                 if (Collapsed && !InsideWord(out s, out e))
-                {
-                    SetPendingCharStyle(style.NameLocal, true);
                     return;
-                }
                 for (int i = s; i < e; i++)
                 {
                     if (!Story.Cells[i].IsMark)
@@ -214,16 +215,12 @@ namespace Microsoft.Office.Interop.Word
             return e > s && s < m_Start && m_Start < e && Story.IsWordChar(Story.Cells[s].Ch);
         }
 
-        internal virtual void SetPendingCharStyle(string name, bool set) { }
-
+        /// <summary>Removes character styles (at an insertion point: from the word around it, as ApplyStyle).</summary>
         public void ClearCharacterStyle()
         {
             int s = m_Start, e = m_End;
             if (Collapsed && !InsideWord(out s, out e))
-            {
-                SetPendingCharStyle(null, true);
                 return;
-            }
             for (int i = s; i < e; i++)
                 Story.Cells[i].CharStyle = null;
             Story.Touch();
@@ -316,14 +313,10 @@ namespace Microsoft.Office.Interop.Word
 
     /// <summary>
     /// A window's selection in the document's main story. An insertion point stays before the final
-    /// paragraph mark; the selection may extend over it. A character style applied at an insertion
-    /// point outside a word is kept for the text typed next.
+    /// paragraph mark; the selection may extend over it.
     /// </summary>
     public class Selection : TextSpan
     {
-        private bool m_HasPending;
-        private string m_Pending;
-
         internal Selection(Story story) : base(story, 0, 0) { }
 
         internal override bool KeepBeforeFinalMark { get { return true; } }
@@ -334,17 +327,7 @@ namespace Microsoft.Office.Interop.Word
             return Collapsed ? Story.GetText(Start, Start + 1) : base.ReadText();
         }
 
-        internal override void OnMoved()
-        {
-            m_HasPending = false;
-            Story.Doc.App.RaiseChanged(Story.Doc);
-        }
-
-        internal override void SetPendingCharStyle(string name, bool set)
-        {
-            m_HasPending = set;
-            m_Pending = name;
-        }
+        internal override void OnMoved() { Story.Doc.App.RaiseChanged(Story.Doc); }
 
         public object Style { get { return get_Style(); } }
 
@@ -401,13 +384,9 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Types text in place of the selection; typing carries on the character style before it.</summary>
         public void TypeText(string Text)
         {
-            string charStyle = m_HasPending ? m_Pending : Story.InheritedCharStyle(Start);
-            bool hadPending = m_HasPending;
             int s, e;
-            Story.Replace(Start, End, Story.MakeText(Text, Start, charStyle), out s, out e);
+            Story.Replace(Start, End, Story.MakeText(Text, Start, Story.InheritedCharStyle(Start)), out s, out e);
             SetSpan(e, e);
-            if (hadPending)
-                SetPendingCharStyle(charStyle, true);
         }
 
         /// <summary>
@@ -462,7 +441,6 @@ namespace Microsoft.Office.Interop.Word
                 return new Range(m_Story, m_Start + Index - 1, m_Start + Index);
             }
         }
-
     }
 
     /// <summary>The whole words a range touches, 1-based; an insertion point has the word it is in.</summary>
@@ -486,18 +464,15 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public int Count { get { return m_Words.Count; } }
-
         public Range this[int Index]
         {
             get
             {
-                if (Index < 1 || Index > Count)
+                if (Index < 1 || Index > m_Words.Count)
                     throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
                 return new Range(m_Story, m_Words[Index - 1][0], m_Words[Index - 1][1]);
             }
         }
-
     }
 
     /// <summary>The paragraphs a range touches, 1-based.</summary>
@@ -512,13 +487,11 @@ namespace Microsoft.Office.Interop.Word
             m_Marks = story.MarksIn(start, end);
         }
 
-        public int Count { get { return m_Marks.Count; } }
-
         public Paragraph this[int Index]
         {
             get
             {
-                if (Index < 1 || Index > Count)
+                if (Index < 1 || Index > m_Marks.Count)
                     throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
                 int mark = m_Marks[Index - 1];
                 return new Paragraph(m_Story, m_Story.ParaStart(mark), mark);
@@ -528,7 +501,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator()
         {
             List<Paragraph> list = new List<Paragraph>();
-            for (int i = 1; i <= Count; i++)
+            for (int i = 1; i <= m_Marks.Count; i++)
                 list.Add(this[i]);
             return list.GetEnumerator();
         }
@@ -537,16 +510,14 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>A run of a paragraph's text with one character style (stand-in addition for a host window).</summary>
     public class TextRun
     {
-        internal TextRun(int start, int end, string text, string characterStyle)
+        internal TextRun(int start, string text, string characterStyle)
         {
             Start = start;
-            End = end;
             Text = text;
             CharacterStyle = characterStyle;
         }
 
         public int Start { get; private set; }
-        public int End { get; private set; }
         public string Text { get; private set; }
         /// <summary>The character style's name, or null for none.</summary>
         public string CharacterStyle { get; private set; }
@@ -582,7 +553,7 @@ namespace Microsoft.Office.Interop.Word
                     string cs = m_Story.Cells[i].CharStyle;
                     while (j < m_Mark && m_Story.Cells[j].CharStyle == cs)
                         j++;
-                    runs.Add(new TextRun(i, j, m_Story.GetText(i, j), cs));
+                    runs.Add(new TextRun(i, m_Story.GetText(i, j), cs));
                     i = j;
                 }
                 return runs;
@@ -593,9 +564,7 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>Numbering of paragraphs. The model keeps no list numbering, so there is none to remove.</summary>
     public class ListFormat
     {
-        private readonly TextSpan m_Span;
-
-        internal ListFormat(TextSpan span) { m_Span = span; }
+        internal ListFormat() { }
 
         public void RemoveNumbers(ref object NumberType) { }
     }
