@@ -15,9 +15,8 @@
 //                                        one) redefined; type paragraph, character, table or list;
 //                                        definition "key=value;..." with keys base, next (style
 //                                        names), font, size, bold, italic, underline (a WdUnderline
-//                                        number), strike, hidden, superscript, subscript, color (a
-//                                        WdColor number), align (left, center, right, justify,
-//                                        distribute), indent, spacing (line spacing), before, after
+//                                        number), superscript, color (a WdColor number), align (left,
+//                                        center, right), indent, spacing (line spacing), before, after
 //                                        (points), outline (1-9, 10 body text), widow, keeptogether,
 //                                        keepnext (flags are 1 or 0)
 //   Story: <story>                       the following paragraphs go to this story: Main (where they

@@ -17,10 +17,7 @@ namespace Microsoft.Office.Interop.Word
         public float? Size;
         public bool? Bold;
         public bool? Italic;
-        public bool? StrikeThrough;
-        public bool? Hidden;
         public bool? Superscript;
-        public bool? Subscript;
         public WdUnderline? Underline;
         public WdColor? Color;
 
@@ -42,8 +39,8 @@ namespace Microsoft.Office.Interop.Word
 
         internal static readonly FontProps DefaultFont = new FontProps
         {
-            Name = "Calibri", Size = 11, Bold = false, Italic = false, StrikeThrough = false, Hidden = false,
-            Superscript = false, Subscript = false, Underline = WdUnderline.wdUnderlineNone, Color = WdColor.wdColorAutomatic,
+            Name = "Calibri", Size = 11, Bold = false, Italic = false, Superscript = false,
+            Underline = WdUnderline.wdUnderlineNone, Color = WdColor.wdColorAutomatic,
         };
 
         internal static readonly ParaProps DefaultPara = new ParaProps
@@ -69,16 +66,16 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                if (!IsBuiltIn || m_Name.Length == 0)
-                    return m_Name.Length != 0;
+                if (!IsBuiltIn)
+                    return true;
                 return Owner.Doc.UsesStyle(m_Name) || Definition() != Styles.BuiltInDefinition(m_Name);
             }
         }
 
-        /// <summary>The base style; a style based on none gives a style with an empty name.</summary>
+        /// <summary>The base style; null for a style based on none (Word gives a style with an empty name; the Word Styles Lister takes either).</summary>
         public object BaseStyle
         {
-            get { return (object)Owner.Find(BaseName) ?? Owner.NoStyle; }
+            get { return Owner.Find(BaseName); }
         }
 
         /// <summary>The style of the paragraph after one in this style; the style itself when none is set (and for character styles).</summary>
@@ -103,42 +100,21 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Deletes a style the user made; built-in styles cannot be deleted.</summary>
         public void Delete() { Owner.Delete(this); }
 
-        internal T? EffPara<T>(Func<ParaProps, T?> f) where T : struct
+        internal T EffPara<T>(Func<ParaProps, T> f) { return Eff(st => f(st.ParaP), f(DefaultPara)); }
+        internal T EffFont<T>(Func<FontProps, T> f) { return Eff(st => f(st.FontP), f(DefaultFont)); }
+
+        /// <summary>A property as this style sets it, else as its nearest base style does, else the default.</summary>
+        private T Eff<T>(Func<Style, T> f, T dflt)
         {
             Style st = this;
             for (int i = 0; st != null && i < MaxDepth; i++)
             {
-                T? v = f(st.ParaP);
+                T v = f(st);
                 if (v != null)
                     return v;
                 st = st.Owner.Find(st.BaseName);
             }
-            return f(DefaultPara);
-        }
-
-        internal T? EffFont<T>(Func<FontProps, T?> f) where T : struct
-        {
-            Style st = this;
-            for (int i = 0; st != null && i < MaxDepth; i++)
-            {
-                T? v = f(st.FontP);
-                if (v != null)
-                    return v;
-                st = st.Owner.Find(st.BaseName);
-            }
-            return f(DefaultFont);
-        }
-
-        internal string EffFontName()
-        {
-            Style st = this;
-            for (int i = 0; st != null && i < MaxDepth; i++)
-            {
-                if (st.FontP.Name != null)
-                    return st.FontP.Name;
-                st = st.Owner.Find(st.BaseName);
-            }
-            return DefaultFont.Name;
+            return dflt;
         }
 
         internal Style CloneFor(Styles owner)
@@ -202,16 +178,13 @@ namespace Microsoft.Office.Interop.Word
             if (p.Bold != null) kv.Add("bold=" + B(p.Bold.Value));
             if (p.Italic != null) kv.Add("italic=" + B(p.Italic.Value));
             if (p.Underline != null) kv.Add("underline=" + (int)p.Underline.Value);
-            if (p.StrikeThrough != null) kv.Add("strike=" + B(p.StrikeThrough.Value));
-            if (p.Hidden != null) kv.Add("hidden=" + B(p.Hidden.Value));
             if (p.Superscript != null) kv.Add("superscript=" + B(p.Superscript.Value));
-            if (p.Subscript != null) kv.Add("subscript=" + B(p.Subscript.Value));
             if (p.Color != null) kv.Add("color=" + (int)p.Color.Value);
         }
 
         internal static void AppendPara(List<string> kv, ParaProps p)
         {
-            if (p.Alignment != null) kv.Add("align=" + AlignName(p.Alignment.Value));
+            if (p.Alignment != null) kv.Add("align=" + s_AlignNames[(int)p.Alignment.Value]);
             if (p.LeftIndent != null) kv.Add("indent=" + F(p.LeftIndent.Value));
             if (p.OutlineLevel != null) kv.Add("outline=" + (int)p.OutlineLevel.Value);
             if (p.LineSpacing != null) kv.Add("spacing=" + F(p.LineSpacing.Value));
@@ -222,13 +195,8 @@ namespace Microsoft.Office.Interop.Word
             if (p.KeepWithNext != null) kv.Add("keepnext=" + B(p.KeepWithNext.Value != 0));
         }
 
-        private static readonly string[] s_AlignNames = { "left", "center", "right", "justify", "distribute" };
-
-        private static string AlignName(WdParagraphAlignment a)
-        {
-            int i = (int)a;
-            return i >= 0 && i < s_AlignNames.Length ? s_AlignNames[i] : i.ToString(CultureInfo.InvariantCulture);
-        }
+        /// <summary>The alignments SWIFT and the files use, by Word's value.</summary>
+        private static readonly string[] s_AlignNames = { "left", "center", "right" };
 
         internal void ApplyDefinition(string definition)
         {
@@ -274,10 +242,7 @@ namespace Microsoft.Office.Interop.Word
                 case "bold": p.Bold = PB(v); return true;
                 case "italic": p.Italic = PB(v); return true;
                 case "underline": p.Underline = (WdUnderline)PI(v); return true;
-                case "strike": p.StrikeThrough = PB(v); return true;
-                case "hidden": p.Hidden = PB(v); return true;
                 case "superscript": p.Superscript = PB(v); return true;
-                case "subscript": p.Subscript = PB(v); return true;
                 case "color": p.Color = (WdColor)PI(v); return true;
                 default: return false;
             }
@@ -289,7 +254,9 @@ namespace Microsoft.Office.Interop.Word
             {
                 case "align":
                     int a = Array.IndexOf(s_AlignNames, v.ToLowerInvariant());
-                    p.Alignment = (WdParagraphAlignment)(a >= 0 ? a : PI(v));
+                    if (a < 0)
+                        throw new FormatException("Unknown alignment: " + v);
+                    p.Alignment = (WdParagraphAlignment)a;
                     return true;
                 case "indent": p.LeftIndent = PF(v); return true;
                 case "outline": p.OutlineLevel = (WdOutlineLevel)PI(v); return true;
@@ -346,12 +313,10 @@ namespace Microsoft.Office.Interop.Word
         internal readonly Document Doc;
         private readonly List<Style> m_List = new List<Style>();
         internal readonly HashSet<string> DeletedSinceUpdate = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        internal readonly Style NoStyle;
 
         internal Styles(Document doc)
         {
             Doc = doc;
-            NoStyle = new Style(this, "", WdStyleType.wdStyleTypeParagraph, false);
             foreach (string line in s_BuiltIn)
             {
                 string[] parts = line.Split('|');
@@ -378,22 +343,11 @@ namespace Microsoft.Office.Interop.Word
             if (s_BuiltInDefs == null)
             {
                 Dictionary<string, string> defs = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                Styles probe = new Styles(null, true);
-                foreach (string line in s_BuiltIn)
-                {
-                    string[] parts = line.Split('|');
-                    Style st = new Style(probe, parts[0], Style.ParseType(parts[1]), true);
-                    st.ApplyDefinition(parts[2]);
-                    defs[parts[0]] = st.Definition();
-                }
+                foreach (Style st in new Styles(null).m_List)
+                    defs[st.NameLocal] = st.Definition();
                 s_BuiltInDefs = defs;
             }
             return s_BuiltInDefs;
-        }
-
-        private Styles(Document doc, bool empty)
-        {
-            Doc = doc;
         }
 
         public int Count { get { return m_List.Count; } }
@@ -407,7 +361,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 st = Find(name);
             }
-            else if (Index != null && !(Index is System.Reflection.Missing) && !(Index is Style))
+            else if (Index != null && !(Index is System.Reflection.Missing))
             {
                 int i = Convert.ToInt32(Index);
                 if (i >= 1 && i <= m_List.Count)
@@ -537,22 +491,23 @@ namespace Microsoft.Office.Interop.Word
 
         private int Flag(Func<FontProps, bool?> f) { return m_Style.EffFont(f) == true ? -1 : 0; }
 
-        public string Name { get { return m_Style.EffFontName(); } }
+        public string Name { get { return m_Style.EffFont(p => p.Name); } }
         public float Size { get { return m_Style.EffFont(p => p.Size).Value; } }
         public int Bold { get { return Flag(p => p.Bold); } }
         public int Italic { get { return Flag(p => p.Italic); } }
-        public int StrikeThrough { get { return Flag(p => p.StrikeThrough); } }
-        public int Hidden { get { return Flag(p => p.Hidden); } }
         public int Superscript { get { return Flag(p => p.Superscript); } }
-        public int Subscript { get { return Flag(p => p.Subscript); } }
+        /// <summary>No style here sets strike-through, hidden text or subscript.</summary>
+        public int StrikeThrough { get { return 0; } }
+        public int Hidden { get { return 0; } }
+        public int Subscript { get { return 0; } }
         public WdUnderline Underline { get { return m_Style.EffFont(p => p.Underline).Value; } }
         public WdColor Color { get { return m_Style.EffFont(p => p.Color).Value; } }
     }
 
     /// <summary>
-    /// Paragraph formatting of a style, or of the paragraphs of a range (the style's values, or the
-    /// paragraph's own where set directly). Where the paragraphs differ Word's wdUndefined (9999999)
-    /// is given.
+    /// Paragraph formatting of a style (read only here), or of the paragraphs of a range (the style's
+    /// values, or the paragraph's own where set directly). Where the paragraphs differ Word's
+    /// wdUndefined (9999999) is given.
     /// </summary>
     public class ParagraphFormat
     {
@@ -593,14 +548,9 @@ namespace Microsoft.Office.Interop.Word
             return result;
         }
 
+        /// <summary>Sets the paragraphs' own formatting (a style's paragraph format is only read here).</summary>
         private void Write(Action<ParaProps> set)
         {
-            if (m_Style != null)
-            {
-                set(m_Style.ParaP);
-                m_Style.Owner.Doc.OnContentChanged();
-                return;
-            }
             foreach (int m in m_Story.MarksIn(m_Start, m_End))
             {
                 ParaAttr a = m_Story.Cells[m].Para;
@@ -635,8 +585,6 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Sets the paragraphs' style; a style the document lacks throws COMException from here (Word's error 5834).</summary>
         public void set_Style(ref object prop)
         {
-            if (m_Style != null)
-                throw new COMException("This method or property is not available on a style's paragraph format.", unchecked((int)0x800A11FD));
             Style style = m_Story.Doc.Styles.Resolve(prop);
             if (style == null)
                 throw new COMException("Item with specified name does not exist.", unchecked((int)0x800A16CA));
