@@ -8,7 +8,7 @@
 //   Documents.Open(path)               opens a file, makes it active, raises DocumentOpen then DocumentChange
 //   Documents.Add(ref template, ...)   a new document from a template (path, or name in the template folders)
 //   Document.Activate / Window.Activate   makes a document active, raises DocumentChange
-//   Document.Save / SaveAs             raise DocumentBeforeSave (a handler may cancel) then write the file
+//   Document.Save / SaveAs             raise DocumentBeforeSave then write the file
 //   Document.Close(ref SaveChanges, ...)  closes it (raises DocumentChange when the active one changes)
 //   Quit()                             raises Quit, then closes every document without saving (as in
 //                                      Word's interop, call it through _Application: on Application
@@ -59,8 +59,6 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Loads Normal.dotm from the user templates folder (built-in styles only when absent) and installs the startup folder's templates.</summary>
         private void LoadNormalAndGlobals()
         {
-            m_Templates.Clear();
-            m_AddIns.Clear();
             string normal = System.IO.Path.Combine(m_Options.PathOf(WdDefaultFilePath.wdUserTemplatesPath), "Normal.dotm");
             m_Normal = File.Exists(normal) ? LoadTemplate(normal) : new Template(this, normal);
             m_Templates[normal] = m_Normal;
@@ -148,7 +146,7 @@ namespace Microsoft.Office.Interop.Word
         // ---- events (raised through these hooks; Application carries the events) ----
 
         internal abstract void OnDocumentOpen(Document doc);
-        internal abstract bool OnDocumentBeforeSave(Document doc, ref bool saveAsUI);
+        internal abstract void OnDocumentBeforeSave(Document doc);
         internal abstract void OnDocumentChange();
         internal abstract void OnQuit();
 
@@ -167,11 +165,6 @@ namespace Microsoft.Office.Interop.Word
                 changed(sender, EventArgs.Empty);
         }
 
-        internal bool BeforeSave(Document doc, bool saveAsUI)
-        {
-            return OnDocumentBeforeSave(doc, ref saveAsUI);
-        }
-
         internal void Activate(Document doc)
         {
             if (m_Active == doc)
@@ -181,31 +174,18 @@ namespace Microsoft.Office.Interop.Word
             RaiseChanged(this);
         }
 
-        internal Document NewDocument(string name, bool visible)
-        {
-            Document doc = new Document(this, name);
-            doc.SetWindow(new Window(doc, visible));
-            m_Documents.Add(doc);
-            return doc;
-        }
-
-        internal Document AddDocument(object template, object newTemplate, object visible)
+        internal Document AddDocument(object template)
         {
             string spec = template == null || template is Missing ? null : Convert.ToString(template);
             Template t = FindTemplate(spec);
             if (t == null)
                 throw TextSpan.Error(5174, "This file could not be found. (" + spec + ")");
-            bool asTemplate = TextSpan.Arg(newTemplate, 0) != 0;
-            bool isVisible = TextSpan.Arg(visible, 1) != 0;
-            m_NewCount++;
-            Document doc = NewDocument((asTemplate ? "Template" : "Document") + m_NewCount, isVisible);
+            Document doc = new Document(this, "Document" + (++m_NewCount));
             doc.CopyFrom(t.Content);
             doc.AttachQuietly(t);
-            doc.Saved = true;
-            if (isVisible)
-                Activate(doc);
-            else
-                RaiseChanged(this);
+            doc.SetWindow(new Window(doc));
+            m_Documents.Add(doc);
+            Activate(doc);
             return doc;
         }
 
@@ -225,8 +205,7 @@ namespace Microsoft.Office.Interop.Word
             Document doc = new Document(this, System.IO.Path.GetFileName(full));
             DocumentFile.ReadDocument(doc, full);
             doc.SetFile(full, DocumentFile.FormatOf(full));
-            doc.Saved = true;
-            doc.SetWindow(new Window(doc, true));
+            doc.SetWindow(new Window(doc));
             m_Documents.Add(doc);
             m_Active = doc;
             OnDocumentOpen(doc);
@@ -242,15 +221,7 @@ namespace Microsoft.Office.Interop.Word
             doc.SetWindow(null);
             if (m_Active == doc)
             {
-                m_Active = null;
-                for (int i = m_Documents.Count - 1; i >= 0; i--)
-                {
-                    if (m_Documents[i].WindowOrNull.Visible)
-                    {
-                        m_Active = m_Documents[i];
-                        break;
-                    }
-                }
+                m_Active = m_Documents.Count == 0 ? null : m_Documents[m_Documents.Count - 1];
                 OnDocumentChange();
             }
             RaiseChanged(this);
@@ -345,13 +316,13 @@ namespace Microsoft.Office.Interop.Word
                 h(doc);
         }
 
-        internal override bool OnDocumentBeforeSave(Document doc, ref bool saveAsUI)
+        /// <summary>Nothing here cancels a save: what a handler leaves in Cancel is not read.</summary>
+        internal override void OnDocumentBeforeSave(Document doc)
         {
-            bool cancel = false;
+            bool saveAsUI = false, cancel = false;
             ApplicationEvents4_DocumentBeforeSaveEventHandler h = DocumentBeforeSave;
             if (h != null)
                 h(doc, ref saveAsUI, ref cancel);
-            return !cancel;
         }
 
         internal override void OnDocumentChange()
@@ -379,12 +350,12 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// A new document from Template (a full path, or a name found in the template folders;
-        /// missing or "" is Normal). NewTemplate true makes a template; Visible false leaves the
-        /// active document as it was. DocumentType is not used.
+        /// missing or "" is Normal), made the active one. NewTemplate, DocumentType and Visible are
+        /// not used: every caller asks for a visible document.
         /// </summary>
         public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
         {
-            return m_App.AddDocument(Template, NewTemplate, Visible);
+            return m_App.AddDocument(Template);
         }
 
         /// <summary>Opens a file (already open: just activates it). Raises DocumentOpen, then DocumentChange.</summary>

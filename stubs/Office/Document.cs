@@ -8,7 +8,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
@@ -28,7 +27,7 @@ namespace Microsoft.Office.Interop.Word
         private string m_Name;
         private int m_SaveFormat = (int)WdSaveFormat.wdFormatDocumentDefault;
         private bool m_Saved = true;
-        private bool m_Loading;
+        private bool m_Loading;   // see Quietly
 
         internal static readonly WdStoryType[] HeaderFooterStories =
         {
@@ -40,14 +39,12 @@ namespace Microsoft.Office.Interop.Word
         {
             App = app;
             m_Name = name;
-            m_Loading = true;
             m_Styles = new Styles(this);
             Main = new Story(this, WdStoryType.wdMainTextStory, Styles.NormalName);
             foreach (WdStoryType t in HeaderFooterStories)
                 m_HeaderFooter[t] = new Story(this, t, IsHeader(t) ? "Header" : "Footer");
             m_Custom = new DocumentPropertyCollection(this);
             m_Variables = new Variables(this);
-            m_Loading = false;
         }
 
         internal static bool IsHeader(WdStoryType t)
@@ -76,8 +73,7 @@ namespace Microsoft.Office.Interop.Word
             if (m_Loading)
                 return;
             m_Saved = false;
-            if (App != null)
-                App.RaiseChanged(this);
+            App.RaiseChanged(this);
         }
 
         internal bool UsesStyle(string name)
@@ -189,7 +185,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        internal Window WindowOrNull { get { return m_Window; } }
         internal void SetWindow(Window w) { m_Window = w; }
 
         /// <summary>The attached template (Normal when none other is attached).</summary>
@@ -238,41 +233,28 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Makes this the active document (raises DocumentChange when it was not).</summary>
         public void Activate() { App.Activate(this); }
 
-        /// <summary>
-        /// Saves to the document's file, raising DocumentBeforeSave first. A document never saved,
-        /// or a save a handler cancels, throws COMException 0x800A1066 (as Word's cancelled dialog).
-        /// </summary>
+        /// <summary>Saves to the document's file (one it was opened from or saved as), raising DocumentBeforeSave first.</summary>
         public void Save()
         {
-            if (m_FullName == null)
-                throw TextSpan.Error(4198, "Command failed (the document has no file yet; use SaveAs).");
-            if (!App.BeforeSave(this, false))
-                throw TextSpan.Error(4198, "Command failed (the save was cancelled).");
+            App.OnDocumentBeforeSave(this);
             DocumentFile.Write(this, m_FullName, m_SaveFormat);
             m_Saved = true;
             App.RaiseChanged(this);
         }
 
         /// <summary>
-        /// Saves under a new name (FileName) in a format (FileFormat, else from the extension;
-        /// without an extension ".docx" is added). Raises DocumentBeforeSave first. Only FileName
-        /// and FileFormat are used.
+        /// Saves under a new name (FileName; without an extension ".docx" is added) in the format the
+        /// extension gives. Raises DocumentBeforeSave first. Only FileName is used.
         /// </summary>
         public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
         {
-            string path = FileName as string;
-            if (string.IsNullOrEmpty(path))
-                path = m_FullName ?? System.IO.Path.Combine(App.OptionsInternal.PathOf(WdDefaultFilePath.wdDocumentsPath), m_Name);
-            path = _Application.NormalizePath(path);
+            string path = _Application.NormalizePath((string)FileName);
             if (System.IO.Path.GetExtension(path).Length == 0)
                 path += ".docx";
-            int format = TextSpan.Arg(FileFormat, DocumentFile.FormatOf(path));
-            if (!App.BeforeSave(this, false))
-                throw TextSpan.Error(4198, "Command failed (the save was cancelled).");
+            int format = DocumentFile.FormatOf(path);
+            App.OnDocumentBeforeSave(this);
             DocumentFile.Write(this, path, format);
-            m_FullName = path;
-            m_Name = System.IO.Path.GetFileName(path);
-            m_SaveFormat = format;
+            SetFile(path, format);
             m_Saved = true;
             App.RaiseChanged(this);
         }
@@ -294,12 +276,10 @@ namespace Microsoft.Office.Interop.Word
         private readonly Selection m_Selection;
         private readonly Pane m_Pane;
         private float m_StyleAreaWidth;
-        private bool m_Visible;
 
-        internal Window(Document document, bool visible)
+        internal Window(Document document)
         {
             m_Document = document;
-            m_Visible = visible;
             m_Selection = new Selection(document.Main);
             m_Pane = new Pane(this);
         }
@@ -313,12 +293,6 @@ namespace Microsoft.Office.Interop.Word
         {
             get { return m_StyleAreaWidth; }
             set { m_StyleAreaWidth = Math.Max(0, value); m_Document.App.RaiseChanged(m_Document); }
-        }
-
-        public bool Visible
-        {
-            get { return m_Visible; }
-            set { m_Visible = value; m_Document.App.RaiseChanged(m_Document); }
         }
 
         public void Activate() { m_Document.App.Activate(m_Document); }
@@ -556,12 +530,13 @@ namespace Microsoft.Office.Interop.Word
 
     /// <summary>
     /// Custom document properties (the Office core DocumentProperties interface): found by name
-    /// (case-insensitive) or 1-based position, added once per name (Add throws for a name already
-    /// there), and hold strings of at most 255 characters.
+    /// (case-insensitive), added once per name (Add throws for a name already there), and hold
+    /// strings of at most 255 characters (the only type SWIFT adds).
     /// </summary>
     internal sealed class DocumentPropertyCollection : Microsoft.Office.Core.DocumentProperties
     {
         internal const int MaxStringLength = 255;
+        private const int StringType = (int)Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString;
 
         private readonly Document m_Document;
         private readonly List<DocumentPropertyItem> m_List = new List<DocumentPropertyItem>();
@@ -577,16 +552,7 @@ namespace Microsoft.Office.Interop.Word
         {
             get
             {
-                DocumentPropertyItem item = null;
-                string name = Index as string;
-                if (name == null && Index != null && !(Index is Missing))
-                {
-                    int i = Convert.ToInt32(Index);
-                    if (i >= 1 && i <= m_List.Count)
-                        item = m_List[i - 1];
-                }
-                if (name != null)
-                    item = Find(name);
+                DocumentPropertyItem item = Find(Index as string);
                 if (item == null)
                     throw new ArgumentException("Value does not fall within the expected range.");
                 return item;
@@ -597,16 +563,13 @@ namespace Microsoft.Office.Interop.Word
 
         public Microsoft.Office.Core.DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource)
         {
-            if (LinkToContent)
-                throw new COMException("Linked properties are not supported.", unchecked((int)0x80004001));
+            if (LinkToContent || TextSpan.Arg(Type, StringType) != StringType)
+                throw new COMException("Only unlinked string properties are supported here.", unchecked((int)0x80004001));
             if (string.IsNullOrEmpty(Name) || Name.IndexOf('|') >= 0)
                 throw new ArgumentException("Value does not fall within the expected range.");
             if (Find(Name) != null)
                 throw new COMException("A property named " + Name + " already exists.", unchecked((int)0x80004005));
-            Microsoft.Office.Core.MsoDocProperties type = Type == null || Type is Missing
-                ? Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString
-                : (Microsoft.Office.Core.MsoDocProperties)Convert.ToInt32(Type);
-            DocumentPropertyItem item = new DocumentPropertyItem(this, Name, type);
+            DocumentPropertyItem item = new DocumentPropertyItem(this, Name);
             item.Value = Value;
             m_List.Add(item);
             m_Document.OnContentChanged();
@@ -633,13 +596,13 @@ namespace Microsoft.Office.Interop.Word
 
         internal void Changed() { m_Document.OnContentChanged(); }
 
-        /// <summary>For the file reader: a custom property of a type.</summary>
-        internal void Load(string name, Microsoft.Office.Core.MsoDocProperties type, object value)
+        /// <summary>For the file reader: a custom property, added or given a new value.</summary>
+        internal void Load(string name, string value)
         {
             DocumentPropertyItem item = Find(name);
             if (item == null)
             {
-                item = new DocumentPropertyItem(this, name, type);
+                item = new DocumentPropertyItem(this, name);
                 m_List.Add(item);
             }
             item.Value = value;
@@ -648,60 +611,41 @@ namespace Microsoft.Office.Interop.Word
         internal void CopyFrom(DocumentPropertyCollection other)
         {
             foreach (DocumentPropertyItem item in other.m_List)
-                Load(item.Name, item.Type, item.Value);
+                Load(item.Name, (string)item.Value);
         }
     }
 
     internal sealed class DocumentPropertyItem : Microsoft.Office.Core.DocumentProperty
     {
         private readonly DocumentPropertyCollection m_Owner;
-        private string m_Name;
-        private object m_Value;
+        private readonly string m_Name;
+        private string m_Value = "";
 
-        internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, Microsoft.Office.Core.MsoDocProperties type)
+        internal DocumentPropertyItem(DocumentPropertyCollection owner, string name)
         {
             m_Owner = owner;
             m_Name = name;
-            Type = type;
         }
-
-        internal Microsoft.Office.Core.MsoDocProperties Type { get; private set; }
 
         public void Delete() { m_Owner.Remove(this); }
 
+        /// <summary>Nothing renames a property here: setting Name throws.</summary>
         public string Name
         {
             get { return m_Name; }
-            set
-            {
-                if (string.IsNullOrEmpty(value) || (m_Owner.Find(value) != null && m_Owner.Find(value) != this))
-                    throw new ArgumentException("Value does not fall within the expected range.");
-                m_Name = value;
-                m_Owner.Changed();
-            }
+            set { throw new NotSupportedException("Renaming a property is not supported here."); }
         }
 
-        /// <summary>The value as the property's type holds it (string, int, double, bool or DateTime).</summary>
+        /// <summary>The value, a string.</summary>
         public object Value
         {
             get { return m_Value; }
             set
             {
-                object v;
-                switch (Type)
-                {
-                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber: v = Convert.ToInt32(value, CultureInfo.InvariantCulture); break;
-                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeFloat: v = Convert.ToDouble(value, CultureInfo.InvariantCulture); break;
-                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean: v = Convert.ToBoolean(value, CultureInfo.InvariantCulture); break;
-                    case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeDate: v = Convert.ToDateTime(value, CultureInfo.InvariantCulture); break;
-                    default:
-                        string s = value == null ? "" : Convert.ToString(value, CultureInfo.InvariantCulture);
-                        if (s.Length > DocumentPropertyCollection.MaxStringLength)
-                            throw new COMException("The value is longer than 255 characters.", unchecked((int)0x80070057));
-                        v = s;
-                        break;
-                }
-                m_Value = v;
+                string s = value == null ? "" : Convert.ToString(value, CultureInfo.InvariantCulture);
+                if (s.Length > DocumentPropertyCollection.MaxStringLength)
+                    throw new COMException("The value is longer than 255 characters.", unchecked((int)0x80070057));
+                m_Value = s;
                 m_Owner.Changed();
             }
         }

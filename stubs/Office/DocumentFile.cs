@@ -8,8 +8,7 @@
 //   Template: <name or full path>        the attached template (documents); a name is looked up in
 //                                        the user templates folder, then the startup folder;
 //                                        none or not found: Normal
-//   Property: <name>|<type>|<value>      a custom property; type String, Number, Float, Boolean or
-//                                        Date (value yyyy-MM-ddTHH:mm:ss)
+//   Property: <name>|String|<value>      a custom property (a string, the only type SWIFT adds)
 //   Variable: <name>|<value>             a document variable
 //   Style: <name>|<type>|<definition>    a style, added or (for one already there, e.g. a built-in
 //                                        one) redefined; type paragraph, character, table or list;
@@ -182,8 +181,9 @@ namespace Microsoft.Office.Interop.Word
                         case "Property":
                             {
                                 string[] f = Split(rest, 3);
-                                Microsoft.Office.Core.MsoDocProperties type = ParsePropertyType(f[1]);
-                                doc.CustomProps.Load(f[0], type, ParsePropertyValue(type, Unescape(f[2])));
+                                if (!f[1].Trim().Equals("String", StringComparison.OrdinalIgnoreCase))
+                                    throw new FormatException("Unknown property type: " + f[1]);
+                                doc.CustomProps.Load(f[0], Unescape(f[2]));
                                 break;
                             }
                         case "Variable":
@@ -306,52 +306,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        private static Microsoft.Office.Core.MsoDocProperties ParsePropertyType(string s)
-        {
-            switch (s.Trim().ToLowerInvariant())
-            {
-                case "string": return Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString;
-                case "number": return Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber;
-                case "float": return Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeFloat;
-                case "boolean": return Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean;
-                case "date": return Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeDate;
-                default: throw new FormatException("Unknown property type: " + s);
-            }
-        }
-
-        private static string PropertyTypeName(Microsoft.Office.Core.MsoDocProperties t)
-        {
-            switch (t)
-            {
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber: return "Number";
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeFloat: return "Float";
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean: return "Boolean";
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeDate: return "Date";
-                default: return "String";
-            }
-        }
-
-        private static object ParsePropertyValue(Microsoft.Office.Core.MsoDocProperties t, string v)
-        {
-            switch (t)
-            {
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeNumber: return int.Parse(v, CultureInfo.InvariantCulture);
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeFloat: return double.Parse(v, CultureInfo.InvariantCulture);
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeBoolean: return bool.Parse(v);
-                case Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeDate: return DateTime.ParseExact(v, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
-                default: return v;
-            }
-        }
-
-        private static string PropertyValueText(object v)
-        {
-            if (v is DateTime)
-                return ((DateTime)v).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
-            if (v is bool)
-                return (bool)v ? "True" : "False";
-            return Convert.ToString(v, CultureInfo.InvariantCulture);
-        }
-
         internal static string Unescape(string s)
         {
             if (s.IndexOf('\\') < 0)
@@ -419,7 +373,7 @@ namespace Microsoft.Office.Interop.Word
             if (t != doc.App.NormalTemplate)
                 lines.Add("Template: " + TemplateReference(doc.App, t));
             foreach (DocumentPropertyItem p in doc.CustomProps.All)
-                lines.Add("Property: " + p.Name + "|" + PropertyTypeName(p.Type) + "|" + Escape(PropertyValueText(p.Value)));
+                lines.Add("Property: " + p.Name + "|String|" + Escape((string)p.Value));
             foreach (Variable v in doc.Variables.All)
                 lines.Add("Variable: " + v.Name + "|" + Escape(v.Value));
             foreach (Style st in doc.Styles.All)
