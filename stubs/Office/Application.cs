@@ -70,7 +70,7 @@ namespace Microsoft.Office.Interop.Word
                 foreach (string file in files)
                 {
                     if (IsTemplateFile(file))
-                        m_AddIns.Add(new AddIn(this, GetTemplate(file)));
+                        m_AddIns.Add(new AddIn(GetTemplate(file)));
                 }
             }
         }

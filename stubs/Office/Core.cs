@@ -38,8 +38,6 @@ namespace Microsoft.Office.Core
         /// <summary>A blank (fully transparent) picture of the size asked, in pixels.</summary>
         public stdole.IPictureDisp GetImageMso(string idMso, int Width, int Height)
         {
-            if (Width <= 0 || Height <= 0)
-                throw new ArgumentException("Value does not fall within the expected range.");
             return new PictureDisp(new Bitmap(Width, Height));
         }
 
@@ -62,14 +60,12 @@ namespace Microsoft.Office.Core
         public CommandBarControl this[object Index] { get { throw new ArgumentException("Value does not fall within the expected range."); } }
     }
 
-    public abstract class CommandBarControl
+    public class CommandBarControl
     {
         internal CommandBarControl() { }
 
         public string Parameter { get; private set; }
-
-        /// <summary>Runs the control's action, as a click does.</summary>
-        public abstract void Execute();
+        public void Execute() { }
     }
 
     public class CommandBarPopup : CommandBarControl
@@ -77,9 +73,6 @@ namespace Microsoft.Office.Core
         private CommandBarPopup() { }
 
         public CommandBarControls Controls { get; private set; }
-
-        /// <summary>A popup only opens its menu; it has no action of its own.</summary>
-        public override void Execute() { }
     }
 
     /// <summary>
@@ -89,12 +82,7 @@ namespace Microsoft.Office.Core
     /// </summary>
     public class PictureDisp : stdole.IPictureDisp
     {
-        public PictureDisp(Image image)
-        {
-            if (image == null)
-                throw new ArgumentNullException("image");
-            Image = image;
-        }
+        public PictureDisp(Image image) { Image = image; }
 
         public Image Image { get; private set; }
         public int Handle { get { return 0; } }

@@ -1,5 +1,5 @@
 // Stand-in for Word's object model (Microsoft.Office.Interop.Word): Document with its stories,
-// sections (headers and footers), styles, document properties, variables and window. Documents are
+// one section (the primary header and footer), styles, document properties, variables and window. Documents are
 // read and written by DocumentFile (its format is described there).
 //
 // Host surface: Document.Activate, Save, SaveAs, Close; Paragraphs and Paragraph.Runs to draw the
@@ -29,11 +29,7 @@ namespace Microsoft.Office.Interop.Word
         private bool m_Saved = true;
         private bool m_Loading;   // see Quietly
 
-        internal static readonly WdStoryType[] HeaderFooterStories =
-        {
-            WdStoryType.wdPrimaryHeaderStory, WdStoryType.wdFirstPageHeaderStory, WdStoryType.wdEvenPagesHeaderStory,
-            WdStoryType.wdPrimaryFooterStory, WdStoryType.wdFirstPageFooterStory, WdStoryType.wdEvenPagesFooterStory,
-        };
+        internal static readonly WdStoryType[] HeaderFooterStories = { WdStoryType.wdPrimaryHeaderStory, WdStoryType.wdPrimaryFooterStory };
 
         internal Document(_Application app, string name)
         {
@@ -42,14 +38,9 @@ namespace Microsoft.Office.Interop.Word
             m_Styles = new Styles(this);
             Main = new Story(this, WdStoryType.wdMainTextStory, Styles.NormalName);
             foreach (WdStoryType t in HeaderFooterStories)
-                m_HeaderFooter[t] = new Story(this, t, IsHeader(t) ? "Header" : "Footer");
+                m_HeaderFooter[t] = new Story(this, t, t == WdStoryType.wdPrimaryHeaderStory ? "Header" : "Footer");
             m_Custom = new DocumentPropertyCollection(this);
             m_Variables = new Variables(this);
-        }
-
-        internal static bool IsHeader(WdStoryType t)
-        {
-            return t == WdStoryType.wdPrimaryHeaderStory || t == WdStoryType.wdFirstPageHeaderStory || t == WdStoryType.wdEvenPagesHeaderStory;
         }
 
         internal Story GetStory(WdStoryType t)
@@ -352,49 +343,30 @@ namespace Microsoft.Office.Interop.Word
             m_Headers = headers;
         }
 
+        /// <summary>The primary header or footer (the model keeps no first-page or even-page ones).</summary>
         public HeaderFooter this[WdHeaderFooterIndex Index]
         {
             get
             {
-                WdStoryType t;
-                switch (Index)
-                {
-                    case WdHeaderFooterIndex.wdHeaderFooterPrimary: t = m_Headers ? WdStoryType.wdPrimaryHeaderStory : WdStoryType.wdPrimaryFooterStory; break;
-                    case WdHeaderFooterIndex.wdHeaderFooterFirstPage: t = m_Headers ? WdStoryType.wdFirstPageHeaderStory : WdStoryType.wdFirstPageFooterStory; break;
-                    case WdHeaderFooterIndex.wdHeaderFooterEvenPages: t = m_Headers ? WdStoryType.wdEvenPagesHeaderStory : WdStoryType.wdEvenPagesFooterStory; break;
-                    default: throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
-                }
-                return new HeaderFooter(m_Document.GetStory(t), Index);
+                if (Index != WdHeaderFooterIndex.wdHeaderFooterPrimary)
+                    throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+                return new HeaderFooter(m_Document.GetStory(m_Headers ? WdStoryType.wdPrimaryHeaderStory : WdStoryType.wdPrimaryFooterStory));
             }
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return new List<HeaderFooter>
-            {
-                this[WdHeaderFooterIndex.wdHeaderFooterPrimary],
-                this[WdHeaderFooterIndex.wdHeaderFooterFirstPage],
-                this[WdHeaderFooterIndex.wdHeaderFooterEvenPages],
-            }.GetEnumerator();
-        }
+        public IEnumerator GetEnumerator() { return new List<HeaderFooter> { this[WdHeaderFooterIndex.wdHeaderFooterPrimary] }.GetEnumerator(); }
     }
 
+    /// <summary>A primary header or footer, which always exists.</summary>
     public class HeaderFooter
     {
         private readonly Story m_Story;
-        private readonly WdHeaderFooterIndex m_Index;
 
-        internal HeaderFooter(Story story, WdHeaderFooterIndex index)
-        {
-            m_Story = story;
-            m_Index = index;
-        }
+        internal HeaderFooter(Story story) { m_Story = story; }
 
-        public WdHeaderFooterIndex Index { get { return m_Index; } }
+        public WdHeaderFooterIndex Index { get { return WdHeaderFooterIndex.wdHeaderFooterPrimary; } }
         public Range Range { get { return new Range(m_Story, 0, m_Story.Length); } }
-
-        /// <summary>The primary header or footer always exists; the others when they have text.</summary>
-        public bool Exists { get { return m_Index == WdHeaderFooterIndex.wdHeaderFooterPrimary || m_Story.Length > 1; } }
+        public bool Exists { get { return true; } }
     }
 
     /// <summary>The main story and each header or footer story that has text.</summary>
@@ -414,14 +386,17 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { return m_Ranges.GetEnumerator(); }
     }
 
-    /// <summary>Inline pictures and objects. The model's documents hold text only, so there are none.</summary>
-    public class InlineShapes : IEnumerable
+    /// <summary>Inline pictures and objects, or floating shapes. The model's documents hold text only, so there are none.</summary>
+    public abstract class NoShapes : IEnumerable
     {
-        internal InlineShapes() { }
+        internal NoShapes() { }
 
         public int Count { get { return 0; } }
-        public IEnumerator GetEnumerator() { return new List<InlineShape>().GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return new object[0].GetEnumerator(); }
     }
+
+    public class InlineShapes : NoShapes { internal InlineShapes() { } }
+    public class Shapes : NoShapes { internal Shapes() { } }
 
     public class InlineShape
     {
@@ -429,15 +404,6 @@ namespace Microsoft.Office.Interop.Word
 
         public OLEFormat OLEFormat { get { return null; } }
         public int Creator { get { return 0; } }
-    }
-
-    /// <summary>Floating shapes. The model's documents hold text only, so there are none.</summary>
-    public class Shapes : IEnumerable
-    {
-        internal Shapes() { }
-
-        public int Count { get { return 0; } }
-        public IEnumerator GetEnumerator() { return new List<Shape>().GetEnumerator(); }
     }
 
     public class Shape
@@ -469,10 +435,11 @@ namespace Microsoft.Office.Interop.Word
             Variable v = Find(Name);
             if (v == null)
             {
-                v = new Variable(this, Name);
+                v = new Variable(Name);
                 m_List.Add(v);
             }
-            v.SetValue(value);
+            v.Value = value;
+            m_Document.OnContentChanged();
             return v;
         }
 
@@ -488,8 +455,6 @@ namespace Microsoft.Office.Interop.Word
             return null;
         }
 
-        internal void Changed() { m_Document.OnContentChanged(); }
-
         internal IList<Variable> All { get { return m_List; } }
 
         internal void CopyFrom(Variables other)
@@ -504,28 +469,10 @@ namespace Microsoft.Office.Interop.Word
 
     public class Variable
     {
-        private readonly Variables m_Owner;
-        private string m_Value = "";
-
-        internal Variable(Variables owner, string name)
-        {
-            m_Owner = owner;
-            Name = name;
-        }
+        internal Variable(string name) { Name = name; }
 
         public string Name { get; private set; }
-
-        public string Value
-        {
-            get { return m_Value; }
-            set { SetValue(value ?? ""); }
-        }
-
-        internal void SetValue(string value)
-        {
-            m_Value = value;
-            m_Owner.Changed();
-        }
+        public string Value { get; internal set; }
     }
 
     /// <summary>

@@ -19,8 +19,7 @@
 //                                        (points), outline (1-9, 10 body text), widow, keeptogether,
 //                                        keepnext (flags are 1 or 0)
 //   Story: <story>                       the following paragraphs go to this story: Main (where they
-//                                        go first), PrimaryHeader, FirstPageHeader, EvenPagesHeader,
-//                                        PrimaryFooter, FirstPageFooter, EvenPagesFooter
+//                                        go first), PrimaryHeader, PrimaryFooter
 //   P: <paragraph style>|<text>          starts a paragraph; the text is its first run, without a
 //                                        character style
 //   R: <character style>|<text>          another run of the paragraph (an empty style: none)
@@ -51,11 +50,7 @@ namespace Microsoft.Office.Interop.Word
         {
             { "Main", WdStoryType.wdMainTextStory },
             { "PrimaryHeader", WdStoryType.wdPrimaryHeaderStory },
-            { "FirstPageHeader", WdStoryType.wdFirstPageHeaderStory },
-            { "EvenPagesHeader", WdStoryType.wdEvenPagesHeaderStory },
             { "PrimaryFooter", WdStoryType.wdPrimaryFooterStory },
-            { "FirstPageFooter", WdStoryType.wdFirstPageFooterStory },
-            { "EvenPagesFooter", WdStoryType.wdEvenPagesFooterStory },
         };
 
         /// <summary>Word's WdSaveFormat for a file name's extension.</summary>

@@ -76,19 +76,13 @@ namespace Microsoft.Office.Interop.Word
     public enum WdHeaderFooterIndex
     {
         wdHeaderFooterPrimary = 1,
-        wdHeaderFooterFirstPage = 2,
-        wdHeaderFooterEvenPages = 3,
     }
 
     public enum WdStoryType
     {
         wdMainTextStory = 1,
-        wdEvenPagesHeaderStory = 6,
         wdPrimaryHeaderStory = 7,
-        wdEvenPagesFooterStory = 8,
         wdPrimaryFooterStory = 9,
-        wdFirstPageHeaderStory = 10,
-        wdFirstPageFooterStory = 11,
     }
 
     public enum WdSaveOptions

@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 
 namespace Microsoft.Office.Interop.Word
@@ -66,23 +65,17 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>Puts the entry in place of Where (with its formatting when RichText is true) and gives the range of what was put.</summary>
+        /// <summary>
+        /// Puts the entry, with its formatting, in place of Where and gives the range of what was put.
+        /// RichText is not used: SWIFT always asks for the formatting.
+        /// </summary>
         public Range Insert(Range Where, ref object RichText)
         {
-            if (Where == null)
-                throw TextSpan.Error(5843, "Bad parameter");
+            List<Cell> cells = new List<Cell>();
+            foreach (Cell c in m_Cells)
+                cells.Add(c.Clone());
             Range result = new Range(Where.Story, Where.Start, Where.End);
-            if (TextSpan.Arg(RichText, 0) != 0)
-            {
-                List<Cell> cells = new List<Cell>();
-                foreach (Cell c in m_Cells)
-                    cells.Add(c.Clone());
-                result.PutFragment(new Fragment { Cells = cells, Source = m_Template.Content });
-            }
-            else
-            {
-                result.Text = Value;
-            }
+            result.PutFragment(new Fragment { Cells = cells, Source = m_Template.Content });
             return result;
         }
     }
@@ -106,7 +99,7 @@ namespace Microsoft.Office.Interop.Word
         internal BuildingBlock(Template template, string name, List<Cell> cells) : base(template, name, cells) { }
     }
 
-    public class BuildingBlockEntries : IEnumerable
+    public class BuildingBlockEntries
     {
         private readonly List<BuildingBlock> m_List;
 
@@ -114,28 +107,14 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count { get { return m_List.Count; } }
 
-        /// <summary>A building block by 1-based position or by name.</summary>
+        /// <summary>A building block by 1-based position (SWIFT steps through them by position).</summary>
         public BuildingBlock Item(ref object Index)
         {
-            string name = Index as string;
-            if (name != null)
-            {
-                foreach (BuildingBlock b in m_List)
-                {
-                    if (string.Equals(b.Name, name, StringComparison.OrdinalIgnoreCase))
-                        return b;
-                }
-            }
-            else if (Index != null && !(Index is Missing))
-            {
-                int i = Convert.ToInt32(Index);
-                if (i >= 1 && i <= m_List.Count)
-                    return m_List[i - 1];
-            }
-            throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+            int i = Convert.ToInt32(Index);
+            if (i < 1 || i > m_List.Count)
+                throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
+            return m_List[i - 1];
         }
-
-        public IEnumerator GetEnumerator() { return new List<BuildingBlock>(m_List).GetEnumerator(); }
     }
 
     /// <summary>Templates available now: Normal, the installed global templates and those attached to open documents.</summary>
@@ -151,13 +130,10 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>A global template from the startup folder; installed ones are loaded (in Templates).</summary>
     public class AddIn
     {
-        private readonly _Application m_App;
-        private bool m_Installed = true;
-
-        internal AddIn(_Application app, Template template)
+        internal AddIn(Template template)
         {
-            m_App = app;
             Template = template;
+            Installed = true;
         }
 
         internal Template Template { get; private set; }
@@ -165,11 +141,7 @@ namespace Microsoft.Office.Interop.Word
         public string Name { get { return Template.Name; } }
         public string Path { get { return System.IO.Path.GetDirectoryName(Template.FullName); } }
 
-        public bool Installed
-        {
-            get { return m_Installed; }
-            set { m_Installed = value; m_App.RaiseChanged(m_App); }
-        }
+        public bool Installed { get; set; }
     }
 
     public class AddIns : IEnumerable
