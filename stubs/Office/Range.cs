@@ -78,8 +78,8 @@ namespace Microsoft.Office.Interop.Word
 
         // ---- Word's members ----
 
-        public int Start { get { return m_Start; } set { SetSpan(value, Math.Max(value, m_End)); } }
-        public int End { get { return m_End; } set { SetSpan(Math.Min(m_Start, value), value); } }
+        public int Start { get { return m_Start; } }
+        public int End { get { return m_End; } }
 
         public void SetRange(int Start, int End) { SetSpan(Start, End); }
 
@@ -99,7 +99,7 @@ namespace Microsoft.Office.Interop.Word
         public Characters Characters { get { return new Characters(Story, m_Start, m_End); } }
         public Words Words { get { return new Words(Story, m_Start, m_End); } }
         public Paragraphs Paragraphs { get { return new Paragraphs(Story, m_Start, m_End); } }
-        public ListFormat ListFormat { get { return new ListFormat(this); } }
+        public ListFormat ListFormat { get { return new ListFormat(); } }
 
         public ParagraphFormat ParagraphFormat { get { return new ParagraphFormat(Story, m_Start, m_End); } }
 
@@ -174,24 +174,24 @@ namespace Microsoft.Office.Interop.Word
             ApplyStyle(style);
         }
 
+        /// <summary>
+        /// A character style at an insertion point goes to the word around it; outside a word it
+        /// changes nothing (Word keeps it for the text typed next; nothing here types after it).
+        /// </summary>
         internal void ApplyStyle(Style style)
         {
             if (style.Type == WdStyleType.wdStyleTypeCharacter)
             {
                 int s = m_Start, e = m_End;
                 if (Collapsed && !InsideWord(out s, out e))
-                {
-                    SetPendingCharStyle(style.NameLocal, true);
                     return;
-                }
                 for (int i = s; i < e; i++)
                 {
                     if (!Story.Cells[i].IsMark)
                         Story.Cells[i].CharStyle = style.NameLocal;
                 }
             }
-            else if (style.Type == WdStyleType.wdStyleTypeParagraph || style.Type == WdStyleType.wdStyleTypeLinked
-                || style.Type == WdStyleType.wdStyleTypeParagraphOnly)
+            else if (style.Type == WdStyleType.wdStyleTypeParagraph)
             {
                 foreach (int m in Story.MarksIn(m_Start, m_End))
                 {
@@ -215,16 +215,12 @@ namespace Microsoft.Office.Interop.Word
             return e > s && s < m_Start && m_Start < e && Story.IsWordChar(Story.Cells[s].Ch);
         }
 
-        internal virtual void SetPendingCharStyle(string name, bool set) { }
-
+        /// <summary>Removes character styles (at an insertion point: from the word around it, as ApplyStyle).</summary>
         public void ClearCharacterStyle()
         {
             int s = m_Start, e = m_End;
             if (Collapsed && !InsideWord(out s, out e))
-            {
-                SetPendingCharStyle(null, true);
                 return;
-            }
             for (int i = s; i < e; i++)
                 Story.Cells[i].CharStyle = null;
             Story.Touch();
@@ -242,37 +238,15 @@ namespace Microsoft.Office.Interop.Word
             Story.Touch();
         }
 
-        /// <summary>Widens the span to whole characters, words, sentences (here: paragraphs), paragraphs or the story; gives the number of characters added.</summary>
+        /// <summary>Widens the span to whole words (wdWord, the unit SWIFT expands by); gives the number of characters added.</summary>
         public int Expand(ref object Unit)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdWord);
-            int s = m_Start, e = m_End;
-            switch ((WdUnits)unit)
-            {
-                case WdUnits.wdCharacter:
-                    if (s == e) e = Math.Min(s + 1, Story.Length);
-                    break;
-                case WdUnits.wdWord:
-                    {
-                        int ws, we;
-                        Story.WordAt(s, out ws, out we);
-                        s = ws;
-                        Story.WordAt(Math.Max(m_Start, m_End - 1), out ws, out we);
-                        e = Math.Max(e, we);
-                        break;
-                    }
-                case WdUnits.wdSentence:
-                case WdUnits.wdParagraph:
-                    s = Story.ParaStart(s);
-                    e = Story.ParaMark(Math.Max(m_Start, m_End - 1)) + 1;
-                    break;
-                case WdUnits.wdStory:
-                    s = 0;
-                    e = Story.Length;
-                    break;
-                default:
-                    throw Error(5843, "Bad parameter");
-            }
+            if (Arg(Unit, (int)WdUnits.wdWord) != (int)WdUnits.wdWord)
+                throw Error(5843, "Bad parameter");
+            int s, e, ws, we;
+            Story.WordAt(m_Start, out s, out we);
+            Story.WordAt(Math.Max(m_Start, m_End - 1), out ws, out e);
+            e = Math.Max(m_End, e);
             int added = (m_Start - s) + (e - m_End);
             SetSpan(s, e);
             return added;
@@ -289,43 +263,17 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Deletes the span, or Count units (characters or words) after an insertion point; gives the
-        /// number of units deleted. The final paragraph mark is never deleted.
+        /// Deletes the span (SWIFT deletes what WholeStory selected) and gives 1; the final paragraph
+        /// mark is never deleted. Unit and Count are not used: an insertion point deletes nothing here.
         /// </summary>
         public int Delete(ref object Unit, ref object Count)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdCharacter);
-            int count = Arg(Count, 1);
+            if (Collapsed)
+                return 0;
             int s, e;
-            if (!Collapsed)
-            {
-                Story.Replace(m_Start, m_End, new List<Cell>(), out s, out e);
-                SetSpan(s, s);
-                return 1;
-            }
-            int done = 0;
-            int end = m_Start;
-            for (int i = 0; i < count && end < Story.Length - 1; i++)
-            {
-                if (unit == (int)WdUnits.wdWord)
-                {
-                    int ws, we;
-                    Story.WordAt(end, out ws, out we);
-                    end = Math.Min(we, Story.Length - 1);
-                }
-                else if (unit == (int)WdUnits.wdCharacter)
-                {
-                    end++;
-                }
-                else
-                {
-                    throw Error(5843, "Bad parameter");
-                }
-                done++;
-            }
-            if (end > m_Start)
-                Story.Replace(m_Start, end, new List<Cell>(), out s, out e);
-            return done;
+            Story.Replace(m_Start, m_End, new List<Cell>(), out s, out e);
+            SetSpan(s, s);
+            return 1;
         }
 
         public void WholeStory() { SetSpan(0, Story.Length); }
@@ -365,14 +313,10 @@ namespace Microsoft.Office.Interop.Word
 
     /// <summary>
     /// A window's selection in the document's main story. An insertion point stays before the final
-    /// paragraph mark; the selection may extend over it. A character style applied at an insertion
-    /// point outside a word is kept for the text typed next.
+    /// paragraph mark; the selection may extend over it.
     /// </summary>
     public class Selection : TextSpan
     {
-        private bool m_HasPending;
-        private string m_Pending;
-
         internal Selection(Story story) : base(story, 0, 0) { }
 
         internal override bool KeepBeforeFinalMark { get { return true; } }
@@ -383,17 +327,7 @@ namespace Microsoft.Office.Interop.Word
             return Collapsed ? Story.GetText(Start, Start + 1) : base.ReadText();
         }
 
-        internal override void OnMoved()
-        {
-            m_HasPending = false;
-            Story.Doc.App.RaiseChanged(Story.Doc);
-        }
-
-        internal override void SetPendingCharStyle(string name, bool set)
-        {
-            m_HasPending = set;
-            m_Pending = name;
-        }
+        internal override void OnMoved() { Story.Doc.App.RaiseChanged(Story.Doc); }
 
         public object Style { get { return get_Style(); } }
 
@@ -410,12 +344,6 @@ namespace Microsoft.Office.Interop.Word
             int limit = extend ? Story.Length : Story.Length - 1;
             int pos = End;
             int moved = 0;
-            if (!extend && !Collapsed && unit == (int)WdUnits.wdCharacter)
-            {
-                // A right move first collapses the selection to its end; that counts as one.
-                moved = 1;
-                count--;
-            }
             List<int> starts = unit == (int)WdUnits.wdWord ? Story.WordStarts() : null;
             for (int i = 0; i < count; i++)
             {
@@ -442,36 +370,23 @@ namespace Microsoft.Office.Interop.Word
             return moved;
         }
 
-        /// <summary>Moves to (or extends to) the start of the story (wdStory) or of the paragraph (wdLine: the model has no layout); gives the characters moved.</summary>
+        /// <summary>Moves to (or extends to) the start of the story (wdStory, the unit SWIFT uses); gives the characters moved.</summary>
         public int HomeKey(ref object Unit, ref object Extend)
         {
-            int unit = Arg(Unit, (int)WdUnits.wdLine);
-            bool extend = Arg(Extend, (int)WdMovementType.wdMove) == (int)WdMovementType.wdExtend;
-            int target;
-            if (unit == (int)WdUnits.wdStory)
-                target = 0;
-            else if (unit == (int)WdUnits.wdLine || unit == (int)WdUnits.wdParagraph)
-                target = Story.ParaStart(Start);
-            else
+            if (Arg(Unit, 0) != (int)WdUnits.wdStory)
                 throw Error(5843, "Bad parameter");
-            int moved = Start - target;
-            if (extend)
-                SetSpan(target, End);
-            else
-                SetSpan(target, target);
+            bool extend = Arg(Extend, (int)WdMovementType.wdMove) == (int)WdMovementType.wdExtend;
+            int moved = Start;
+            SetSpan(0, extend ? End : 0);
             return moved;
         }
 
         /// <summary>Types text in place of the selection; typing carries on the character style before it.</summary>
         public void TypeText(string Text)
         {
-            string charStyle = m_HasPending ? m_Pending : Story.InheritedCharStyle(Start);
-            bool hadPending = m_HasPending;
             int s, e;
-            Story.Replace(Start, End, Story.MakeText(Text, Start, charStyle), out s, out e);
+            Story.Replace(Start, End, Story.MakeText(Text, Start, Story.InheritedCharStyle(Start)), out s, out e);
             SetSpan(e, e);
-            if (hadPending)
-                SetPendingCharStyle(charStyle, true);
         }
 
         /// <summary>
@@ -526,7 +441,6 @@ namespace Microsoft.Office.Interop.Word
                 return new Range(m_Story, m_Start + Index - 1, m_Start + Index);
             }
         }
-
     }
 
     /// <summary>The whole words a range touches, 1-based; an insertion point has the word it is in.</summary>
@@ -550,18 +464,15 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        public int Count { get { return m_Words.Count; } }
-
         public Range this[int Index]
         {
             get
             {
-                if (Index < 1 || Index > Count)
+                if (Index < 1 || Index > m_Words.Count)
                     throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
                 return new Range(m_Story, m_Words[Index - 1][0], m_Words[Index - 1][1]);
             }
         }
-
     }
 
     /// <summary>The paragraphs a range touches, 1-based.</summary>
@@ -576,13 +487,11 @@ namespace Microsoft.Office.Interop.Word
             m_Marks = story.MarksIn(start, end);
         }
 
-        public int Count { get { return m_Marks.Count; } }
-
         public Paragraph this[int Index]
         {
             get
             {
-                if (Index < 1 || Index > Count)
+                if (Index < 1 || Index > m_Marks.Count)
                     throw TextSpan.Error(5941, "The requested member of the collection does not exist.");
                 int mark = m_Marks[Index - 1];
                 return new Paragraph(m_Story, m_Story.ParaStart(mark), mark);
@@ -592,7 +501,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator()
         {
             List<Paragraph> list = new List<Paragraph>();
-            for (int i = 1; i <= Count; i++)
+            for (int i = 1; i <= m_Marks.Count; i++)
                 list.Add(this[i]);
             return list.GetEnumerator();
         }
@@ -601,16 +510,14 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>A run of a paragraph's text with one character style (stand-in addition for a host window).</summary>
     public class TextRun
     {
-        internal TextRun(int start, int end, string text, string characterStyle)
+        internal TextRun(int start, string text, string characterStyle)
         {
             Start = start;
-            End = end;
             Text = text;
             CharacterStyle = characterStyle;
         }
 
         public int Start { get; private set; }
-        public int End { get; private set; }
         public string Text { get; private set; }
         /// <summary>The character style's name, or null for none.</summary>
         public string CharacterStyle { get; private set; }
@@ -646,7 +553,7 @@ namespace Microsoft.Office.Interop.Word
                     string cs = m_Story.Cells[i].CharStyle;
                     while (j < m_Mark && m_Story.Cells[j].CharStyle == cs)
                         j++;
-                    runs.Add(new TextRun(i, j, m_Story.GetText(i, j), cs));
+                    runs.Add(new TextRun(i, m_Story.GetText(i, j), cs));
                     i = j;
                 }
                 return runs;
@@ -657,9 +564,7 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>Numbering of paragraphs. The model keeps no list numbering, so there is none to remove.</summary>
     public class ListFormat
     {
-        private readonly TextSpan m_Span;
-
-        internal ListFormat(TextSpan span) { m_Span = span; }
+        internal ListFormat() { }
 
         public void RemoveNumbers(ref object NumberType) { }
     }
