@@ -15,8 +15,7 @@
 //                                                // returns its value; null when it failed
 //   module.GetContainer().Components             // the command bars for an older host: every
 //                                                // ADXMainMenu / ADXCommandBar whose SupportedApps
-//                                                // includes ohaWord (disposed bars leave the
-//                                                // container); ADXCommandBarButton.PerformClick()
+//                                                // includes ohaWord; ADXCommandBarButton.PerformClick()
 //   new ADXRibbonControl(id, tag, window)        // an IRibbonControl to pass to callbacks
 //   new ADXRibbonUI()                            // the IRibbonUI to pass to the onLoad callback
 //
@@ -33,15 +32,14 @@
 //     wide, and show it; asked again for a shown control, bring it forward. The control is a
 //     UserControl (custom task panes) or a Form with TopLevel false (Word 2003 task panes); the
 //     close button hides a UserControl's pane and calls Close() on a Form.
-//   HideTaskPane(hostWindow, control): hide that control's pane (as its close button does for a
-//     UserControl); a pane hidden or never shown is left as it is.
-//   InvalidateRibbon(): re-read every getVisible, getLabel, getImage and getEnabled of the ribbon.
+//   HideTaskPane(control): hide that control's pane (as its close button does for a UserControl);
+//     a pane hidden or never shown is left as it is.
+//   InvalidateRibbon(): re-read every getVisible, getLabel and getImage of the ribbon.
 //   DialogOwner: the window that owns the dialogs the stand-in shows (the error dialog); when it
 //     is a Control, dialogs asked for from other threads are shown on its thread.
-// Without a HostUI (tests), task panes still create their controls and remember visibility,
-// Invalidate does nothing, and the error dialog is written to standard error instead.
+// Without a HostUI (none set yet, or the host quit), task panes still create their controls and
+// remember visibility, Invalidate does nothing, and the error dialog is written to standard error.
 using System;
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
@@ -50,7 +48,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Microsoft.Win32;
 
 namespace AddinExpress.MSO
 {
@@ -58,7 +55,7 @@ namespace AddinExpress.MSO
 	public interface IADXHostUI
 	{
 		void ShowTaskPane(object hostWindow, Control control, string title, int width);
-		void HideTaskPane(object hostWindow, Control control);
+		void HideTaskPane(Control control);
 		void InvalidateRibbon();
 		IWin32Window DialogOwner { get; }
 	}
@@ -105,7 +102,7 @@ namespace AddinExpress.MSO
 
 	public interface IRibbonUI
 	{
-		/// <summary>Asks the host to re-read every getVisible, getLabel, getImage and getEnabled.</summary>
+		/// <summary>Asks the host to re-read every getVisible, getLabel and getImage.</summary>
 		void Invalidate();
 	}
 
@@ -206,42 +203,24 @@ namespace AddinExpress.MSO
 			return m_Container;
 		}
 
-		/// <summary>Removes the module's menus and toolbars from the host.</summary>
+		/// <summary>
+		/// Removes the module's menus and toolbars from the host when the add-in is uninstalled;
+		/// no host here uninstalls it, so there is nothing to remove.
+		/// </summary>
 		public virtual void UninstallControls()
 		{
-			IContainer container = GetContainer();
-			foreach (IComponent component in new ArrayList(container.Components))
-			{
-				if (component is ADXCommandBar)
-					component.Dispose();
-			}
 		}
 
-		private const string AddinsKey = @"Software\Microsoft\Office\Word\Addins\";
-
 		/// <summary>
-		/// Registers the add-in type with Word, the only host this stand-in serves: the add-in key
-		/// HKCU\Software\Microsoft\Office\Word\Addins\&lt;ProgId&gt; with FriendlyName and
-		/// LoadBehavior 3 (load at start).
+		/// Registration (regasm calls the add-in's register functions, which call these) does
+		/// nothing here: the host loads the add-in by its type name.
 		/// </summary>
 		public static void ADXRegister(Type t)
 		{
-			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AddinsKey + ProgIdOf(t)))
-			{
-				key.SetValue("FriendlyName", ProgIdOf(t));
-				key.SetValue("LoadBehavior", 3, RegistryValueKind.DWord);
-			}
 		}
 
 		public static void ADXUnregister(Type t)
 		{
-			Registry.CurrentUser.DeleteSubKeyTree(AddinsKey + ProgIdOf(t), false);
-		}
-
-		private static string ProgIdOf(Type t)
-		{
-			ProgIdAttribute progId = (ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(ProgIdAttribute));
-			return progId != null ? progId.Value : t.FullName;
 		}
 
 		// ---- host side ----
@@ -294,11 +273,11 @@ namespace AddinExpress.MSO
 		{
 			try
 			{
-				return ForwardCallToInvokeMember(callbackName, args ?? new object[0]);
+				return ForwardCallToInvokeMember(callbackName, args);
 			}
 			catch (TargetInvocationException ex)
 			{
-				HandleError(callbackName, ex.InnerException ?? ex);
+				HandleError(callbackName, ex.InnerException);
 			}
 			catch (Exception ex)
 			{

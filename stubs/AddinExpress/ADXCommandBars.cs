@@ -2,8 +2,7 @@
 // ribbon). They are components in the module's container; the host shows every ADXMainMenu (its
 // controls join the host's menu bar) and ADXCommandBar (a toolbar) there whose SupportedApps
 // includes ohaWord, with their controls as they stand (Visible, Enabled, Caption, Image from
-// ImageList, Style, BeginGroup, TooltipText), and calls PerformClick on a clicked button. Disposing
-// a bar takes it out of the container, so the host no longer shows it.
+// ImageList, Style, BeginGroup, TooltipText), and calls PerformClick on a clicked button.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -29,7 +28,6 @@ namespace AddinExpress.MSO
 	{
 		private readonly ADXCommandBarControls m_Controls = new ADXCommandBarControls();
 
-		public ADXCommandBar() { }
 		public ADXCommandBar(IContainer container) { container.Add(this); }
 
 		public string CommandBarName { get; set; }
@@ -38,13 +36,6 @@ namespace AddinExpress.MSO
 		public ADXOfficeHostApp SupportedApps { get; set; }
 		public bool Temporary { get; set; }
 		public int UpdateCounter { get; set; }
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && Site != null && Site.Container != null)
-				Site.Container.Remove(this);
-			base.Dispose(disposing);
-		}
 	}
 
 	/// <summary>Controls added to the host's main menu bar (CommandBarName).</summary>
@@ -58,8 +49,7 @@ namespace AddinExpress.MSO
 
 	public abstract class ADXCommandBarControl : Component
 	{
-		protected ADXCommandBarControl() { Visible = true; Enabled = true; }
-		protected ADXCommandBarControl(IContainer container) : this() { container.Add(this); }
+		protected ADXCommandBarControl(IContainer container) { Visible = true; Enabled = true; container.Add(this); }
 
 		public string Caption { get; set; }
 		public string ControlTag { get; set; }
@@ -111,10 +101,7 @@ namespace AddinExpress.MSO
 			}
 			catch (Exception ex)
 			{
-				ADXAddinModule module = ADXAddinModule.CurrentInstance;
-				if (module == null)
-					throw;
-				module.HandleError("Click", ex);
+				ADXAddinModule.CurrentInstance.HandleError("Click", ex);
 			}
 		}
 	}

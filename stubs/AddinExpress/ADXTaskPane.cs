@@ -42,22 +42,18 @@ namespace AddinExpress.MSO
 			get { return m_Visible; }
 			set
 			{
-				if (!value || !IsConnected)
+				if (IsConnected && value)
 				{
-					if (!value && IsConnected && Module.ActiveHostWindow != null)
-						this[Module.ActiveHostWindow].Hide();
-					m_Visible = value;
-					return;
+					ADXTaskPaneShowEventArgs e = new ADXTaskPaneShowEventArgs();
+					Module.RaiseTaskPaneBeforeShow(this, e);
+					object window = e.Cancel ? null : Module.ActiveHostWindow;
+					if (window == null)
+						return;
+					this[window].Show();
 				}
-				ADXTaskPaneShowEventArgs e = new ADXTaskPaneShowEventArgs();
-				Module.RaiseTaskPaneBeforeShow(this, e);
-				if (e.Cancel)
-					return;
-				object window = Module.ActiveHostWindow;
-				if (window == null)
-					return;
-				this[window].Show();
-				m_Visible = true;
+				else if (IsConnected && Module.ActiveHostWindow != null)
+					this[Module.ActiveHostWindow].Hide();
+				m_Visible = value;
 			}
 		}
 
@@ -66,8 +62,6 @@ namespace AddinExpress.MSO
 		{
 			get
 			{
-				if (hostWindow == null)
-					throw new ArgumentNullException("hostWindow");
 				ADXTaskPaneInstance instance;
 				if (!m_Instances.TryGetValue(hostWindow, out instance))
 				{
@@ -115,7 +109,7 @@ namespace AddinExpress.MSO
 		{
 			IADXHostUI ui = ADXAddinModule.HostUI;
 			if (ui != null && m_Control != null)
-				ui.HideTaskPane(m_Window, m_Control);
+				ui.HideTaskPane(m_Control);
 		}
 
 		internal void Show()

@@ -49,54 +49,39 @@ namespace AddinExpress.MSO
 		private void HostDocumentBeforeSave(Document Doc, ref bool SaveAsUI, ref bool Cancel)
 		{
 			ADXHostBeforeSaveEventArgs e = new ADXHostBeforeSaveEventArgs(Doc, Cancel);
-			try
-			{
-				if (DocumentBeforeSave != null)
-					DocumentBeforeSave(this, e);
-			}
-			catch (Exception ex)
-			{
-				m_Module.HandleError("DocumentBeforeSave", ex);
-			}
+			if (DocumentBeforeSave != null)
+				Raise("DocumentBeforeSave", () => DocumentBeforeSave(this, e));
 			Cancel = e.Cancel;
 		}
 
 		private void HostDocumentOpen(Document Doc)
 		{
-			try
-			{
-				if (DocumentOpen != null)
-					DocumentOpen(this, Doc);
-			}
-			catch (Exception ex)
-			{
-				m_Module.HandleError("DocumentOpen", ex);
-			}
+			if (DocumentOpen != null)
+				Raise("DocumentOpen", () => DocumentOpen(this, Doc));
 		}
 
 		private void HostDocumentChange()
 		{
-			try
-			{
-				if (DocumentChange != null)
-					DocumentChange(this, EventArgs.Empty);
-			}
-			catch (Exception ex)
-			{
-				m_Module.HandleError("DocumentChange", ex);
-			}
+			if (DocumentChange != null)
+				Raise("DocumentChange", () => DocumentChange(this, EventArgs.Empty));
 		}
 
 		private void HostQuit()
 		{
+			if (Quit != null)
+				Raise("Quit", () => Quit(this, EventArgs.Empty));
+		}
+
+		/// <summary>Raises the event; an exception from a handler goes to the module's HandleError.</summary>
+		private void Raise(string name, Action raise)
+		{
 			try
 			{
-				if (Quit != null)
-					Quit(this, EventArgs.Empty);
+				raise();
 			}
 			catch (Exception ex)
 			{
-				m_Module.HandleError("Quit", ex);
+				m_Module.HandleError(name, ex);
 			}
 		}
 	}

@@ -97,27 +97,12 @@ namespace AddinExpress.WD
 		public string TaskPaneClassName { get; set; }
 		public bool UseOfficeThemeForBackground { get; set; }
 
-		private object ActiveWindow
-		{
-			get
-			{
-				if (Manager == null || Manager.Owner == null)
-					throw new InvalidOperationException("The task pane manager has no owner.");
-				object window = Manager.Owner.ActiveHostWindow;
-				if (window == null)
-					throw new InvalidOperationException("There is no active window.");
-				return window;
-			}
-		}
-
 		/// <summary>The instance of the host's active window; null when it has none.</summary>
 		public ADXWordTaskPane CurrentTaskPaneInstance
 		{
 			get
 			{
 				ADXWordTaskPane pane;
-				if (Manager == null || Manager.Owner == null)
-					return null;
 				object window = Manager.Owner.ActiveHostWindow;
 				if (window == null || !m_Instances.TryGetValue(window, out pane) || pane.IsDisposed)
 					return null;
@@ -131,8 +116,10 @@ namespace AddinExpress.WD
 		/// </summary>
 		public void ShowTaskPane()
 		{
-			object window = ActiveWindow;
+			object window = Manager.Owner.ActiveHostWindow;
 			ADXWordTaskPane pane;
+			if (window == null)
+				throw new InvalidOperationException("There is no active window.");
 			if (!m_Instances.TryGetValue(window, out pane) || pane.IsDisposed)
 			{
 				m_Instances.Remove(window);

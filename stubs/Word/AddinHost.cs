@@ -300,7 +300,7 @@ namespace Word
                 TaskPaneShown(this, new TaskPaneEventArgs(pane));
         }
 
-        void IADXHostUI.HideTaskPane(object hostWindow, Control control)
+        void IADXHostUI.HideTaskPane(Control control)
         {
             TaskPaneInfo pane = m_TaskPanes.Find(p => p.Control == control);
             if (pane != null && TaskPaneHidden != null)
