@@ -9,7 +9,7 @@
 //                      // loadImage for each image="" name, and evaluates every control
 //   host.Tabs, host.Find(id)   the ribbon's tabs and controls as last evaluated (RibbonItem)
 //   host.Click(id)     onAction(IRibbonControl: the control's id and tag, the active Word Window)
-//   host.Refresh()     evaluates getVisible, getLabel, getImage and getEnabled again, then raises
+//   host.Refresh()     evaluates getVisible, getLabel and getImage again, then raises
 //                      RibbonChanged. IRibbonUI.Invalidate ends here, or raises Invalidated instead
 //                      when a window handles that event (to refresh later, on its own thread)
 //   host.CommandBars   Word 2003: the add-in's menus (ADXMainMenu) and toolbars (ADXCommandBar)
@@ -36,9 +36,9 @@ namespace Word
             Element = element;
             Parent = parent;
             Kind = element.Name.LocalName;
-            Id = Attr("id") ?? Attr("idMso") ?? Attr("idQ") ?? "";
+            Id = Attr("id") ?? "";
             Items = new List<RibbonItem>();
-            Visible = Enabled = true;
+            Visible = true;
         }
 
         public XElement Element { get; private set; }
@@ -54,7 +54,6 @@ namespace Word
 
         public string Label { get; internal set; }
         public bool Visible { get; internal set; }
-        public bool Enabled { get; internal set; }
         public Image Image { get; internal set; }
         /// <summary>Visible, and so is every element it is in.</summary>
         public bool Shown { get { return Visible && (Parent == null || Parent.Shown); } }
@@ -105,24 +104,13 @@ namespace Word
         public event EventHandler<TaskPaneEventArgs> TaskPaneShown;
         public event EventHandler<TaskPaneEventArgs> TaskPaneHidden;
 
-        public int MajorVersion
-        {
-            get
-            {
-                string v = Application.Version ?? "";
-                int dot = v.IndexOf('.');
-                int major;
-                return int.TryParse(dot < 0 ? v : v.Substring(0, dot), out major) ? major : 0;
-            }
-        }
-
         public void Load()
         {
             ADXAddinModule.HostUI = this;
             Module = (ADXAddinModule)Activator.CreateInstance(Type.GetType(AddinTypeName, true));
             Module.ConnectToHost(Application);
             RibbonXml = "";
-            if (MajorVersion < 12)
+            if (Module.HostMajorVersion < 12)
                 return;
             RibbonXml = Module.GetRibbonXml(RibbonId);
             if (RibbonXml.Length == 0)
@@ -214,10 +202,7 @@ namespace Word
             {
                 object label = Call(item, "getLabel");
                 item.Label = label as string ?? item.Attr("label") ?? "";
-                object visible = Call(item, "getVisible");
-                item.Visible = visible is bool ? (bool)visible : item.Attr("visible") != "false";
-                object enabled = Call(item, "getEnabled");
-                item.Enabled = enabled is bool ? (bool)enabled : item.Attr("enabled") != "false";
+                item.Visible = Call(item, "getVisible") as bool? ?? true;
                 Image image = null;
                 if (item.Attr("getImage") != null)
                     image = ToImage(Call(item, "getImage"));
@@ -229,12 +214,12 @@ namespace Word
                 RibbonChanged(this, EventArgs.Empty);
         }
 
-        /// <summary>Clicks the control (onAction). A control not shown or disabled can't be clicked.</summary>
+        /// <summary>Clicks the control (onAction). A control not shown can't be clicked.</summary>
         public void Click(RibbonItem item)
         {
             string onAction = item.Attr("onAction");
-            if (!item.Shown || !item.Enabled || onAction == null)
-                throw new InvalidOperationException(item + " can't be clicked (hidden, disabled or no onAction).");
+            if (!item.Shown || onAction == null)
+                throw new InvalidOperationException(item + " can't be clicked (hidden or no onAction).");
             Module.InvokeRibbonCallback(onAction, ControlFor(item));
         }
 
@@ -272,11 +257,11 @@ namespace Word
                 ADXAddinModule.HostUI = null;
         }
 
-        /// <summary>The picture a callback gave (an IPictureDisp over a bitmap, or an Image); null when none.</summary>
+        /// <summary>The picture a callback gave (an IPictureDisp over a bitmap); null when none.</summary>
         public static Image ToImage(object picture)
         {
-            if (picture == null || picture is Image)
-                return (Image)picture;
+            if (picture == null)
+                return null;
             foreach (string name in new[] { "Image", "Bitmap" })
             {
                 System.Reflection.PropertyInfo p = picture.GetType().GetProperty(name);

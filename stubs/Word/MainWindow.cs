@@ -107,14 +107,12 @@ namespace Word
             if (m_Host.Tabs.Count > 0)
                 Controls.Add(new RibbonView(m_Host));
             Controls.Add(m_Menu);
-            if (m_Host.MajorVersion < 12)
+            if (m_Host.Module.HostMajorVersion < 12)
             {
                 m_Bars = new CommandBarView(m_Host, m_Menu, m_Toolbars);
                 m_Bars.Sync();
             }
         }
-
-        public AddinHost Host { get { return m_Host; } }
 
         private void Schedule(ref bool pending, Action action)
         {
@@ -321,7 +319,7 @@ namespace Word
             if (IsDisposed)
                 return;
             Document doc = ActiveDocument;
-            Text = (doc == null ? "" : doc.Name + " - ") + "Word" + (m_Host.MajorVersion < 12 ? " 2003" : "");
+            Text = (doc == null ? "" : doc.Name + " - ") + "Word" + (m_Host.Module.HostMajorVersion < 12 ? " 2003" : "");
             RenderDocument(doc);
             ShowPanesOf(ActiveWindowOrNull);
             UpdateWindowMenu(doc);

@@ -1,7 +1,8 @@
 // Stands in for Microsoft Word's window: the add-in's ribbon tabs (from AddinHost's evaluated
 // customUI) and, when started as Word 2003, the add-in's menus and toolbars (ADX command bars).
 // Plain controls: a tab page per ribbon tab, a ToolStrip per group with its label under it, menus
-// as drop-down buttons.
+// as drop-down buttons. Only the elements the add-in's customUI has: tab, group, button, menu (of
+// buttons), separator, labelControl.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -60,32 +61,16 @@ namespace Word
                 switch (item.Kind)
                 {
                     case "separator":
-                    case "menuSeparator":
                         made = new ToolStripSeparator();
                         break;
                     case "labelControl":
-                        made = inMenu ? (ToolStripItem)new ToolStripMenuItem { Enabled = false } : new ToolStripLabel();
+                        made = new ToolStripLabel();
                         break;
                     case "menu":
-                    case "dynamicMenu":
-                    case "splitButton":
-                        if (inMenu)
-                        {
-                            ToolStripMenuItem sub = new ToolStripMenuItem();
-                            AddItems(sub.DropDownItems, item.Items, true);
-                            made = sub;
-                        }
-                        else
-                        {
-                            ToolStripDropDownButton drop = new ToolStripDropDownButton();
-                            AddItems(drop.DropDownItems, item.Items, true);
-                            made = drop;
-                        }
+                        ToolStripDropDownButton drop = new ToolStripDropDownButton();
+                        AddItems(drop.DropDownItems, item.Items, true);
+                        made = drop;
                         break;
-                    case "box":
-                    case "buttonGroup":
-                        AddItems(target, item.Items, inMenu);
-                        continue;
                     default:
                         made = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
                         RibbonItem clicked = item;
@@ -105,7 +90,7 @@ namespace Word
             }
         }
 
-        /// <summary>Shows the ribbon as last evaluated: labels, images, visibility, enabled state.</summary>
+        /// <summary>Shows the ribbon as last evaluated: labels, images, visibility.</summary>
         private void Sync()
         {
             foreach (KeyValuePair<RibbonItem, Control> pair in m_Containers)
@@ -127,13 +112,12 @@ namespace Word
                 RibbonItem item = pair.Key;
                 ToolStripItem ts = pair.Value;
                 ts.Visible = item.Visible;
-                ts.Enabled = item.Enabled;
                 if (ts is ToolStripSeparator)
                     continue;
                 ts.Text = item.Label;
                 if (item.Image != null)
                 {
-                    int size = item.Large && !(ts.Owner is ToolStripDropDownMenu) ? 32 : 16;
+                    int size = item.Large ? 32 : 16;
                     ts.Image = new Bitmap(item.Image, size, size);
                 }
                 else
@@ -225,7 +209,6 @@ namespace Word
                     target.Add(new ToolStripSeparator { Visible = c.Visible });
                 ToolStripItem made;
                 ADXCommandBarPopup popup = c as ADXCommandBarPopup;
-                ADXCommandBarButton button = c as ADXCommandBarButton;
                 if (popup != null)
                 {
                     ToolStripDropDownItem drop = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
@@ -234,18 +217,16 @@ namespace Word
                 }
                 else
                 {
+                    ADXCommandBarButton button = (ADXCommandBarButton)c;
                     made = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
-                    if (button != null)
+                    made.ToolTipText = button.TooltipText;
+                    if (button.ImageList != null && button.Image >= 0 && button.Image < button.ImageList.Images.Count)
+                        made.Image = button.ImageList.Images[button.Image];
+                    made.Click += delegate
                     {
-                        made.ToolTipText = button.TooltipText;
-                        if (button.ImageList != null && button.Image >= 0 && button.Image < button.ImageList.Images.Count)
-                            made.Image = button.ImageList.Images[button.Image];
-                        made.Click += delegate
-                        {
-                            button.PerformClick();
-                            Sync();
-                        };
-                    }
+                        button.PerformClick();
+                        Sync();
+                    };
                 }
                 made.Text = c.Caption;
                 made.Visible = c.Visible;
