@@ -21,25 +21,13 @@ namespace DBTDebug.Logger
 	{
 		private static readonly object s_Lock = new object();
 		private static readonly Regex s_EntryHead = new Regex(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} \[([A-Z_]+)\]");
-		private static string s_Client;
 
 		public static LogLevel LogLevel { get; set; }
 
 		/// <summary>
-		/// The program the log belongs to; it names the log file. Unset, the entry assembly's name
-		/// is used.
+		/// The program the log belongs to; it names the log file (the add-in sets it before it logs).
 		/// </summary>
-		public static string Client
-		{
-			get
-			{
-				if (!string.IsNullOrEmpty(s_Client))
-					return s_Client;
-				Assembly entry = Assembly.GetEntryAssembly();
-				return entry != null ? entry.GetName().Name : "DBTDebug";
-			}
-			set { s_Client = value; }
-		}
+		public static string Client { get; set; }
 
 		internal static string LogFilePath
 		{
