@@ -23,7 +23,7 @@ namespace Ini
 		}
 
 		/// <summary>
-		/// Writes the value; a null value removes the key. Creates the file when missing.
+		/// Writes the value. Creates the file when missing.
 		/// </summary>
 		public void IniWriteValue(string Section, string Key, string Value)
 		{
@@ -52,27 +52,19 @@ namespace Ini
 
 			string entry = Key + "=" + Value;
 			if (keyLine >= 0)
+				lines[keyLine] = entry;
+			else if (sectionStart < 0)
 			{
-				if (Value == null)
-					lines.RemoveAt(keyLine);
-				else
-					lines[keyLine] = entry;
+				lines.Add("[" + Section + "]");
+				lines.Add(entry);
 			}
-			else if (Value != null)
+			else
 			{
-				if (sectionStart < 0)
-				{
-					lines.Add("[" + Section + "]");
-					lines.Add(entry);
-				}
-				else
-				{
-					// After the section's last non-blank line, so blank lines before the next section stay.
-					int at = sectionEnd;
-					while (at > sectionStart + 1 && lines[at - 1].Trim().Length == 0)
-						at--;
-					lines.Insert(at, entry);
-				}
+				// After the section's last non-blank line, so blank lines before the next section stay.
+				int at = sectionEnd;
+				while (at > sectionStart + 1 && lines[at - 1].Trim().Length == 0)
+					at--;
+				lines.Insert(at, entry);
 			}
 			File.WriteAllLines(path, lines.ToArray(), new UTF8Encoding(false));
 		}
