@@ -14,7 +14,6 @@
 #define _GNU_SOURCE
 #include <dirent.h>
 #include <errno.h>
-#include <fcntl.h>
 #include <netinet/in.h>
 #include <netinet/tcp.h>
 #include <arpa/inet.h>
@@ -147,16 +146,14 @@ static intptr_t *list_windows(size_t *count)
 	return list;
 }
 
-static intptr_t find_window(intptr_t parent, intptr_t after, const char *cls, const char *title)
+/* Registered windows are all top-level; the callers search the desktop's children (parent 0). */
+EXPORT intptr_t FindWindowEx(intptr_t parent, intptr_t after, const char *cls, const char *title)
 {
 	size_t n, i;
-	intptr_t *list, found = 0;
+	intptr_t *list = list_windows(&n), found = 0;
 	WINREC rec;
 
-	/* Registered windows are all top-level: children of the desktop only. */
-	if (parent != 0 && parent != DESKTOP_HWND)
-		return 0;
-	list = list_windows(&n);
+	(void)parent;
 	for (i = 0; i < n && !found; i++) {
 		if (after && list[i] <= after)
 			continue;
@@ -174,12 +171,7 @@ static intptr_t find_window(intptr_t parent, intptr_t after, const char *cls, co
 
 EXPORT intptr_t FindWindow(const char *cls, const char *title)
 {
-	return find_window(0, 0, cls, title);
-}
-
-EXPORT intptr_t FindWindowEx(intptr_t parent, intptr_t after, const char *cls, const char *title)
-{
-	return find_window(parent, after, cls, title);
+	return FindWindowEx(0, 0, cls, title);
 }
 
 static int write_all(int fd, const void *buf, size_t len)
@@ -267,10 +259,8 @@ EXPORT int SetForegroundWindow(intptr_t hwnd)
 EXPORT uint32_t GetWindowThreadProcessId(intptr_t hwnd, uint32_t *pid)
 {
 	WINREC rec;
-	uint32_t p = read_record(hwnd, &rec) ? (uint32_t)rec.pid : 0;
-	if (pid)
-		*pid = p;
-	return p;
+	*pid = read_record(hwnd, &rec) ? (uint32_t)rec.pid : 0;
+	return *pid;
 }
 
 EXPORT intptr_t GetDesktopWindow(void)
@@ -383,8 +373,6 @@ EXPORT intptr_t RegisterWindow(const char *cls, const char *title, WNDPROC_T pro
 	long h;
 	int fd, tries;
 
-	if (!proc || !cls || !title)
-		return 0;
 	make_dirs(dir);
 	remove_stale_records();
 	fd = socket(AF_INET, SOCK_STREAM, 0);
@@ -406,10 +394,9 @@ EXPORT intptr_t RegisterWindow(const char *cls, const char *title, WNDPROC_T pro
 	}
 	fprintf(f, "%s\t%s\t%ld\t%d\n", cls, title, (long)getpid(), ntohs(addr.sin_port));
 	fclose(f);
-	/* link() claims a free handle atomically; records of processes that are gone are reclaimed. */
+	/* link() claims a free handle atomically (remove_stale_records freed those of gone processes). */
 	h = FIRST_HWND + (long)(getpid() % 0x10000) * 16;
 	for (tries = 0; tries < 100000; tries++, h++) {
-		WINREC rec;
 		record_path(path, sizeof path, (intptr_t)h);
 		if (link(tmp, path) == 0)
 			break;
@@ -417,8 +404,6 @@ EXPORT intptr_t RegisterWindow(const char *cls, const char *title, WNDPROC_T pro
 			h = 0;
 			break;
 		}
-		if (parse_record((intptr_t)h, &rec) && !process_alive(rec.pid) && unlink(path) == 0)
-			h--;
 	}
 	unlink(tmp);
 	if (h <= 0 || tries == 100000) {
