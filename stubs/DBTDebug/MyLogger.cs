@@ -25,7 +25,7 @@ namespace DBTDebug.Logger
 		public static LogLevel LogLevel { get; set; }
 
 		/// <summary>
-		/// The program the log belongs to; it names the log file (the add-in sets it before it logs).
+		/// The program the log belongs to; it names the log file. Unset, the program's own name does.
 		/// </summary>
 		public static string Client { get; set; }
 
@@ -34,7 +34,7 @@ namespace DBTDebug.Logger
 			get
 			{
 				string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DBTDebug");
-				return Path.Combine(folder, Client + ".log");
+				return Path.Combine(folder, (Client ?? Assembly.GetEntryAssembly().GetName().Name) + ".log");
 			}
 		}
 

@@ -271,8 +271,9 @@ namespace Word
                 frame.Controls.Add(header);
                 control.Disposed += delegate
                 {
-                    m_Panes.Remove(control);
-                    frame.Dispose();
+                    // Mono raises Disposed again while the frame disposes its children.
+                    if (m_Panes.Remove(control))
+                        frame.Dispose();
                 };
                 if (control is Form)
                     ((Form)control).FormClosed += delegate { m_Panes.Remove(control); frame.Dispose(); };

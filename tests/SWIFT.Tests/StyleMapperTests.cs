@@ -106,12 +106,13 @@ public class StyleMapperTests : IDisposable
 		Assert.Contains("Centered Heading|True|", para);
 		Assert.DoesNotContain("Heading 2|True|h2.", para);
 
-		// Only the recommended translator styles to choose from: pg is not one.
-		var choices = ((DataGridViewComboBoxColumn)Find<DataGridView>(ui, "gridParagraph").Columns[2]).Items;
+		// Only the recommended translator styles of the list's own kind to choose from: pg is not one.
+		Func<string, string[]> choices = grid => ((DataGridViewComboBoxColumn)Find<DataGridView>(ui, grid).Columns[2]).Items.Cast<string>().ToArray();
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = false;
-		Assert.Contains("pg.", choices.Cast<string>());
+		Assert.Contains("pg.", choices("gridParagraph"));
 		Find<CheckBox>(ui, "checkBoxRecommended").Checked = true;
-		Assert.Equal(new[] { "", "para.", "h1.", "h2.", "h3.", "title.", "list.", "emph", "acronym" }, choices.Cast<string>());
+		Assert.Equal(new[] { "", "para.", "h1.", "h2.", "h3.", "title.", "list." }, choices("gridParagraph"));
+		Assert.Equal(new[] { "", "emph", "acronym" }, choices("gridCharacter"));
 	}
 
 	[Fact]

@@ -143,24 +143,27 @@ namespace SWIFT.Styles
 		/// </summary>
 		private void FillLists()
 		{
-			List<string> names = new List<string>();
-			names.Add("");
+			// A translator style ending in "." is a paragraph style (the scanner's rule), the others character styles.
+			List<string> paragraphNames = new List<string>();
+			List<string> characterNames = new List<string>();
+			paragraphNames.Add("");
+			characterNames.Add("");
 			if (m_StyleMap.CurrentTemplate != null)
 			{
 				foreach (ObmetroStyleDef def in m_StyleMap.CurrentTemplate.StyleNames)
 				{
 					if (def.Name != "word:mws" && (def.IsRecommended || !checkBoxRecommended.Checked))
-						names.Add(def.Name);
+						(def.Name.EndsWith(".") ? paragraphNames : characterNames).Add(def.Name);
 				}
 			}
-			Fill(gridParagraph, m_StyleMap.CreateDataView(StyleMapStyleType.STYLE_TYPE_PARA, checkBoxInUse.Checked), names);
-			Fill(gridCharacter, m_StyleMap.CreateDataView(StyleMapStyleType.STYLE_TYPE_CHAR, checkBoxInUse.Checked), names);
+			Fill(gridParagraph, m_StyleMap.CreateDataView(StyleMapStyleType.STYLE_TYPE_PARA, checkBoxInUse.Checked), paragraphNames);
+			Fill(gridCharacter, m_StyleMap.CreateDataView(StyleMapStyleType.STYLE_TYPE_CHAR, checkBoxInUse.Checked), characterNames);
 		}
 
 		private void Fill(DataGridView grid, DataView view, List<string> names)
 		{
 			// A style mapped already keeps its translator style in the choices.
-			foreach (DataRow row in view.Table.Rows)
+			foreach (DataRowView row in view)
 			{
 				string name = row["DBTStyle"] as string;
 				if (name != null && !names.Contains(name))

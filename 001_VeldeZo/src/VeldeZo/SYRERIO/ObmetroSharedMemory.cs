@@ -10,7 +10,8 @@ namespace VeldeZo.SYRERIO
 	/// The 8 MiB buffer a client shares with one translator window: the file
 	/// &lt;temp folder&gt;/obmetro_&lt;hWnd&gt;_&lt;client process id&gt;.map, mapped by both sides.
 	/// A request is written at offset 0, so only one request at a time may use it. All frames of
-	/// this process that talk to the same window share one buffer; the last to leave removes it.
+	/// this process that talk to the same window share one buffer; the last to leave removes it,
+	/// and the end of the process removes those still open.
 	/// </summary>
 	public class ObmetroSharedMemory
 	{
@@ -24,6 +25,19 @@ namespace VeldeZo.SYRERIO
 		private IntPtr m_Base;
 		private int m_Users;
 		private int m_InRequest;
+
+		static ObmetroSharedMemory()
+		{
+			AppDomain.CurrentDomain.ProcessExit += delegate
+			{
+				lock (m_Open)
+				{
+					foreach (ObmetroSharedMemory memory in m_Open.Values)
+						memory.Remove();
+					m_Open.Clear();
+				}
+			};
+		}
 
 		private ObmetroSharedMemory(string filePath)
 		{
@@ -69,11 +83,16 @@ namespace VeldeZo.SYRERIO
 				}
 				finally
 				{
-					m_View.Dispose();
-					m_File.Dispose();
-					File.Delete(m_FilePath);
+					Remove();
 				}
 			}
+		}
+
+		private void Remove()
+		{
+			m_View.Dispose();
+			m_File.Dispose();
+			File.Delete(m_FilePath);
 		}
 
 		/// <summary>
