@@ -454,7 +454,10 @@ namespace SWIFT
 		public IPictureDisp CallbackLoadImage(string imageName)
 		{
 			DBTDebug.Logger.MyLogger.WriteDebugTraceEntry();
-			System.Drawing.Bitmap bmp = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(GetImageFileName(imageName));
+			// The picture keeps a copy, so the file and the image read from it are released here.
+			System.Drawing.Bitmap bmp;
+			using (System.Drawing.Image fileImage = System.Drawing.Image.FromFile(GetImageFileName(imageName)))
+				bmp = new System.Drawing.Bitmap(fileImage);
 			IPictureDisp img = PictureDispConverter.BitmapToPictureDisp(bmp);
 			DBTDebug.Logger.MyLogger.WriteDebugTraceExit();
 			return img;
@@ -1432,6 +1435,8 @@ namespace SWIFT
 		public void ErrorHandler(ADXErrorEventArgs args)
 		{
 			Exception inner = args.ADXError.InnerException;
+			if (inner == null)
+				return;
 			System.Reflection.MethodBase s = inner.TargetSite;
 			if ((inner.GetType() == typeof(System.Runtime.InteropServices.COMException)) && (s.Name == "ForwardCallToInvokeMember"))
 			{
@@ -1489,7 +1494,7 @@ namespace SWIFT
             xml = "";
 			if (fileExists)
             {
-                xml = System.IO.File.OpenText(path).ReadToEnd();
+                xml = System.IO.File.ReadAllText(path);
                 xml = RibbonML.ReplaceRuntimePlaceholders(xml);
                 // On host version 15, captions are capitalised. Other versions use the XML as
                 // loaded.
@@ -3422,9 +3427,9 @@ namespace SWIFT
 		/// </summary>
 		private void adxWordEvents_DocumentBeforeSave(object sender, ADXHostBeforeSaveEventArgs e)
 		{
+			EntryGuard pool = new EntryGuard();
 			try
 			{
-				EntryGuard pool = new EntryGuard();
 				pool.Enter(sender);
 				Microsoft.Office.Interop.Word.Document wordDoc = (Microsoft.Office.Interop.Word.Document)e.HostObject;
 				SWIFT.Word.Document doc = new SWIFT.Word.Document(pool, wordDoc);
@@ -3433,6 +3438,10 @@ namespace SWIFT
 			catch (System.Exception ex)
 			{
 				DBTDebug.Logger.MyLogger.WriteDebugException(ex);
+			}
+			finally
+			{
+				pool.Leave();
 			}
 		}
 
@@ -3456,6 +3465,10 @@ namespace SWIFT
 			catch (System.Exception ex)
 			{
 				DBTDebug.Logger.MyLogger.WriteDebugException(ex);
+			}
+			finally
+			{
+				pool.Leave();
 			}
         }
 

@@ -17,14 +17,15 @@ namespace SWIFT
     public class DocumentBuilder : TorleRen.IAsyncRequestCompletion, IDisposable
     {
         /// <summary>
-        /// The finalizer calls Dispose and then re-registers itself, so the object is queued for
-        /// finalization again every time it is collected.
+        /// The finalizer calls Dispose and re-registers itself only while a temp file could not be
+        /// deleted, so a later collection tries again.
         /// </summary>
         ~DocumentBuilder()
         {
             MyLogger.WriteDebugTraceEntry();
             Dispose();
-            GC.ReRegisterForFinalize(this);
+            if (m_TmpCopyPath != "" || m_StyleMapTmpPath != "")
+                GC.ReRegisterForFinalize(this);
             MyLogger.WriteDebugTraceExit();
         }
 
@@ -110,8 +111,8 @@ namespace SWIFT
 
         /// <summary>
         /// Created on first read: a temp file is copied over from DocPath, or downloaded when
-        /// DocPath is not a file path. If both fail the path is blanked again, but the empty file
-        /// from GetTempFileName stays on disk.
+        /// DocPath is not a file path. If both fail the error is logged, the empty file from
+        /// GetTempFileName is deleted and the path is blanked again.
         /// </summary>
         public string TmpCopyPath
         {
@@ -135,9 +136,10 @@ namespace SWIFT
                                 wc.DownloadFile(DocPath, m_TmpCopyPath);
                             }
                         }
-                        catch
+                        catch (Exception e)
                         {
-                            m_TmpCopyPath = "";
+                            MyLogger.WriteDebugException(e);
+                            DisposeTmpFile(ref m_TmpCopyPath);
                         }
                     }
                 }
@@ -149,8 +151,8 @@ namespace SWIFT
         }
         /// <summary>
         /// Written from styleMap on first read, so StyleMap must already be set by
-        /// PrepareForDBTInvocation. If the write throws, the user sees a message box and still gets
-        /// the path to the empty temp file.
+        /// PrepareForDBTInvocation. If the write throws, the user sees a message box, the temp file
+        /// is deleted and the path is blank.
         /// </summary>
         public string StyleMapTmpPath
         {
@@ -170,6 +172,7 @@ namespace SWIFT
                     {
                         MyLogger.WriteDebugException(e);
                         MessageBox.Show(e.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        DisposeTmpFile(ref m_StyleMapTmpPath);
                     }
                 }
 
@@ -197,7 +200,8 @@ namespace SWIFT
 
         /// <summary>
         /// Word is hidden with screen updating off while the copy is made. The finally block closes
-        /// the temp document unsaved and restores both settings even when the copy fails.
+        /// the temp document unsaved and restores both settings even when the copy fails; a failed
+        /// Add restores them too.
         /// </summary>
         private bool CreateTempDocument(Word._Application myApp, ref string myStyleFile, bool usingClipboard, bool usingSelection)
         {
@@ -229,13 +233,18 @@ namespace SWIFT
             }
             catch
             {
+                myApp.ScreenUpdating = true;
+                myApp.Visible = true;
                 return false;
             }
 
 
             try
             {
-                DoCreateTempDocument(sourceDoc, newDocument, ref myStyleFile, usingClipboard, usingSelection);
+                if (DoCreateTempDocument(sourceDoc, newDocument, ref myStyleFile, usingClipboard, usingSelection) == null)
+                {
+                    return false;
+                }
 
 
                 return true;
@@ -257,7 +266,7 @@ namespace SWIFT
         }
         /// <summary>
         /// Saves tempDoc to m_TmpCopyPath, so that path has to be set before this call. It returns
-        /// null after it has already shown a message, and the caller does not check for that.
+        /// null after it has already shown a message, and the caller then reports failure.
         /// </summary>
         private Word.Document DoCreateTempDocument(Word.Document sourceDoc, Word.Document tempDoc, ref string myStyleFile, bool usingClipboard, bool usingSelection)
         {
@@ -330,7 +339,7 @@ namespace SWIFT
 
             // Modify the saved temp doc's stylemap to restore the orginal 
             // DBT document  template.
-            StyleMap newStyleMap = StyleMap.GetForDocument(sourceDoc);
+            StyleMap newStyleMap = StyleMap.GetForDocument(tempDoc);
             newStyleMap.ReadClassic(myStyleFile, false);
 
             VeldeZo.SYRERIO.ObmetroTemplateFile oDBTTemplateFile = new VeldeZo.SYRERIO.ObmetroTemplateFile(AddinModule.DBT_Installation, orginalTemplateName, 1);

@@ -6,8 +6,8 @@ using SWIFT.Localization;
 namespace SWIFT
 {
     /// <summary>
-    /// Completion callback for emboss or print. It owns the document and disposes it on success or
-    /// failure.
+    /// Completion callback for emboss or print. It owns the document and disposes it on success,
+    /// failure or an exception.
     /// </summary>
     class DocumentCloser : TorleRen.IAsyncRequestCompletion
     {
@@ -36,6 +36,7 @@ namespace SWIFT
 
         public void OnRequestCompletionException(Exception e)
         {
+            m_Doc.Dispose();
             AddinExpress.MSO.ADXAddinModule.CurrentInstance.ShowErrorDialog(this, e);
         }
     }

@@ -20,8 +20,8 @@ namespace SWIFT
         }
 
         /// <summary>
-        /// If no installation is found, the message is shown and Installation stays null, so a
-        /// later Connect throws a null reference.
+        /// If no installation is found, the message is shown and the exception is passed on, so
+        /// no connection without an installation is made.
         /// </summary>
         public FenmenoConnection(bool useAutobuilds)
         {
@@ -33,6 +33,7 @@ namespace SWIFT
             catch (DBTDebug.DBTException e)
             {
                 MessageBox.Show(SWIFT.Localization.StringLocalizer.Format("Unable to locate any Fenmeno DBT installations: {0}", e.Message));
+                throw;
             }
         }
 

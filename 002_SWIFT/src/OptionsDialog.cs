@@ -235,8 +235,8 @@ namespace SWIFT
                 }
             }
             // "BANA*.dot*" matches .dot, .dotx and .dotm files. Names found in both folders are
-            // added twice.
-            string[] templateFiles = Directory.GetFiles(strTemplatePath, "BANA*.dot*");
+            // added twice. A folder that could not be read lists nothing.
+            string[] templateFiles = strTemplatePath == null ? new string[0] : Directory.GetFiles(strTemplatePath, "BANA*.dot*");
 
             foreach (string templateFileName in templateFiles)
             {
@@ -247,7 +247,7 @@ namespace SWIFT
                 this.comboBoxBANATemplate.Items.Add(templateFileName.Substring(iIndex + 1, (templateFileName.Length - (iIndex + 1))));    
             }
 
-            string[] userTemplateFiles = Directory.GetFiles(strUserTemplatePath, "BANA*.dot*");
+            string[] userTemplateFiles = strUserTemplatePath == null ? new string[0] : Directory.GetFiles(strUserTemplatePath, "BANA*.dot*");
 
             foreach (string templateFileName in userTemplateFiles)
             {
@@ -754,9 +754,11 @@ namespace SWIFT
         {
             if (MessageBox.Show("This will reset your options back to the default values. Are you sure that you want to continue?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                // Defaults are applied to Options as soon as the user confirms, not on OK. Only
-                // the checkboxes listed below are refreshed from them.
+                // Defaults are applied to Options as soon as the user confirms, not on OK. The
+                // controls below are refreshed from them, so OK writes them back unchanged.
                 Options.SetToDefaults();
+                SetUserTypeRadioButton(Options.UserType);
+                checkBoxUseClipboard.Checked = Options.UseClipboardForSelections;
                 checkBoxAlwaysUseSelectionForDBT.Checked = Options.AlwaysUseSelectionForDBT;
                 checkBoxOpenDBTInForeground.Checked = Options.OpenDBTInForeground;
                 checkBoxShowRecommendedDBTStylesOnly.Checked = Options.ShowRecommendedStyles;
@@ -854,16 +856,17 @@ namespace SWIFT
             Options.BrailleRibbonKeystroke = textBoxBrailleRibbonKeystroke.Text.ToUpper();
             Options.UseAutoBuilds = checkBoxUseAutoBuild.Checked;
             Options.SaveGeneratedStyleMaps = checkBoxSaveGeneratedMaps.Checked;
+            Options.SaveSelectionFiles = checkBoxSaveSelectionFiles.Checked;
 
             // An empty combo text leaves the stored template untouched. The text is still saved
             // when the Standard user type has disabled the combo.
             if (!string.IsNullOrEmpty(this.comboBoxBANATemplate.Text))
             {
-                // LastIndexOf returns -1 when there is no backslash. In that case Substring(0,
-                // Length) keeps the whole text, so a bare file name is stored unchanged.
+                // LastIndexOf returns -1 when there is no backslash, and a bare file name is stored
+                // unchanged.
                 int iIndex = this.comboBoxBANATemplate.Text.LastIndexOf("\\");
 
-                if (iIndex == 0)
+                if (iIndex == -1)
                 {
                     Options.BANATemplate = this.comboBoxBANATemplate.Text;
                 }

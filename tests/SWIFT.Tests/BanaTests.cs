@@ -164,6 +164,8 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 		using (Harness h = Load())
 		{
 			Document doc = h.Open("Welcome.docx");
+			// A document SWIFT has not given an ID has no style map yet.
+			Assert.Null(SWIFT.Styles.StyleMap.GetForDocument(new SWIFT.Word.Document(new SWIFT.EntryGuard(), doc), false));
 			h.Click("AttachTemplateEBAENemeth");
 			doc.Save();
 			string text = File.ReadAllText(doc.FullName);
@@ -191,6 +193,8 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 			Assert.Contains(". Typeform Italic (Character)\rUser defined\vBased on Default Paragraph Font style\vFont: Calibri 11 point; Italic on\v\r", text);
 			Assert.Contains(". Translator Code (Character)\rUser defined\vBased on Default Paragraph Font style\vFont: Courier New 11 point; colour is red\v\r", text);
 			Assert.Contains("\rAutotext Emphasis Start\r<<emphasis>>", text);
+			int listed = text.Split('\r').Count(p => System.Text.RegularExpressions.Regex.IsMatch(p, @"^\d+\. "));
+			Assert.Contains("\rContains " + listed + " styles\r", text);
 		}
 	}
 }

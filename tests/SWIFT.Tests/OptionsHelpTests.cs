@@ -82,6 +82,7 @@ public class OptionsHelpTests : IDisposable
 				Get<RadioButton>(f, "radioButtonBANA").PerformClick();
 				Get<CheckBox>(f, "checkBoxAlwaysUseSelectionForDBT").Checked = true;
 				Get<CheckBox>(f, "checkBoxOpenDBTInForeground").Checked = false;
+				Get<CheckBox>(f, "checkBoxSaveSelectionFiles").Checked = false;
 				Get<TextBox>(f, "textBoxBrailleRibbonKeystroke").Text = "k";
 				combo.SelectedItem = "BANA Braille 2024.dotx";
 				messages = Harness.Answering(Get<Button>(f, "buttonOK").PerformClick, "OK", "OK");
@@ -90,7 +91,7 @@ public class OptionsHelpTests : IDisposable
 			Assert.Equal(new[] { "BANA Braille 2017.dot", "BANA Braille 2024.dotx" }, templates);
 			Assert.Equal(new[] { "SWIFT: You have changed the keystroke for the Braille ribbon. This change will not take effect until you close then reload Word.",
 				"SWIFT: You have changed the default BANA template. If you want this change to affect your active documents, please re-select the correct template to use within the Braille ribbon." }, messages);
-			AssertIni("UserType=1", "AlwaysUseSelectionForDBT=True", "OpenDBTInForeground=False", "ShowSetupAtStartup=False", "BrailleRibbonKeystroke=K", "BANATemplate=BANA Braille 2024.dotx");
+			AssertIni("UserType=1", "AlwaysUseSelectionForDBT=True", "OpenDBTInForeground=False", "SaveSelectionFiles=False", "ShowSetupAtStartup=False", "BrailleRibbonKeystroke=K", "BANATemplate=BANA Braille 2024.dotx");
 			Assert.False(h.Host.Find("Setup").Shown);
 			Assert.True(h.Host.Find("Options").Shown);
 			saved = File.ReadAllText(Harness.IniPath);
@@ -164,8 +165,8 @@ public class OptionsHelpTests : IDisposable
 		}
 	}
 
-	// Reset to Defaults writes at once (Cancel keeps it); the ribbon key, the BANA template and the
-	// setup flag stay.
+	// Reset to Defaults writes at once (Cancel keeps it) and the dialog shows them; the ribbon key,
+	// the BANA template and the setup flag stay.
 	[Fact]
 	public void ResetToDefaultsWritesTheDefaults()
 	{
@@ -180,12 +181,13 @@ public class OptionsHelpTests : IDisposable
 				seen.AddRange(Harness.Answering(Get<Button>(f, "buttonReset").PerformClick, "No"));
 				afterNo = File.ReadAllText(Harness.IniPath);
 				seen.AddRange(Harness.Answering(Get<Button>(f, "buttonReset").PerformClick, "Yes"));
-				boxes = new[] { "checkBoxShowRecommendedDBTStylesOnly", "checkBoxOpenDBTInForeground", "checkBoxAlwaysUseSelectionForDBT", "checkBoxSaveSelectionFiles" }.Select(b => Checked(f, b)).ToArray();
+				boxes = new[] { "checkBoxShowRecommendedDBTStylesOnly", "checkBoxOpenDBTInForeground", "checkBoxAlwaysUseSelectionForDBT", "checkBoxSaveSelectionFiles", "checkBoxUseClipboard" }.Select(b => Checked(f, b))
+					.Concat(new[] { Get<RadioButton>(f, "radioButtonStandard").Checked }).ToArray();
 				return "Cancel";
 			});
 			Assert.Equal(before, afterNo);
 			Assert.Equal(Enumerable.Repeat("SWIFT: This will reset your options back to the default values. Are you sure that you want to continue?", 2), seen);
-			Assert.Equal(new[] { false, true, false, true }, boxes);
+			Assert.Equal(new[] { false, true, false, true, false, true }, boxes);
 			AssertIni("ShowRecommendedStyles=False", "OpenDBTInForeground=True", "AlwaysUseSelectionForDBT=False", "UseClipboardForSelections=False", "UserType=2",
 				"ForceAdvancedWordTaskPanes=False", "SaveSelectionFiles=True", "BrailleRibbonKeystroke=K", "BANATemplate=BANA Braille 2024.dotx", "ShowSetupAtStartup=False");
 		}

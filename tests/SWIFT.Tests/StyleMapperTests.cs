@@ -185,6 +185,20 @@ public class StyleMapperTests : IDisposable
 		Assert.Equal("list.", map.FindDataRow("Poetry")["DBTStyle"]);
 	}
 
+	// A map file that can't be written gives its error, and the map is free again for the
+	// scanner's thread.
+	[Fact]
+	public void FailedWritesGiveTheErrorAndFreeTheMap()
+	{
+		UICore ui = Show("P: Heading 1|The title\n");
+		Directory.CreateDirectory(UserMap);
+		string error = Assert.Single(Harness.Answering(Find<Button>(ui, "buttonSave").PerformClick, "OK"));
+		Assert.True(System.Threading.Tasks.Task.Run(() => ui.StyleMap.FindDataRow("Heading 1")).Wait(5000), "the map stayed locked");
+		Assert.Contains("standard.mws", error);
+		Assert.Throws<DBTDebug.DBTException>(() => ui.StyleMap.WriteXml(UserMap));
+		Assert.True(System.Threading.Tasks.Task.Run(() => ui.StyleMap.FindDataRow("Heading 1")).Wait(5000), "the map stayed locked");
+	}
+
 	[Fact]
 	public void XmlMapIsWrittenAndReadBack()
 	{

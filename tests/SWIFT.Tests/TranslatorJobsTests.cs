@@ -157,9 +157,12 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 			h.Open(Write("Report.docx", Report));
 			UICore ui = StyleMapperTests.Pane(h);
 			StyleMapperTests.Map(ui, "gridParagraph", "Heading 1", "title.");
+			// The scanner stops, so only the send itself could change the document's map.
+			Scanner.Stop();
 			Assert.Empty(h.Click("OpenInDBT"));
 			Assert.Equal(new[] { "[title.] The title", "[para.] Body text." }, Output("Report", ".txt"));
 			Assert.Equal("title.", ui.StyleMap.FindDataRow("Heading 1")["DBTStyle"]);
+			Assert.NotNull(ui.StyleMap.FindDataRow("Emphasis"));
 		}
 	}
 
@@ -189,6 +192,28 @@ public class TranslatorJobsTests : IClassFixture<TranslatorJobsTests.Translator>
 			File.WriteAllText(template, "ShortName=After\nStyle=para.|[pa]|R\n");
 			Assert.StartsWith("SWIFT: Unable to create a DBT document.", Assert.Single(h.Click("OpenInDBT")));
 			Assert.Null(Output("Report", ".txt"));
+		}
+	}
+
+	// The temporary style map can't be written (its path is a folder): its message, and nothing is sent.
+	[Fact]
+	public void UnwritableTemporaryStyleMapSendsNothing()
+	{
+		string tempMap = Path.Combine(Path.GetTempPath(), "temp.mws");
+		File.Delete(tempMap);
+		Directory.CreateDirectory(tempMap);
+		try
+		{
+			using (Harness h = Harness.Load(Ini))
+			{
+				h.Open(Write("Report.docx", Report));
+				Assert.Contains("Unable to create the required temporary style map.", Assert.Single(h.Click("OpenInDBT", "OK")));
+				Assert.Null(Output("Report", ".txt"));
+			}
+		}
+		finally
+		{
+			Directory.Delete(tempMap);
 		}
 	}
 

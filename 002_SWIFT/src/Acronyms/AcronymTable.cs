@@ -82,11 +82,14 @@ namespace SWIFT.Acronyms
 		{
 			try
 			{
-				FileStream oStream = new FileStream (path, FileMode.Create);
+				// The stream is closed also when the write fails.
+				using (FileStream oStream = new FileStream (path, FileMode.Create))
+				{
 				// The schema is omitted, so reading the file back relies on the columns created in
 				// the DataTable getter.
 				this.DataTable.WriteXml (oStream, XmlWriteMode.IgnoreSchema, true);
 				oStream.Close();
+				}
 				return true;
 			}
 			catch { return false; }

@@ -29,6 +29,8 @@ namespace SWIFT.Styles
 
         public void RunWorkerAsync()
         {
+            // A new run starts uncancelled.
+            m_CancellationPending = false;
             m_ThreadStart = new ThreadStart(DispatchWork);
             m_Thread = new Thread(m_ThreadStart);
             // Captured on the calling thread before Start, so that progress returns to the

@@ -60,7 +60,7 @@ namespace SWIFT.Styles
             Add(new BuiltInStyle("Footnote Reference", BuiltInStyleIndex.stiFtnRef, StyleMapStyleType.STYLE_TYPE_PARA));
             // The key is matched exactly against the name spelled here, so a lookup must use this
             // same spelling to find the entry.
-            Add(new BuiltInStyle("Annontation Reference", BuiltInStyleIndex.stiAtnRef, StyleMapStyleType.STYLE_TYPE_PARA));
+            Add(new BuiltInStyle("Annotation Reference", BuiltInStyleIndex.stiAtnRef, StyleMapStyleType.STYLE_TYPE_PARA));
             Add(new BuiltInStyle("Line Number", BuiltInStyleIndex.stiLnn, StyleMapStyleType.STYLE_TYPE_PARA));
             Add(new BuiltInStyle("Page Number", BuiltInStyleIndex.stiPgn, StyleMapStyleType.STYLE_TYPE_PARA));
             Add(new BuiltInStyle("Endnote Reference", BuiltInStyleIndex.stiEdnRef, StyleMapStyleType.STYLE_TYPE_PARA));

@@ -273,6 +273,9 @@ namespace SWIFT.Styles
                 // the same mutex before it adds the map to that list.
                 m_Mutex.WaitOne();
                 DBTDebug.Logger.MyLogger.WriteMutexTrace("Scanner mutex locked for Word style");
+                // Released in finally, also when a Word call or a row read below throws.
+                try
+                {
                 string styleName = wordStyle.NameLocal;
                 System.Data.DataRow row = map.FindDataRow(styleName);
                 if (row == null)
@@ -322,8 +325,12 @@ namespace SWIFT.Styles
                     changedStyles.Add(new StyleMapEntry(wordStyle));
                     DBTDebug.Logger.MyLogger.WriteDebugInformational("Update Style: " + wordStyle.NameLocal + "InUse = " + wordStyle.InUse.ToString());
                 }
+                }
+                finally
+                {
                 m_Mutex.ReleaseMutex();
                 DBTDebug.Logger.MyLogger.WriteMutexTrace("Scanner mutex released for Word style");
+                }
             }
         }
 

@@ -273,8 +273,7 @@ namespace SWIFT.Styles
                 }
 
                 // The "User" test stands apart from the else-if chain that follows. The Quote
-                // check directly after it therefore runs for every line and renames any block
-                // whose name is "Quote".
+                // check directly after it renames only a User block whose name is "Quote".
                 if ( strStyleMappingTemp.StartsWith( "User" ) )
                 {
                     strStyleName =
@@ -283,9 +282,8 @@ namespace SWIFT.Styles
                     fAdvanced = false;
                     arrayLines.Clear();
                 }
-                // Once renamed, the name no longer equals "Quote", so the remaining lines of the
-                // block fall through to the normal keyword branches.
-                if ( strStyleName == "Quote" )
+                // The remaining lines of the block fall through to the normal keyword branches.
+                if ( strStyleMappingTemp.StartsWith( "User" ) && strStyleName == "Quote" )
                 {
                     // Special hack! When Word can't understand the Builtin Quote style
                     // it actually changes that to User/Quote. We do not want to maintain
@@ -502,7 +500,7 @@ namespace SWIFT.Styles
             )
         {
             // Every property whose name starts with MAPPING_PREFIX is parsed. This covers both the
-            // "|..." classic keys and the "ObmetroSwift|..." advanced keys written below.
+            // simple and the advanced "ObmetroSwift|..." keys written below.
             try
             {
                 // The CustomDocumentProperties are evaluated in order.
@@ -538,7 +536,7 @@ namespace SWIFT.Styles
         }
 
         /// <summary>
-        /// This function is used to clear all CustomDocumentProperty
+        /// This function is used to clear the style map's CustomDocumentProperty
         /// entries from a document.
         /// </summary>
         /// <param name="myDoc">
@@ -547,15 +545,18 @@ namespace SWIFT.Styles
             Document myDoc
             )
         {
-            // COM enumerators are usually not allowed to be modified
-            // during enumeration. However, in this case once our loop
-            // exits we break out because there are no properties remaining.
-
+            // COM enumerators are not allowed to be modified during enumeration, so the names
+            // are collected first. Only the properties this class writes (their names start with
+            // MAPPING_PREFIX) are deleted; the document's other properties stay.
+            List<string> names = new List<string>();
             foreach (DocumentProperty oDoc in myDoc.CustomDocumentProperties)
             {
-                // This deletes every custom property in the document, not only those written by
-                // this class.
-                myDoc.CustomDocumentProperties.Item(oDoc.Name).Delete();
+                if (oDoc.Name.StartsWith(MAPPING_PREFIX))
+                    names.Add(oDoc.Name);
+            }
+            foreach (string name in names)
+            {
+                myDoc.CustomDocumentProperties.Item(name).Delete();
             }
         }
 
@@ -570,7 +571,7 @@ namespace SWIFT.Styles
             Document myDoc 
             )
         {
-            // All properties are cleared first so that no mappings removed since the last write
+            // The style map properties are cleared first so that no mappings removed since the last write
             // survive. The mappings themselves are written only after the header property has been
             // added.
             this.ClearCustomDocumentProperties( myDoc );
@@ -678,10 +679,10 @@ namespace SWIFT.Styles
 
                 if ( entry.HasAssignedDBTStyle())
                 {
-                    // The property name is the entry header prefixed with '|'. The value repeats
+                    // The property name is MAPPING_PREFIX and '|' before the entry header. The value repeats
                     // that header and the block lines, each ended by '|', in the layout
                     // ReadDocumentStyleMapping splits.
-                    mapKeyString = "|" + entry.ClassicMapHeader;
+                    mapKeyString = MAPPING_PREFIX + "|" + entry.ClassicMapHeader;
 
                     mapValueString.Append(entry.ClassicMapHeader + "|");
                     mapValueString.Append("{|");
@@ -695,7 +696,7 @@ namespace SWIFT.Styles
                     // The reader adds the dot back when only the dotted name is defined.
                     dbtStyleName = dbtStyleName.TrimEnd('.');
 
-                    mapValueString.Append( "  MappedName = |" +
+                    mapValueString.Append( "  MappedName = " +
                         dbtStyleName + "|" );
                     if ( entry.IsAggregate )
                     {
@@ -1003,7 +1004,7 @@ namespace SWIFT.Styles
 			bool rtn = false;
 			try
 			{
-				iStream = new FileStream( fileName, FileMode.Open );
+				iStream = new FileStream( fileName, FileMode.Open, FileAccess.Read );
 
 				rtn = ReadXml( iStream );
 
@@ -1077,6 +1078,7 @@ namespace SWIFT.Styles
 		public bool WriteXml( string fileName )
 		{
 			bool rtn = true;
+			FileStream oStream = null;
 
 			try
 			{
@@ -1115,11 +1117,8 @@ namespace SWIFT.Styles
 						}
 						else
 						{
-							// The mutex is released here before the throw because the catch below
-							// handles only DBTException. Every exit path must release it exactly
-							// once.
-							this.m_Mutex.ReleaseMutex();
-							Logger.MyLogger.WriteMutexTrace("Mutex released in WriteXML prior to throw");
+							// The catch below releases the mutex before it passes this on. Every
+							// exit path must release it exactly once.
 							throw new DBTException( "Unknown style type found in style map" );
 						}
 
@@ -1129,7 +1128,7 @@ namespace SWIFT.Styles
 
 				// The file is created only after all entries have been converted. An unknown style
 				// type therefore leaves any existing file untouched.
-				FileStream oStream = new FileStream( fileName, FileMode.Create );
+				oStream = new FileStream( fileName, FileMode.Create );
 				XmlWriterSettings settings = new XmlWriterSettings();
 				settings.OmitXmlDeclaration = false;
 				settings.Indent = true;
@@ -1141,10 +1140,14 @@ namespace SWIFT.Styles
 				// Only a completed XML save clears Dirty; WriteClassic leaves it unchanged.
 				Dirty = false;
 			}
-			catch ( DBTException e )
+			catch ( Exception e )
 			{
 				this.m_Mutex.ReleaseMutex();
 				Logger.MyLogger.WriteMutexTrace("Mutex released in WriteXML prior to throw");
+				if ( oStream != null )
+				{
+					oStream.Close();
+				}
 				throw new DBTException( e.Message );
 			}
 
@@ -1546,12 +1549,13 @@ namespace SWIFT.Styles
 		{
 			bool rtn = true;
 
+			StreamWriter oStream = null;
 			this.m_Mutex.WaitOne();
 			Logger.MyLogger.WriteMutexTrace("Mutex locked in WriteClassic");
 
 			try
 			{
-				StreamWriter oStream = new StreamWriter( fileName );
+				oStream = new StreamWriter( fileName );
 
 				oStream.WriteLine( "# Stylesheet mappings generated by " + Environment.UserName + " using SWIFT on " + DateTime.Now );
 
@@ -1608,10 +1612,14 @@ namespace SWIFT.Styles
 
 				oStream.Close();
 			}
-			catch ( DBTException e )
+			catch ( Exception e )
 			{
 				this.m_Mutex.ReleaseMutex();
 				Logger.MyLogger.WriteMutexTrace("Mutex released in WriteClassic prior to throw");
+				if ( oStream != null )
+				{
+					oStream.Close();
+				}
 				throw new DBTException( e.Message );
 			}
 
@@ -1759,7 +1767,7 @@ namespace SWIFT.Styles
 				doc.DocID = System.Guid.NewGuid().ToString();
 			}
 			
-			if ( !StyleMapCollection.ContainsKey( doc.DocID ) )
+			if ( doc.DocID == null || !StyleMapCollection.ContainsKey( doc.DocID ) )
 			{
 				if ( bCreateOnDemand == true )
 				{

@@ -212,18 +212,18 @@ namespace SWIFT.Styles
         private static bool SafeBool(object o, bool defaultValue)
         {
 
-            // The cast is unguarded: a DBNull or other non-bool value throws InvalidCastException
-            // rather than returning the default.
-            if (o == null)
+            // A null or DBNull value returns the default; any other non-bool value throws
+            // InvalidCastException.
+            if (o == null || o == DBNull.Value)
                 return defaultValue;
             else
                 return (bool)o;
         }
         private static StyleMapStyleType SafeStyleType(object o, StyleMapStyleType defaultValue)
         {
-            // Only a null object falls back; a boxed int from the "Type" column unboxes to the
-            // enum, but DBNull would throw.
-            if (o == null)
+            // A null or DBNull object falls back; a boxed int from the "Type" column unboxes to
+            // the enum.
+            if (o == null || o == DBNull.Value)
                 return defaultValue;
             else
                 return (StyleMapStyleType)o;

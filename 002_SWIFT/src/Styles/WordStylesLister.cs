@@ -315,7 +315,7 @@ namespace SWIFT.Styles
                 bool inches = app.Options.MeasurementUnit == WdMeasurementUnits.wdInches;
 
 				// Create a new document based on the current ones template.
-				object template = docIn.get_AttachedTemplate().Name;
+				object template = docIn.get_AttachedTemplate().FullName;
 				// False asks for an ordinary document rather than a new template, so the template
 				// is only used as a source.
 				object  newTemplate = false;
@@ -326,8 +326,8 @@ namespace SWIFT.Styles
 				Word.Document docOut = app.Documents.Add(ref template, ref newTemplate,	ref docType0, ref visible);
 
 				// Get the count of styles to adjust the output description appropriately
-				// in the subtitle.
-				int numStyles = docIn.Styles.Count;
+				// in the subtitle: the styles listed below.
+				int numStyles = docOut.Styles.Count;
 
 				// Write the document.
 				Word.Selection sel = docOut.ActiveWindow.Selection;
@@ -367,8 +367,7 @@ namespace SWIFT.Styles
 				int iStyleNo = 1;
 
 				// This walks the styles of the new document. These come from the template and can
-				// differ from the count shown in the subtitle, which was taken from the current
-				// document.
+				// differ from the current document's; the subtitle counts these.
 				foreach(Word.Style s in docOut.Styles)
 				{
 					string strStyle = Convert.ToString(iStyleNo)+". ";
@@ -549,8 +548,9 @@ namespace SWIFT.Styles
 			catch(Exception retEx)
 			{
 				// Any failure part-way leaves the new document open with whatever was written up
-				// to that point.
+				// to that point, and the error is shown.
 				string strErr = retEx.Message;
+				MessageBox.Show(strErr, "Word Styles Lister", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 

@@ -51,12 +51,14 @@ namespace SWIFT.Util
         {
             try
             {
-                RegistryKey productKey = productsKey.OpenSubKey(product + "\\InstallProperties");
+                using (RegistryKey productKey = productsKey.OpenSubKey(product + "\\InstallProperties"))
+                {
                 string publisher = productKey.GetValue("Publisher") as string;
                 string displayName = productKey.GetValue("DisplayName") as string;
                 version = productKey.GetValue("DisplayVersion") as string;
                 if (publisher == Publisher && displayName == DisplayName)
                     return true;
+                }
             }
             catch { }
             version = "";
@@ -83,10 +85,10 @@ namespace SWIFT.Util
                     string key = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\" + userID + @"\Products";
 
                     // X64 view on a 64 bit platform, else we don't match writing from the per-user MSI
-                    RegistryKey view64 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                    using (RegistryKey view64 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
 
                     // the key to install properties...
-                    RegistryKey swiftKey = view64.OpenSubKey(key);
+                    using (RegistryKey swiftKey = view64.OpenSubKey(key))
 
                     // for each product subkey under this, query for displayName/version
                     foreach (string subKeyName in swiftKey.GetSubKeyNames())

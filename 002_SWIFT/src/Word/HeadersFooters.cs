@@ -29,11 +29,11 @@ namespace SWIFT.Word
 
         #region Member class wrapper methods.
         /// <summary>
-        /// Each element is cast to HeadersFooters and wrapped as that type.
+        /// Each element is one header or footer, wrapped as a HeaderFooter.
         /// </summary>
         public object Current
         {
-            get { return HeadersFooters.Wrap(m_Pool, (Microsoft.Office.Interop.Word.HeadersFooters)m_Raw.Current); }
+            get { return HeaderFooter.Wrap(m_Pool, (Microsoft.Office.Interop.Word.HeaderFooter)m_Raw.Current); }
         }
         public void Reset() { m_Raw.Reset(); }
         public bool MoveNext() { return m_Raw.MoveNext(); }

@@ -5,20 +5,20 @@ namespace SWIFT.Word
     public enum WdSaveFormat
     {
         /// <summary>
-        /// Implicit values continue from 1, so wdFormatTemplate is 2 and wdFormatPDF is 17; the
-        /// order must match Word's save format constants.
+        /// Implicit values continue from the one before, so wdFormatText is 2 and wdFormatPDF is
+        /// 17; the values must match Word's save format constants.
         /// </summary>
         wdFormatDocument = 0,
-        wdFormatDocument97 = 1,
-        wdFormatTemplate,
-        wdFormatTemplate97,
+        wdFormatDocument97 = 0,
+        wdFormatTemplate = 1,
+        wdFormatTemplate97 = 1,
         wdFormatText,
         wdFormatTextLineBreaks,
         wdFormatDOSText,
         wdFormatDOSTextLineBreaks,
         wdFormatRTF,
         wdFormatUnicodeText,
-        wdFormatEncodedText,
+        wdFormatEncodedText = 7,
         wdFormatHTML,
         wdFormatWebArchive,
         wdFormatFilteredHTML,
@@ -28,7 +28,7 @@ namespace SWIFT.Word
         wdFormatXMLTemplate,
         wdFormatXMLTemplateMacroEnabled,
         /// <summary>
-        /// Its value is 16, as counted from wdFormatDocument97.
+        /// Its value is 16, as counted from wdFormatEncodedText.
         /// </summary>
         wdFormatDocumentDefault,
         wdFormatPDF,

@@ -693,18 +693,20 @@ namespace SWIFT.Word
 
       set
       {
-        // The cache is updated before the write, so if Add fails the getter still returns the new
-        // value.
-        m_DocID = value;
-        object obj = m_DocID;
+        // The cache is updated after the write, so if Add fails (as it does for a name the
+        // document already has) the getter still returns what the document holds.
+        object obj = value;
         // Adding a variable marks the document as changed. Restoring the previous Saved flag keeps
         // a pure ID write from making the document look modified.
         lock ( oLock )                 //  so never saves without old value of saved flag.
         {
           bool s = m_Raw.Saved;
-          m_Raw.Variables.Add( VariableNameGUID, ref obj );
+          Microsoft.Office.Interop.Word.Variables vars = m_Raw.Variables;
+          vars.Add( VariableNameGUID, ref obj );
+          if (Marshal.IsComObject( vars )) Marshal.ReleaseComObject( vars );
           m_Raw.Saved = s;
         }
+        m_DocID = value;
       }
     }
 		#endregion

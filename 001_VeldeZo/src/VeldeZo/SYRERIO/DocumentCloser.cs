@@ -41,7 +41,9 @@ namespace VeldeZo.SYRERIO
 
 		public void OnRequestCompletionException(System.Exception e)
 		{
-			// Only the exception message is shown; the next handler is not told of the exception.
+			// The document is freed as on success and failure. Only the exception message is shown;
+			// the next handler is not told of the exception.
+			m_Doc.Dispose();
 			System.Windows.Forms.MessageBox.Show(string.Format("Unhandled exception in asynchronous message callback. You may want to reboot to ensure system stability. Message: {0}", e.Message), "DBT API Internal Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 		}
 
