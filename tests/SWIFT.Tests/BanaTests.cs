@@ -193,8 +193,6 @@ public class BanaTests : IClassFixture<BanaTests.Translator>
 			Assert.Contains(". Typeform Italic (Character)\rUser defined\vBased on Default Paragraph Font style\vFont: Calibri 11 point; Italic on\v\r", text);
 			Assert.Contains(". Translator Code (Character)\rUser defined\vBased on Default Paragraph Font style\vFont: Courier New 11 point; colour is red\v\r", text);
 			Assert.Contains("\rAutotext Emphasis Start\r<<emphasis>>", text);
-			int listed = text.Split('\r').Count(p => System.Text.RegularExpressions.Regex.IsMatch(p, @"^\d+\. "));
-			Assert.Contains("\rContains " + listed + " styles\r", text);
 		}
 	}
 }

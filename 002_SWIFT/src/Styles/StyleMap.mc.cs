@@ -571,9 +571,9 @@ namespace SWIFT.Styles
             Document myDoc 
             )
         {
-            // The style map properties are cleared first so that no mappings removed since the last write
-            // survive. The mappings themselves are written only after the header property has been
-            // added.
+            // The style map's properties are cleared first so that no mappings removed since the
+            // last write survive. The mappings themselves are written only after the header property
+            // has been added.
             this.ClearCustomDocumentProperties( myDoc );
             if (this.WriteDocumentHeaderComment(myDoc))
             {
@@ -679,8 +679,8 @@ namespace SWIFT.Styles
 
                 if ( entry.HasAssignedDBTStyle())
                 {
-                    // The property name is MAPPING_PREFIX and '|' before the entry header. The value repeats
-                    // that header and the block lines, each ended by '|', in the layout
+                    // The property name is MAPPING_PREFIX and '|' before the entry header. The value
+                    // repeats that header and the block lines, each ended by '|', in the layout
                     // ReadDocumentStyleMapping splits.
                     mapKeyString = MAPPING_PREFIX + "|" + entry.ClassicMapHeader;
 
