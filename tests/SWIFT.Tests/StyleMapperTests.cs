@@ -186,17 +186,23 @@ public class StyleMapperTests : IDisposable
 	}
 
 	// A map file that can't be written gives its error, and the map is free again for the
-	// scanner's thread.
+	// scanner's thread. So is a user style read from a .mws, of no known type until a scan, in XML.
 	[Fact]
 	public void FailedWritesGiveTheErrorAndFreeTheMap()
 	{
 		UICore ui = Show("P: Heading 1|The title\n");
+		Func<bool> free = () => System.Threading.Tasks.Task.Run(() => ui.StyleMap.FindDataRow("Heading 1")).Wait(5000);
 		Directory.CreateDirectory(UserMap);
 		string error = Assert.Single(Harness.Answering(Find<Button>(ui, "buttonSave").PerformClick, "OK"));
-		Assert.True(System.Threading.Tasks.Task.Run(() => ui.StyleMap.FindDataRow("Heading 1")).Wait(5000), "the map stayed locked");
+		Assert.True(free(), "the map stayed locked");
 		Assert.Contains("standard.mws", error);
 		Assert.Throws<DBTDebug.DBTException>(() => ui.StyleMap.WriteXml(UserMap));
-		Assert.True(System.Threading.Tasks.Task.Run(() => ui.StyleMap.FindDataRow("Heading 1")).Wait(5000), "the map stayed locked");
+
+		string file = Path.Combine(m_Dir, "user.mws");
+		File.WriteAllText(file, "User \"Poetry\"\n{\n  MappedName = \"list\"\n}\n");
+		Assert.True(ui.StyleMap.ReadClassic(file, false));
+		Assert.Equal("Unknown style type found in style map", Assert.Throws<DBTDebug.DBTException>(() => ui.StyleMap.WriteXml(Path.Combine(m_Dir, "user.xml"))).Message);
+		Assert.True(free(), "the map stayed locked");
 	}
 
 	[Fact]
